@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace Blaze.LuaExtensions
+{
+    public static class UnityEngineObjectExtention
+    {
+        public static bool IsNull(this Object o) {
+            return o == null;
+        }
+    }
+}

@@ -1,0 +1,97 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Blaze.UI
+{
+	/// <summary>
+	/// Vertical variant of LoopScrollRect. Sizes and positions are read from the Y axis only.
+	/// </summary>
+	[DisallowMultipleComponent]
+	public class LoopVerticalScrollRect : LoopScrollRect
+	{
+		protected override float GetSize (RectTransform item)
+		{
+			// An item's extent includes the spacing after it. With a grid, every row takes one
+			// cell height, whatever the item's own layout says.
+			float size = contentSpacing;
+			if (m_GridLayout != null) {
+				size += m_GridLayout.cellSize.y;
+			} else {
+				size += LayoutUtility.GetPreferredHeight (item);
+			}
+			return size;
+		}
+
+		protected override float GetDimension (Vector2 vector)
+		{
+			return vector.y;
+		}
+
+		protected override Vector2 GetVector (float value)
+		{
+			return new Vector2 (0, value);
+		}
+
+		protected override void Awake ()
+		{
+			base.Awake ();
+
+			directionSign = -1;
+			GridLayoutGroup layout = content.GetComponent<GridLayoutGroup> ();
+			// Only FixedColumnCount grids are accepted, since each added or removed size is one
+			// row height.
+			if (layout != null && layout.constraint != GridLayoutGroup.Constraint.FixedColumnCount) {
+				Debug.LogError ("[LoopHorizontalScrollRect] unsupported GridLayoutGroup constraint");
+			}
+		}
+
+		protected override bool UpdateItems (Bounds viewBounds, Bounds contentBounds)
+		{
+			bool changed = false;
+			// The view's bottom is below the content, so items are appended until the gap is
+			// covered. The loop stops early when NewItemAtEnd returns 0.
+			if (viewBounds.min.y < contentBounds.min.y) {
+				float size = NewItemAtEnd ();
+				float totalSize = size;
+				while (size > 0 && viewBounds.min.y < contentBounds.min.y - totalSize) {
+					size = NewItemAtEnd ();
+					totalSize += size;
+				}
+				if (totalSize > 0)
+					changed = true;
+			} else if (viewBounds.min.y > (contentBounds.min.y + threshold)) {
+				float size = DeleteItemAtEnd ();
+				float totalSize = size;
+				while (size > 0 && viewBounds.min.y > (contentBounds.min.y + threshold + totalSize)) {
+					size = DeleteItemAtEnd ();
+					totalSize += size;
+				}
+				if (totalSize > 0)
+					changed = true;
+			}
+
+			// The same filling and trimming is done at the top edge with items at the start.
+			if (viewBounds.max.y > contentBounds.max.y) {
+				float size = NewItemAtStart ();
+				float totalSize = size;
+				while (size > 0 && viewBounds.max.y > contentBounds.max.y + totalSize) {
+					size = NewItemAtStart ();
+					totalSize += size;
+				}
+				if (totalSize > 0)
+					changed = true;
+			} else if (viewBounds.max.y < (contentBounds.max.y - threshold)) {
+				float size = DeleteItemAtStart ();
+				float totalSize = size;
+				while (size > 0 && viewBounds.max.y < (contentBounds.max.y - threshold - totalSize)) {
+					size = DeleteItemAtStart ();
+					totalSize += size;
+				}
+				if (totalSize > 0)
+					changed = true;
+			}
+
+			return changed;
+		}
+	}
+}

@@ -1,0 +1,15 @@
+using DG.Tweening.Core;
+using DG.Tweening.Plugins.Options;
+using UnityEngine;
+
+
+namespace DG.Tweening
+{
+    public static class DOTweenAnimationExtensions
+    {
+        public static bool IsSameOrSubclassOf<T>(this Component t)
+        {
+            return t is T;
+        }
+    }
+}
