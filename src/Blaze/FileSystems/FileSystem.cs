@@ -128,7 +128,8 @@ namespace Blaze.FileSystems
                 mLog.Info(string.Format("[FileSystem]开始清理文件系统，保留版本数={0}", mPreserve));
                 var root = FileSystem.Root + "/" + mCategoryIndexes;
                 // Index files are grouped by directory relative to the indexes root. For example,
-                // ".../indexes/android/v3" and ".../indexes/android/v4" share the key "android".
+                // ".../indexes/android/v3" and ".../indexes/android/v4" share the key "android";
+                // files directly in indexes/ share the empty key.
                 foreach (
                     var g in
                         Directory.GetFiles(root, "*", SearchOption.AllDirectories)
@@ -136,7 +137,7 @@ namespace Blaze.FileSystems
                             {
                                 var s = PathUtility.FormatSeperator(file);
                                 var i = s.LastIndexOf('/');
-                                return s.Substring(root.Length + 1, i - root.Length - 1);
+                                return i > root.Length ? s.Substring(root.Length + 1, i - root.Length - 1) : string.Empty;
                             }).Select(g => g))
                 {
                     // Newest LastWriteTime comes first. With preserve = 1 and files written at t1

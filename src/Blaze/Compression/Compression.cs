@@ -1,0 +1,4 @@
+// FileSystem.cs imports Blaze.Compression; nothing in the project declares a type there yet.
+namespace Blaze.Compression
+{
+}
