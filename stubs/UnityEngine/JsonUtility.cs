@@ -80,7 +80,7 @@ namespace UnityEngine
             for (var t = type; t != null && t != typeof(object); t = t.BaseType)
             {
                 var own = t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
-                    .Where(f => !f.IsInitOnly && !f.IsNotSerialized && (f.IsPublic || isSerializeField(f)));
+                    .Where(f => !f.IsInitOnly && !f.IsDefined(typeof(NonSerializedAttribute), false) && (f.IsPublic || isSerializeField(f)));
                 fields.InsertRange(0, own);
             }
             return fields;
