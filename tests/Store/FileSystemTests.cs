@@ -179,4 +179,20 @@ public class FileSystemTests
         Assert.Equal(StoreFixture.HashedPath(StoreFixture.Sha1(two)), entry.HashedPath);
         Assert.Equal(1u, entry.Size);
     }
+    [Fact]
+    public void ManifestInfoRoundTrips()
+    {
+        var hash = new byte[16];
+        hash[0] = 0xab;
+        hash[15] = 0x01;
+        var manifest = new Blaze.Versions.ManifestInfo { Objects = new[] { new Blaze.Versions.ObjectInfo { Hash = hash, Path = "lua/main.lua", Size = 1L << 33 } } };
+        var ms = new MemoryStream();
+        manifest.Write(new BinaryWriter(ms));
+        ms.Position = 0;
+        var read = new Blaze.Versions.ManifestInfo();
+        read.Load(new BinaryReader(ms));
+        var it = Assert.Single(read.Objects);
+        Assert.Equal(("lua/main.lua", 1L << 33), (it.Path, it.Size));
+        Assert.Equal("ab/" + new string('0', 28) + "01", it.GetHashPath());
+    }
 }
