@@ -14,7 +14,7 @@ namespace EProto
         }
         public EProtoOutStream(MemoryStream stream)
         {
-            _Buf = stream.GetBuffer();
+            _Buf = stream.ToArray();
             _Position = 0;
         }
         private byte[] _Buf;

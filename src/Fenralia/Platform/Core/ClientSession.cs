@@ -83,16 +83,40 @@ namespace Fenralia.Platform.Core
         /// <summary>
         /// 开始连接
         /// </summary>
-        /// <param name="ip">IP地址</param>
+        /// <param name="ip">IP地址或域名</param>
         /// <param name="port">端口</param>
-        public void BeginConnect(string ip, int port)
+        /// <returns>地址无法解析时返回false，错误见LastError</returns>
+        public bool BeginConnect(string ip, int port)
         {
             if (IsDisposed)
             {
                 throw new ObjectDisposedException(GetType().Name);
             }
 
-            var endPoint = new IPEndPoint(IPAddress.Parse(ip), port);
+            if (!IPAddress.TryParse(ip, out IPAddress ipAddr))
+            {
+                // 通过域名解析ip
+                IPAddress[] ipAddrs;
+                try
+                {
+                    ipAddrs = Dns.GetHostAddresses(ip);
+                }
+                catch (Exception e)
+                {
+                    LastError = e.Message;
+                    return false;
+                }
+
+                if (null == ipAddrs || ipAddrs.Length == 0)
+                {
+                    LastError = "connect failed. host address not exist or cannot be resolve";
+                    return false;
+                }
+
+                ipAddr = ipAddrs[0];
+            }
+
+            var endPoint = new IPEndPoint(ipAddr, port);
             if (IsConnected && !Equals(RemoteEndPoint, endPoint))
             {
                 throw new InvalidOperationException();
@@ -104,6 +128,7 @@ namespace Fenralia.Platform.Core
             Task.Run(() => mClient.ConnectAsync(endPoint));
 
             RemoteEndPoint = endPoint;
+            return true;
         }
 
         public void BeginConnectForIOS(string ip, int port)

@@ -38,12 +38,14 @@ namespace Fenralia.Platform.Core
 
         public static void PutInStream(InStream stream)
         {
+            stream.SetLength(0);
             stream.Position = 0;
             mInStreams.Push(stream);
         }
 
         public static void PutOutStream(OutStream stream)
         {
+            stream.SetLength(0);
             stream.Position = 0;
             mOutStreams.Push(stream);
         }

@@ -67,5 +67,44 @@ namespace Fenralia.Platform.Core.Protocols
         /// 指定切割数据时候使用池子的阈值
         /// </summary>
         public const int RECV_SWITCH_SIZE = RECV_BUFFER_SIZE / 4;
+
+        /// <summary>
+        /// 特殊包类型
+        /// </summary>
+        public enum eSpPack
+        {
+            /// <summary>
+            /// 什么都不做，由上层协议处理
+            /// </summary>
+            eSP_NothingDo = 0,
+
+            /// <summary>
+            /// C--->S 请求断开信号，
+            /// </summary>
+            eSP_ReqClose = 1,
+
+
+            /// <summary>
+            /// s--->c 确认请求断开信号，
+            /// </summary>
+            eSP_AckClose = 2,
+
+            /// <summary>
+            /// S--->C 重连完成包通知客户端完成重连
+            /// </summary>
+            eSP_ReconnectSuc = 3,
+
+            /// <summary>
+            /// S--->C 重连失败包通知客户端关闭本连接，保证重连完成
+            /// </summary>
+            eSP_ReconnectFailed = 4,
+
+            /// <summary>
+            /// C--->S FullNewHead
+            /// S--->C, confirme pack. 服务器返回该包确认收到FullNewHead 请求
+            /// C--->S, ask handshake.
+            /// </summary>
+            eSP_FullNewHead = 5,
+        };
     }
 }
