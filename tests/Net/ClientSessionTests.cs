@@ -153,6 +153,8 @@ public class ClientSessionTests
             Assert.Equal(4, eproto.ReadByte());
             Assert.Equal(5, eproto.ReadInt());
             Assert.False(link.Error);
+            // The debug report reads the served session's receive buffer by reflection.
+            Assert.StartsWith("Socket:Available=0", link.Session.CollectDebugInfo());
         }
     }
 
