@@ -1,0 +1,100 @@
+// Stand-in for UnityEngine.Component (Unity engine, not available here): a part of a GameObject.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public partial class Component : Object
+    {
+        [ThreadStatic]
+        internal static GameObject Creating;
+
+        internal GameObject mGameObject = Creating;
+
+        public GameObject gameObject
+        {
+            get { return mGameObject; }
+        }
+
+        public Transform transform
+        {
+            get { return mGameObject == null ? null : mGameObject.transform; }
+        }
+
+        public override string name
+        {
+            get { return mGameObject == null ? base.name : mGameObject.name; }
+            set
+            {
+                if (mGameObject == null)
+                    base.name = value;
+                else
+                    mGameObject.name = value;
+            }
+        }
+
+        public string tag
+        {
+            get { return mGameObject.tag; }
+            set { mGameObject.tag = value; }
+        }
+
+        public bool CompareTag(string tag) { return mGameObject.CompareTag(tag); }
+
+        public T GetComponent<T>() { return mGameObject.GetComponent<T>(); }
+        public Component GetComponent(Type type) { return mGameObject.GetComponent(type); }
+        public Component GetComponent(string type) { return mGameObject.GetComponent(type); }
+        public bool TryGetComponent<T>(out T component) { return mGameObject.TryGetComponent(out component); }
+        public T[] GetComponents<T>() { return mGameObject.GetComponents<T>(); }
+        public Component[] GetComponents(Type type) { return mGameObject.GetComponents(type); }
+        public void GetComponents<T>(List<T> results) { mGameObject.GetComponents(results); }
+        public T GetComponentInChildren<T>(bool includeInactive = false) { return mGameObject.GetComponentInChildren<T>(includeInactive); }
+        public Component GetComponentInChildren(Type type, bool includeInactive = false) { return mGameObject.GetComponentInChildren(type, includeInactive); }
+        public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return mGameObject.GetComponentsInChildren<T>(includeInactive); }
+        public Component[] GetComponentsInChildren(Type type, bool includeInactive = false) { return mGameObject.GetComponentsInChildren(type, includeInactive); }
+        public void GetComponentsInChildren<T>(bool includeInactive, List<T> results) { mGameObject.GetComponentsInChildren(includeInactive, results); }
+        public void GetComponentsInChildren<T>(List<T> results) { mGameObject.GetComponentsInChildren(results); }
+        public T GetComponentInParent<T>(bool includeInactive = false) { return mGameObject.GetComponentInParent<T>(includeInactive); }
+        public Component GetComponentInParent(Type type, bool includeInactive = false) { return mGameObject.GetComponentInParent(type, includeInactive); }
+        public T[] GetComponentsInParent<T>(bool includeInactive = false) { return mGameObject.GetComponentsInParent<T>(includeInactive); }
+
+        public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
+        {
+            mGameObject.SendMessage(methodName, value, options);
+        }
+
+        public void SendMessage(string methodName, SendMessageOptions options)
+        {
+            mGameObject.SendMessage(methodName, null, options);
+        }
+
+        public void BroadcastMessage(string methodName, object parameter = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
+        {
+            mGameObject.BroadcastMessage(methodName, parameter, options);
+        }
+
+        public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
+        {
+            mGameObject.SendMessageUpwards(methodName, value, options);
+        }
+
+        internal override void DestroyNow()
+        {
+            if (mDestroyed)
+                return;
+            if (this is Transform)
+            {
+                Debug.LogError("Can't destroy Transform component of '" + name + "'. If you want to destroy the game object, please call 'Destroy' on the game object instead.");
+                return;
+            }
+            if (this is MonoBehaviour mb)
+            {
+                if (mGameObject.activeInHierarchy)
+                    mb.Deactivate();
+                mb.SendDestroy();
+            }
+            mGameObject.ComponentList.Remove(this);
+            mDestroyed = true;
+        }
+    }
+}

@@ -1,0 +1,51 @@
+// Stand-in for UnityEngine.SceneManagement.Scene (Unity engine, not available here): a handle to a loaded scene.
+using System.Linq;
+
+namespace UnityEngine.SceneManagement
+{
+    public partial struct Scene
+    {
+        internal int mHandle;
+
+        public int handle
+        {
+            get { return mHandle; }
+        }
+
+        public string name
+        {
+            get { return SceneManager.NameOf(mHandle); }
+        }
+
+        public bool isLoaded
+        {
+            get { return SceneManager.IsLoadedHandle(mHandle); }
+        }
+
+        public int buildIndex
+        {
+            get { return -1; }
+        }
+
+        public int rootCount
+        {
+            get { return GetRootGameObjects().Length; }
+        }
+
+        public bool IsValid()
+        {
+            return mHandle != 0 && SceneManager.NameOf(mHandle) != null;
+        }
+
+        public GameObject[] GetRootGameObjects()
+        {
+            var h = mHandle;
+            return GameObject.All.Where(go => go && go.transform.parent == null && go.mScene == h).ToArray();
+        }
+
+        public static bool operator ==(Scene a, Scene b) { return a.mHandle == b.mHandle; }
+        public static bool operator !=(Scene a, Scene b) { return a.mHandle != b.mHandle; }
+        public override bool Equals(object other) { return other is Scene s && s.mHandle == mHandle; }
+        public override int GetHashCode() { return mHandle; }
+    }
+}
