@@ -28,11 +28,14 @@ namespace Blaze
         }
 
         /// <summary>
-        /// Takes the calling thread as the main thread; later calls change nothing.
+        /// Takes the calling thread as the main thread (later calls keep the first) and makes sure the
+        /// persistent BlazeEngine exists to run Update each frame.
         /// </summary>
         public static void Initialize()
         {
             Interlocked.CompareExchange(ref mMainThreadId, Thread.CurrentThread.ManagedThreadId, -1);
+            // The persistent BlazeEngine drains the queue in its Update, once per frame.
+            var engine = BlazeEngine.Instance;
         }
 
         /// <summary>

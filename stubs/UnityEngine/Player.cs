@@ -27,6 +27,7 @@ namespace UnityEngine
         private static readonly List<Pending> sDestroyQueue = new List<Pending>();
         private static readonly List<Scheduled> sInvokes = new List<Scheduled>();
         private static readonly List<Action> sEndOfFrame = new List<Action>();
+        private static readonly System.Collections.Concurrent.ConcurrentQueue<Action> sPosted = new System.Collections.Concurrent.ConcurrentQueue<Action>();
         private static float sFixedAccumulator;
 
         /// <summary>The deltaTime of each Frame() (default 1/60 s).</summary>
@@ -71,6 +72,8 @@ namespace UnityEngine
             Time.deltaTime = deltaTime * Time.timeScale;
             Time.time += Time.deltaTime;
 
+            while (sPosted.TryDequeue(out var posted))
+                posted();
             SceneManager.ProcessLoads();
 
             foreach (var mb in snapshot())
@@ -171,6 +174,12 @@ namespace UnityEngine
         public static void AtEndOfFrame(Action action)
         {
             sEndOfFrame.Add(action);
+        }
+
+        /// <summary>Runs the action on the frame loop's thread at the start of the next frame; callable from any thread.</summary>
+        internal static void Post(Action action)
+        {
+            sPosted.Enqueue(action);
         }
 
         internal static void Register(MonoBehaviour mb)

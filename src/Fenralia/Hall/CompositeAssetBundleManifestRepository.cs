@@ -42,7 +42,7 @@ namespace Fenralia.Hall
 
         public void Invalidate(string package)
         {
-            mPackageManifests.Remove(package.ToLower());
+            mPackageManifests.Remove(package);
         }
 
         private AssetBundleManifest getHallManifest()

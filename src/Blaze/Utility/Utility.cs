@@ -1,0 +1,4 @@
+// BinaryLoader.cs imports Blaze.Utility; nothing in the project declares a type there yet.
+namespace Blaze.Utility
+{
+}

@@ -1,0 +1,13 @@
+// Stand-in for UnityEngine.Networking.UnityWebRequestAsyncOperation (Unity engine, not available here): done on the frame loop's thread after the request ends.
+namespace UnityEngine.Networking
+{
+    public partial class UnityWebRequestAsyncOperation : AsyncOperation
+    {
+        public UnityWebRequest webRequest { get; internal set; }
+
+        internal void MarkDone()
+        {
+            Player.Post(SetDone);
+        }
+    }
+}
