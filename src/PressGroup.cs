@@ -16,8 +16,7 @@ public class PressGroup : MonoBehaviour
 
 	private void OnEnable()
 	{
-        // The loop stops at childCount - 1, so the last child is not registered here.
-        for (int i = 0; i < transform.childCount - 1; i++)
+        for (int i = 0; i < transform.childCount; i++)
         {
             var tran = transform.GetChild(i);
             AddChild(tran);

@@ -105,8 +105,9 @@ public  class QRScanner : MonoBehaviour
             else
             {
                 // A successful decode does not end the loop; Result is overwritten by later scans
-                // until StopCapture.
+                // until StopCapture, one decode per frame at most.
                 Result = data.Text;
+                yield return null;
             }
         }
     }

@@ -11,7 +11,7 @@ namespace Blaze.UI
         public Color Color = Color.white;
         private readonly List<SpriteRenderer> mSpriteRenderers = new List<SpriteRenderer>();
         private readonly Dictionary<SpriteRenderer, Color> mOriginColors = new Dictionary<SpriteRenderer, Color>();
-        private readonly Color mLastColor = Color.black;
+        private Color mLastColor = Color.black;
         private void collect()
         {
             mSpriteRenderers.Clear();
@@ -55,6 +55,7 @@ namespace Blaze.UI
             {
                 s.color = mOriginColors[s] * Color;
             }
+            mLastColor = Color;
         }
 
         void Update()
