@@ -399,7 +399,9 @@ namespace Blaze.UI
                 }
                 if (atEnd && bounds.min.y > view.min.y)
                 {
-                    return -Mathf.Min(bounds.min.y - view.min.y, Mathf.Max(0, bounds.max.y - view.max.y));
+                    // A list shorter than the viewport stays at its start.
+                    var gap = bounds.min.y - view.min.y;
+                    return -(atStart ? Mathf.Min(gap, Mathf.Max(0, bounds.max.y - view.max.y)) : gap);
                 }
             }
             else
@@ -411,7 +413,8 @@ namespace Blaze.UI
                 }
                 if (atEnd && bounds.max.x < view.max.x)
                 {
-                    return Mathf.Min(view.max.x - bounds.max.x, Mathf.Max(0, view.min.x - bounds.min.x));
+                    var gap = view.max.x - bounds.max.x;
+                    return atStart ? Mathf.Min(gap, Mathf.Max(0, view.min.x - bounds.min.x)) : gap;
                 }
             }
             return 0;
