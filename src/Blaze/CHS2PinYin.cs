@@ -453,8 +453,8 @@ namespace Blaze
             chartable.Add(-10262, "zuan");
             chartable.Add(-10260, "zui");
             chartable.Add(-10256, "zun");
-            // The largest key. Convert's upper bound -10254 must match it, and codes above it are
-            // copied through unconverted.
+            // The largest key. Its range runs to -10247 (D7F9), Convert's upper bound, and codes
+            // above that are copied through unconverted.
             chartable.Add(-10254, "zuo");
 
             CodeCollections = chartable;
@@ -492,7 +492,7 @@ namespace Blaze
                     code = high * 256 + low - 65536;
                     // Codes outside the table's span have no syllable, so the original character
                     // is appended.
-                    if (code > -10254 || code < -20319)
+                    if (code > -10247 || code < -20319)
                     {
                         builder.Append(chars[i]);
                     }
