@@ -2,7 +2,6 @@ using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.IO;
-using System.Runtime.Remoting.Messaging;
 using System.Threading;
 using Blaze.Logging;
 
@@ -232,7 +231,9 @@ namespace Blaze.FileSystems
             mIsDownloadIndexsOK = false;
             mStartDownIndexTime = DateTime.Now;
 
-            mIndexThread = new Thread(downloaderIndex);
+            // On .NET an exception escaping a thread ends the process, so it is logged here;
+            // mIsDownloadIndexsOK stays false and run still ends through Timeout.
+            mIndexThread = new Thread(() => { try { downloaderIndex(); } catch (Exception e) { mLog.Error("[Updater_Thread]下载索引清单异常：" + e.Message); } });
             mIndexThread.Start();
 
             // Timeout is in milliseconds. A value of 0 or less waits for the indexes with no
@@ -247,7 +248,7 @@ namespace Blaze.FileSystems
                     {
                         mLog.Error("[Updater_Task]下载索引清单超时");
                         State = Statement.Fail;
-                        mIndexThread.Abort();
+                        // .NET has no Thread.Abort: the index thread is left to end on its own.
                         return;
                     }
                     Thread.Sleep(100);

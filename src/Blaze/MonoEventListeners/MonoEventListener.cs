@@ -14,9 +14,9 @@ namespace Blaze.MonoEventListeners
 
     public delegate void BooleanEventHandler(GameObject go, Boolean flag);
 
-    public delegate void CollisionEventHandler(GameObject go, Collision collision);
+    public delegate void CollisionEventHandler(GameObject go, UnityEngine.Collision collision);
     
-    public delegate void Collision2DEventHandler(GameObject go, Collision2D collision);
+    public delegate void Collision2DEventHandler(GameObject go, UnityEngine.Collision2D collision);
     
     public delegate void ColliderEventHandler(GameObject go, Collider collider);
 

@@ -76,9 +76,9 @@ namespace Blaze.Utilities
                         zip.ExtractProgress += onProgress;
                         zip.ExtractAll(task.To, ExtractExistingFileAction.OverwriteSilently);
                     }
-
-                    Progress = 1;
                 }
+
+                Progress = 1;
             }
             catch (System.Exception e)
             {

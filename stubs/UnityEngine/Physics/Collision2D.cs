@@ -1,0 +1,7 @@
+// Stand-in for UnityEngine.Collision2D (Unity physics contact data): no physics runs here; a host or test hands one to a message.
+namespace UnityEngine
+{
+    public partial class Collision2D
+    {
+    }
+}
