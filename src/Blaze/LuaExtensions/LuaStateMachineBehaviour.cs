@@ -49,6 +49,7 @@ namespace Blaze.LuaExtensions
                 }
             }
 
+            mFunctionCache.LuaTable = LuaTable;
             LuaTable.Set("behaviour", this);
 
             mFunctionCache.Action("Awake");
