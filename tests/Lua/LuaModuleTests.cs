@@ -1,0 +1,126 @@
+using System.IO;
+using System.Linq;
+using System.Text;
+using Blaze;
+using Blaze.FileSystems;
+using Blaze.LuaExtensions.FileLoaders;
+using XLua;
+using Xunit;
+
+public class LuaModuleTests
+{
+    /// <summary>
+    /// The hall's environment as DynamicLuaModule.CreateEnv builds it in debug mode (that class
+    /// needs Bootstrap, which is not in the build yet).
+    /// </summary>
+    private class HallLikeModule : XLuaModule
+    {
+        protected override LuaEnv CreateEnv()
+        {
+            var env = new LuaEnv();
+            env.AddLoader(new FromDirectory(PathUtility.GetPersistentDataPath("lua")).ReadFile);
+            env.AddLoader(new FromFileSystem(FileSystem.Default).ReadFile);
+            env.AddBuildin("rapidjson", XLua.LuaDLL.Lua.LoadRapidJson);
+            env.AddBuildin("ai_xiangqi", XLua.LuaDLL.Lua.LoadAIXiangQi);
+            return env;
+        }
+    }
+
+    private static void mountStore(params (string path, string text)[] files)
+    {
+        var fs = FileSystem.Default;
+        var entries = files.Select(f => (f.path, (byte)0, Encoding.UTF8.GetBytes(f.text))).ToArray();
+        foreach (var e in entries)
+            fs.WriteObject(new MemoryStream(e.Item3));
+        fs.WriteIndex("lua/v1", new MemoryStream(StoreFixture.Index(entries)));
+        fs.Mount("lua/v1");
+    }
+
+    [Fact]
+    public void RequiresFromTheStoreAndTheDebugFolderAndReloads()
+    {
+        using (StoreFixture.Enter())
+        {
+            mountStore(
+                ("main.lua", "started = (started or 0) + 1 return { dbg = require('tools.debugmod').name, ai = require('ai_xiangqi').name }"),
+                ("game/init.lua", "return { source = debug.getinfo(1, 'S').source }"));
+            var dir = Path.Combine(PathUtility.GetPersistentDataPath("lua"), "tools");
+            Directory.CreateDirectory(dir);
+            File.WriteAllText(Path.Combine(dir, "debugmod.lua"), "\uFEFFreturn { name = 'from the debug folder' }");
+
+            var module = new HallLikeModule();
+            int reloads = 0;
+            module.Reloading += () => reloads++;
+            module.Initialize();
+            LuaTable main = module.Require("main");
+            Assert.Equal("from the debug folder", main.Get<string>("dbg"));
+            Assert.Equal("ai_xiangqi", main.Get<string>("ai"));
+            Assert.Equal("@fs://game/init.lua", module.Require("game").Get<string>("source"));
+            var ex = Assert.Throws<LuaException>(() => module.Require("missing.mod"));
+            Assert.Contains("no such file 'missing.mod' in CustomLoaders", ex.Message);
+
+            LuaEnv first = module.Env;
+            module.Reload();
+            Assert.Equal(1, reloads);
+            Assert.NotSame(first, module.Env);
+            Assert.Equal(1L, module.DoString("return started")[0]);
+            module.Env.Dispose();
+        }
+    }
+
+    [Fact]
+    public void LuaUsesTheGeneratedWrapsAndCatchesTheirArgumentErrors()
+    {
+        using (var env = new LuaEnv())
+        {
+            XLua_Gen_Initer_Register__.Init(env);
+            object[] r = env.DoString(@"
+                local session = CS.Fenralia.Platform.Core.ClientSession()
+                session.IsShort = true
+                local connected = 0
+                session:Connected('+', function(sender, e) connected = connected + 1 end)
+                local ok, err = pcall(session.Closed, session, '+', 42)
+
+                local ins = CS.EProto.EProtoInStream()
+                ins:WriteIntWithTag(-123456, 3)
+                ins:WriteStringWithTag('hello', 4)
+                ins:WriteIntArray({ 7, 8, 9 }, 5)
+                local out = CS.EProto.EProtoOutStream(ins)
+                local t1, n1, v = out:ReadByte(), out:ReadByte(), out:ReadInt()
+                local t2, s = out:ReadByte(), out:ReadString()
+                local t3, size = out:ReadByte(), out:ReadVarSize()
+                local arr = out:ReadIntArray({ 0, 0, 0 })
+                local ok2, err2 = pcall(function() return CS.EProto.EProtoInStream('x') end)
+                return session.IsShort, ok, err, t1, v, t2, s, t3, arr[2] + arr.Length, ok2, err2,
+                    CS.Fenralia.Platform.Core.Protocols.NetConstant.PACKHEAD
+            ");
+            Assert.Equal(true, r[0]);
+            Assert.Equal(false, r[1]);
+            Assert.Equal("#3 need System.EventHandler!", r[2]);
+            Assert.Equal(new object[] { 3L, -123456L, 4L, "hello", 5L, 12L, false }, r.Skip(3).Take(7).ToArray());
+            Assert.Equal("invalid arguments to EProto.EProtoInStream constructor!", r[10]);
+            Assert.Equal((long)Fenralia.Platform.Core.Protocols.NetConstant.PACKHEAD, r[11]);
+            // The process goes on: the env still runs code after the caught errors.
+            Assert.Equal(2L, env.DoString("return 1 + 1")[0]);
+        }
+    }
+
+    [Fact]
+    public void RapidJsonRoundTrips()
+    {
+        using (var env = new LuaEnv())
+        {
+            env.AddBuildin("rapidjson", XLua.LuaDLL.Lua.LoadRapidJson);
+            object[] r = env.DoString(@"
+                local json = require('rapidjson')
+                local text = json.encode({ name = '棋', list = { 1, 2.5, true, json.null }, nested = { k = -3 } })
+                local back = json.decode(text)
+                local bad, msg = json.decode('{oops')
+                local ok, err = pcall(json.encode, { f = print })
+                return back.name, back.list[2], back.list[3], back.list[4] == json.null, back.nested.k, json.encode({ 1, 2 }), bad, msg ~= nil, ok, err
+            ");
+            Assert.Equal(new object[] { "棋", 2.5, true, true, -3L, "[1,2]", null, true, false }, r.Take(9).ToArray());
+            Assert.Contains("cannot be encoded", (string)r[9]);
+        }
+    }
+}
