@@ -1,0 +1,101 @@
+using System;
+using Blaze.MonoEventListeners;
+using Blaze.Service;
+using UnityEngine;
+using Xunit;
+
+namespace Tests.Misc
+{
+    public interface IDependencyService
+    {
+    }
+
+    public interface IDependentService
+    {
+    }
+
+    public interface IUnresolvableService
+    {
+    }
+
+    public class DependencyService : SRServiceBase<IDependencyService>, IDependencyService, IAsyncService
+    {
+        public bool IsLoaded { get; set; }
+    }
+
+    public class DependentService : SRDependencyServiceBase<IDependentService>, IDependentService
+    {
+        public static Type[] Needs = { typeof(DependencyService) };
+        public int LoadedCount;
+
+        protected override Type[] Dependencies => Needs;
+
+        protected override void OnLoaded()
+        {
+            LoadedCount++;
+        }
+    }
+
+    public class ComponentTests : IDisposable
+    {
+        public ComponentTests()
+        {
+            Player.Reset();
+        }
+
+        public void Dispose()
+        {
+            Player.Reset();
+            DependentService.Needs = new[] { typeof(DependencyService) };
+        }
+
+        [Fact]
+        public void ListenersRaiseTheirEventOnTheMatchingMessage()
+        {
+            var go = new GameObject("listener");
+            var trigger = go.AddComponent<Trigger>();
+            var collision = go.AddComponent<Blaze.MonoEventListeners.Collision>();
+            var other = new GameObject("other").AddComponent<Collider>();
+            var contact = new UnityEngine.Collision();
+            GameObject sender = null;
+            Collider entered = null;
+            UnityEngine.Collision stayed = null;
+            trigger.OnTriggerEnterEvent += (g, c) => { sender = g; entered = c; };
+            collision.OnCollisionStayEvent += (g, c) => stayed = c;
+            go.SendMessage("OnTriggerEnter", other);
+            go.SendMessage("OnCollisionStay", contact);
+            Assert.Same(go, sender);
+            Assert.Same(other, entered);
+            Assert.Same(contact, stayed);
+        }
+
+        [Fact]
+        public void DependentServiceLoadsAfterItsDependency()
+        {
+            var before = SRServiceManager.LoadingCount;
+            var service = new GameObject("dependent").AddComponent<DependentService>();
+            Player.Run(3);
+            var dependency = (DependencyService)SRServiceManager.GetService(typeof(IDependencyService));
+            Assert.NotNull(dependency);
+            Assert.False(service.IsLoaded);
+            Assert.Equal(before + 1, SRServiceManager.LoadingCount);
+            dependency.IsLoaded = true;
+            Player.Run(2);
+            Assert.True(service.IsLoaded);
+            Assert.Equal(1, service.LoadedCount);
+            Assert.Equal(before, SRServiceManager.LoadingCount);
+            Assert.Same(service, SRServiceManager.GetService(typeof(IDependentService)));
+        }
+
+        [Fact]
+        public void AnUnresolvableDependencyDisablesTheService()
+        {
+            DependentService.Needs = new[] { typeof(IUnresolvableService) };
+            var service = new GameObject("dependent").AddComponent<DependentService>();
+            Player.Run(2);
+            Assert.False(service.IsLoaded);
+            Assert.False(service.enabled);
+            Assert.Contains(Debug.Lines, l => l.Contains("Could not resolve dependency (IUnresolvableService)"));
+        }
+    }
+}
