@@ -128,6 +128,7 @@ namespace Blaze
             try
             {
                 LuaModule.Initialize();
+                return;
             }
             catch (Exception e)
             {
