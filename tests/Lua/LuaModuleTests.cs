@@ -3,29 +3,12 @@ using System.Linq;
 using System.Text;
 using Blaze;
 using Blaze.FileSystems;
-using Blaze.LuaExtensions.FileLoaders;
+using UnityEngine;
 using XLua;
 using Xunit;
 
 public class LuaModuleTests
 {
-    /// <summary>
-    /// The hall's environment as DynamicLuaModule.CreateEnv builds it in debug mode (that class
-    /// needs Bootstrap, which is not in the build yet).
-    /// </summary>
-    private class HallLikeModule : XLuaModule
-    {
-        protected override LuaEnv CreateEnv()
-        {
-            var env = new LuaEnv();
-            env.AddLoader(new FromDirectory(PathUtility.GetPersistentDataPath("lua")).ReadFile);
-            env.AddLoader(new FromFileSystem(FileSystem.Default).ReadFile);
-            env.AddBuildin("rapidjson", XLua.LuaDLL.Lua.LoadRapidJson);
-            env.AddBuildin("ai_xiangqi", XLua.LuaDLL.Lua.LoadAIXiangQi);
-            return env;
-        }
-    }
-
     private static void mountStore(params (string path, string text)[] files)
     {
         var fs = FileSystem.Default;
@@ -48,7 +31,7 @@ public class LuaModuleTests
             Directory.CreateDirectory(dir);
             File.WriteAllText(Path.Combine(dir, "debugmod.lua"), "\uFEFFreturn { name = 'from the debug folder' }");
 
-            var module = new HallLikeModule();
+            var module = new Fenralia.Hall.DynamicLuaModule();
             int reloads = 0;
             module.Reloading += () => reloads++;
             module.Initialize();
@@ -102,6 +85,27 @@ public class LuaModuleTests
             Assert.Equal((long)Fenralia.Platform.Core.Protocols.NetConstant.PACKHEAD, r[11]);
             // The process goes on: the env still runs code after the caught errors.
             Assert.Equal(2L, env.DoString("return 1 + 1")[0]);
+        }
+    }
+
+    [Fact]
+    public void LuaCallsLuaUtilThroughReflection()
+    {
+        using (var env = new LuaEnv())
+        {
+            var go = new GameObject("target");
+            env.Global.Set("go", go);
+            object[] r = env.DoString(@"
+                CS.LuaUtil.SetTransformPosition(go.transform, 1, 2, 3)
+                local v3 = CS.LuaUtil.ToVector3(CS.UnityEngine.Vector2(4, 6), 5)
+                local v2 = CS.LuaUtil.ToVector2(v3)
+                CS.LuaUtil.BatchSetPosition(go.transform, 7, 8, 9, 'not a transform', 1, 1, 1)
+                local ok, err = pcall(CS.LuaUtil.AssertValidObject, nil)
+                return go.transform.position.y, v3.z, v2.y, CS.LuaUtil.IsValid(go), type(CS.LuaUtil.BatchSetPosition), ok, err
+            ");
+            Assert.Equal(new object[] { 8.0, 5.0, 6.0, true, "function", false }, r.Take(6).ToArray());
+            Assert.Contains("not a valid object in lua", (string)r[6]);
+            Object.DestroyImmediate(go);
         }
     }
 
