@@ -22,6 +22,19 @@ namespace XLua
                 luaEnv.QueueRelease(luaReference);
         }
 
+        /// <summary>
+        /// The env's state; a value whose env was disposed (e.g. by a reload) refuses to run.
+        /// </summary>
+        internal IntPtr state
+        {
+            get
+            {
+                if (luaEnv.IsDisposed)
+                    throw new InvalidOperationException("the LuaEnv of this Lua value has been disposed");
+                return luaEnv.L;
+            }
+        }
+
         internal void push(IntPtr L)
         {
             LuaNative.lua_rawgeti(L, LuaNative.LUA_REGISTRYINDEX, luaReference);

@@ -141,6 +141,8 @@ return H
 
         public object[] DoString(byte[] chunk, string chunkName = "chunk", LuaTable env = null)
         {
+            if (mDisposed)
+                throw new InvalidOperationException("the LuaEnv has been disposed");
             ReleasePending();
             int top = LuaNative.lua_gettop(L);
             try

@@ -11,7 +11,7 @@ namespace XLua
 
         public object[] Call(params object[] args)
         {
-            IntPtr L = luaEnv.L;
+            IntPtr L = state;
             luaEnv.ReleasePending();
             int top = LuaNative.lua_gettop(L);
             push(L);
@@ -25,7 +25,7 @@ namespace XLua
 
         private T call<T>(int nargs, int top)
         {
-            IntPtr L = luaEnv.L;
+            IntPtr L = state;
             luaEnv.checkCall(L, nargs, 1, top);
             T result = luaEnv.translator.Get<T>(L, -1);
             LuaNative.lua_settop(L, top);
@@ -35,8 +35,9 @@ namespace XLua
         private int begin()
         {
             luaEnv.ReleasePending();
-            int top = LuaNative.lua_gettop(luaEnv.L);
-            push(luaEnv.L);
+            IntPtr L = state;
+            int top = LuaNative.lua_gettop(L);
+            push(L);
             return top;
         }
 

@@ -16,7 +16,7 @@ namespace XLua
 
         public TValue Get<TKey, TValue>(TKey key)
         {
-            IntPtr L = luaEnv.L;
+            IntPtr L = state;
             int top = LuaNative.lua_gettop(L);
             luaEnv.translator.pushHelper(L, "get");
             push(L);
@@ -29,7 +29,7 @@ namespace XLua
 
         public T GetInPath<T>(string path)
         {
-            IntPtr L = luaEnv.L;
+            IntPtr L = state;
             int top = LuaNative.lua_gettop(L);
             luaEnv.translator.pushHelper(L, "getpath");
             push(L);
@@ -42,7 +42,7 @@ namespace XLua
 
         public void Set<TKey, TValue>(TKey key, TValue value)
         {
-            IntPtr L = luaEnv.L;
+            IntPtr L = state;
             int top = LuaNative.lua_gettop(L);
             luaEnv.translator.pushHelper(L, "set");
             push(L);
@@ -54,7 +54,7 @@ namespace XLua
 
         public void SetMetaTable(LuaTable metaTable)
         {
-            IntPtr L = luaEnv.L;
+            IntPtr L = state;
             push(L);
             metaTable.push(L);
             LuaNative.lua_setmetatable(L, -2);
@@ -65,7 +65,7 @@ namespace XLua
         {
             get
             {
-                IntPtr L = luaEnv.L;
+                IntPtr L = state;
                 push(L);
                 int length = (int)LuaNative.lua_rawlen(L, -1);
                 LuaNative.Pop(L, 1);

@@ -46,6 +46,8 @@ public class LuaModuleTests
             module.Reload();
             Assert.Equal(1, reloads);
             Assert.NotSame(first, module.Env);
+            // A table of the old env refuses to run instead of touching a closed state.
+            Assert.Throws<System.InvalidOperationException>(() => main.Get<string>("dbg"));
             Assert.Equal(1L, module.DoString("return started")[0]);
             module.Env.Dispose();
         }
