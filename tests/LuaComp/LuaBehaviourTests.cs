@@ -1,0 +1,231 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
+using System.Threading.Tasks;
+using Blaze;
+using Blaze.Diagnostics.Internal;
+using Blaze.LuaExtensions;
+using Fenralia.Hall;
+using UnityEngine;
+using XLua;
+using Xunit;
+using Object = UnityEngine.Object;
+
+namespace Tests.LuaComp
+{
+    /// <summary>
+    /// The Lua components on a started hall: Fenralia.Hall.Bootstrap mounts a store holding the
+    /// scripts below and starts its Lua module, as the host does.
+    /// </summary>
+    public class LuaBehaviourTests : IDisposable
+    {
+        private const string Probe = @"
+            local M = {}
+            M.__index = M
+            function M.new() return setmetatable({}, M) end
+            local function rec(self, name) probe_log = (probe_log or '') .. self.gameObject.name .. ':' .. name .. ' ' end
+            function M:Awake()
+                rec(self, 'Awake')
+                if self.title then
+                    probe_fields = table.concat({ self.go.name, self.title, tostring(self.speed), tostring(self.on),
+                        self.peer.gameObject.name, self.body.name, self.asset.name }, ',')
+                end
+            end
+            function M:OnEnable() rec(self, 'OnEnable') end
+            function M:Start() rec(self, 'Start') end
+            function M:Update() rec(self, 'Update') end
+            function M:OnDisable() rec(self, 'OnDisable') end
+            function M:OnDestroy() rec(self, 'OnDestroy') end
+            function M:OnAnimationEvent(args) rec(self, args[0] .. '+' .. args[1]) end
+            return M";
+
+        private const string State = @"
+            local S = {}
+            S.__index = S
+            function S.new() return setmetatable({}, S) end
+            function S:Awake() state_log = 'Awake ' end
+            function S:OnStateEnter(animator, info, layer, controller)
+                state_log = state_log .. 'Enter:' .. animator.gameObject.name .. ':' .. layer .. ' '
+            end
+            function S:OnStateMachineExit(animator, hash, controller) state_log = state_log .. 'MachineExit:' .. hash end
+            return S";
+
+        private readonly IDisposable mStore;
+        private readonly Fenralia.Hall.Bootstrap mBootstrap;
+
+        public LuaBehaviourTests()
+        {
+            Player.Reset();
+            mStore = StoreFixture.Enter();
+            File.WriteAllText(PathUtility.GetPersistentDataPath(AppConfig.FileName),
+                "{\"res_version\":\"luacomp\",\"version_name\":\"" + Application.version + "\"}");
+            StoreFixture.WriteStore(Blaze.FileSystems.FileSystem.Default.Root, "luacomp",
+                StoreFixture.Text("main.lua", "return {}", "comp/probe.lua", Probe, "comp/state.lua", State));
+            mBootstrap = new GameObject("Bootstrap").AddComponent<Fenralia.Hall.Bootstrap>();
+            Player.Frame();
+        }
+
+        public void Dispose()
+        {
+            Player.Reset();
+            Env.Dispose();
+            mStore.Dispose();
+        }
+
+        private LuaEnv Env => ((XLuaModule)mBootstrap.LuaModule).Env;
+
+        private string global(string name)
+        {
+            return Env.Global.Get<string>(name);
+        }
+
+        private static LuaFieldPair pair(string k, LuaFieldType t, Object v = null, string v1 = null, float v2 = 0)
+        {
+            return new LuaFieldPair { K = k, T = t, V = v, V1 = v1, V2 = v2 };
+        }
+
+        [Fact]
+        public void LuaBehaviourForwardsItsLifecycleWithInjectedFields()
+        {
+            var target = new GameObject("target");
+            var peerObject = new GameObject("peer");
+            peerObject.SetActive(false);
+            var peer = peerObject.AddComponent<LuaBehaviour>();
+            peer.LuaFilePath = "comp.probe";
+            var go = new GameObject("probe");
+            go.SetActive(false);
+            var lb = go.AddComponent<LuaBehaviour>();
+            lb.LuaFilePath = "comp.probe";
+            lb.AutoInject = true;
+            lb.Fields = new List<LuaFieldPair>
+            {
+                pair("go", LuaFieldType.GameObject, target),
+                pair("title", LuaFieldType.String, v1: "hello"),
+                pair("speed", LuaFieldType.Number, v2: 2.5f),
+                pair("on", LuaFieldType.Boolean, v2: 1),
+                pair("peer", LuaFieldType.LuaTable, peer),
+                pair("body", LuaFieldType.Component, target.transform),
+                pair("asset", LuaFieldType.Asset, new TextAsset(new byte[0]) { name = "notes" }),
+            };
+            lb.OnAfterDeserialize();
+
+            go.SetActive(true);
+            Player.Frame();
+            lb.LuaAnimationEvent("hit,2");
+            go.SetActive(false);
+            Object.Destroy(go);
+            Player.Frame();
+
+            Assert.Equal("peer:Awake probe:Awake probe:OnEnable probe:Start probe:Update probe:hit+2 probe:OnDisable probe:OnDestroy ",
+                global("probe_log"));
+            Assert.Equal("target,hello,2.5,true,peer,target,notes", global("probe_fields"));
+            Assert.Equal("hello", lb.GetStringField("title"));
+            Assert.Equal(2.5f, lb.GetNumberField("speed"));
+            Assert.True(lb.GetBooleanField("on"));
+            Assert.Same(target.transform, lb.GetField("go", typeof(Transform)));
+            Assert.Null(lb.GetField("missing"));
+        }
+
+        [Fact]
+        public void ReloadLuaDestroysTheBehavioursObject()
+        {
+            // Added to an inactive object: on an active one OnEnable would load the empty path first.
+            var go = new GameObject("probe");
+            go.SetActive(false);
+            Assert.NotNull(go.AddLuaTable("comp.probe"));
+            Assert.Same(go.GetLuaBehaviour("comp.probe"), go.GetComponent<LuaBehaviour>());
+            Assert.Equal("probe:Awake ", global("probe_log"));
+            Assert.Null(go.GetLuaTable("comp.other"));
+
+            mBootstrap.ReloadLua();
+            Player.Frame();
+
+            Assert.True(go == null);
+            Assert.Null(global("probe_log"));
+        }
+
+        [Fact]
+        public void GameLuaBehaviourBindsToTheGameModule()
+        {
+            var module = (DynamicLuaModule)mBootstrap.LuaModule;
+            module.CreateGame("poker");
+            var go = new GameObject("game");
+            go.SetActive(false);
+            var glb = go.AddComponent<GameLuaBehaviour>();
+            glb.LuaFilePath = "comp.probe";
+            go.SetActive(true);
+
+            Assert.Equal("game:Awake game:OnEnable ", global("probe_log"));
+            Assert.Same(glb.LuaTable, LuaBehaviour.GetTable(go));
+            module.DisposeGame();
+            Assert.Null(module.Game);
+        }
+
+        [Fact]
+        public void StateMachineCallbacksReachLua()
+        {
+            var behaviour = new LuaStateMachineBehaviour { LuaFilePath = "comp.state" };
+            Assert.True(behaviour.Initialize());
+            var animator = new GameObject("dice").AddComponent<Animator>();
+
+            behaviour.OnStateEnter(animator, new AnimatorStateInfo(), 2);
+            behaviour.OnStateMachineExit(animator, 77);
+
+            Assert.Equal("Awake Enter:dice:2 MachineExit:77", global("state_log"));
+        }
+
+        [Fact]
+        public void RemoteCommandsAreListedFromTheServerAndRunTheirScript()
+        {
+            var ran = Path.Combine(StoreFixture.Persistent, "ran.txt");
+            var files = new Dictionary<string, string>
+            {
+                { "/cmd/index.json", "{\"category\":\"root\",\"children\":[\"tools\"],\"commands\":[\"hello\"]}" },
+                { "/cmd/tools/index.json", "{\"category\":\"tools\",\"children\":[],\"commands\":[\"deep\"]}" },
+                { "/cmd/hello.lua", "CS.System.IO.File.WriteAllText([[" + ran + "]], tostring(#args) .. (print == _G.print and ' global' or ''))" },
+            };
+            var probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            var port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            var server = new HttpListener();
+            server.Prefixes.Add("http://127.0.0.1:" + port + "/");
+            server.Start();
+            var serving = Task.Run(() =>
+            {
+                while (server.IsListening)
+                {
+                    HttpListenerContext context;
+                    try { context = server.GetContext(); }
+                    catch (Exception) { return; }
+                    var found = files.TryGetValue(context.Request.Url.AbsolutePath, out var text);
+                    context.Response.StatusCode = found ? 200 : 404;
+                    var body = Encoding.UTF8.GetBytes(text ?? "");
+                    context.Response.OutputStream.Write(body, 0, body.Length);
+                    context.Response.Close();
+                }
+            });
+            try
+            {
+                var list = new LuaRemoteCmdList("http://127.0.0.1:" + port);
+                Assert.True(SpinWait.SpinUntil(() => list.Ready, 10000));
+                Assert.Equal(new[] { "hello", "deep" }, list.Select(d => d.Name).ToArray());
+
+                list.First().Callback();
+                // The script runs on a worker thread; wait until it has finished before reading.
+                Assert.True(SpinWait.SpinUntil(() => Debug.Lines.Any(l => l.Contains("hello.lua") && l.Contains("执行完毕")), 10000));
+                Assert.Equal("0 global", File.ReadAllText(ran));
+            }
+            finally
+            {
+                server.Stop();
+                serving.Wait(5000);
+            }
+        }
+    }
+}
