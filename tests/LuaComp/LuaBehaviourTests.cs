@@ -42,6 +42,7 @@ namespace Tests.LuaComp
             function M:OnDisable() rec(self, 'OnDisable') end
             function M:OnDestroy() rec(self, 'OnDestroy') end
             function M:OnAnimationEvent(args) rec(self, args[0] .. '+' .. args[1]) end
+            function M:OnScrollCellIndex(i) rec(self, 'cell' .. i) end
             return M";
 
         private const string State = @"
@@ -117,11 +118,12 @@ namespace Tests.LuaComp
             go.SetActive(true);
             Player.Frame();
             lb.LuaAnimationEvent("hit,2");
+            go.SendMessage("OnScrollCellIndex", 4);
             go.SetActive(false);
             Object.Destroy(go);
             Player.Frame();
 
-            Assert.Equal("peer:Awake probe:Awake probe:OnEnable probe:Start probe:Update probe:hit+2 probe:OnDisable probe:OnDestroy ",
+            Assert.Equal("peer:Awake probe:Awake probe:OnEnable probe:Start probe:Update probe:hit+2 probe:cell4 probe:OnDisable probe:OnDestroy ",
                 global("probe_log"));
             Assert.Equal("target,hello,2.5,true,peer,target,notes", global("probe_fields"));
             Assert.Equal("hello", lb.GetStringField("title"));
@@ -129,6 +131,14 @@ namespace Tests.LuaComp
             Assert.True(lb.GetBooleanField("on"));
             Assert.Same(target.transform, lb.GetField("go", typeof(Transform)));
             Assert.Null(lb.GetField("missing"));
+
+            // A module without new() is reported and not bound.
+            var bad = new GameObject("bad");
+            bad.SetActive(false);
+            var unbound = bad.AddComponent<LuaBehaviour>();
+            unbound.LuaFilePath = "main";
+            Assert.False(unbound.Initialize());
+            Assert.Contains("Error: main.new() function required", Debug.Lines);
         }
 
         [Fact]

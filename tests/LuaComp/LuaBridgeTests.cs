@@ -3,9 +3,11 @@ using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using Blaze;
+using Blaze.UI;
 using Blaze.LuaExtensions;
 using Fenralia.Hall;
 using UnityEngine;
+using UnityEngine.UI;
 using XLua;
 using Xunit;
 
@@ -119,6 +121,43 @@ namespace Tests.LuaComp
             var other = new GameObject("sdk2").AddComponent<TestSdk>();
             other.Init(table("return { config = {} }"));
             Assert.Null(other.InitConfig);
+        }
+
+        [Fact]
+        public void LoopScrollRectGetsItsCellsFromLuaWithOneBasedIndexes()
+        {
+            var free = table("return { }");
+            for (int i = 0; i < 4; i++)
+            {
+                var cell = new GameObject("free", typeof(RectTransform));
+                cell.AddComponent<LayoutElement>().preferredHeight = 100;
+                free.Set(i + 1, cell.transform);
+            }
+            var self = table(@"
+                local t = { log = '' }
+                function t:on_scroll_cell_get(i) self.log = self.log .. 'get' .. i .. ' ' return table.remove(self.free) end
+                function t:on_scroll_cell_update(rt, i) rt.name = 'cell' .. i end
+                function t:on_scroll_cell_put(rt) self.log = self.log .. 'put:' .. rt.name .. ' ' end
+                return t");
+            self.Set("free", free);
+            var root = new GameObject("List", typeof(RectTransform));
+            root.SetActive(false);
+            ((RectTransform)root.transform).sizeDelta = new Vector2(200, 200);
+            var content = (RectTransform)new GameObject("Content", typeof(RectTransform)).transform;
+            content.SetParent(root.transform, false);
+            content.anchorMin = new Vector2(0, 1);
+            content.anchorMax = new Vector2(1, 1);
+            var scroll = root.AddComponent<LoopVerticalScrollRect>();
+            scroll.content = content;
+            scroll.handler = new LuaLoopScrollRectHandler(self);
+            scroll.totalCount = 10;
+            root.SetActive(true);
+
+            scroll.RefillCells(0);
+            scroll.RefillCells(5);
+
+            Assert.Equal(new[] { "cell6", "cell7" }, scroll.cells.Select(c => c.name).ToArray());
+            Assert.Equal("get1 get2 put:cell1 put:cell2 get6 get7 ", self.Get<string>("log"));
         }
     }
 }
