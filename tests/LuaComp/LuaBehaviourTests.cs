@@ -151,6 +151,8 @@ namespace Tests.LuaComp
             Assert.Same(go.GetLuaBehaviour("comp.probe"), go.GetComponent<LuaBehaviour>());
             Assert.Equal("probe:Awake ", global("probe_log"));
             Assert.Null(go.GetLuaTable("comp.other"));
+            go.SetActive(true);
+            Player.Frame();
 
             mBootstrap.ReloadLua();
             Player.Frame();
