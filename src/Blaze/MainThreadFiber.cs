@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Threading;
 using Blaze.Logging;
 
 namespace Blaze
@@ -17,24 +16,11 @@ namespace Blaze
 
         private static Queue<Action> mPending = new Queue<Action>();
 
-        private static int mMainThreadId = -1;
-
         /// <summary>
-        /// Whether the calling thread is the one that called Initialize.
-        /// </summary>
-        public static bool IsMainThread
-        {
-            get { return Thread.CurrentThread.ManagedThreadId == mMainThreadId; }
-        }
-
-        /// <summary>
-        /// Takes the calling thread as the main thread (later calls keep the first) and makes sure the
-        /// persistent BlazeEngine exists to run Update each frame.
+        /// Makes sure the persistent BlazeEngine exists: it drains the queue in its Update, once per frame.
         /// </summary>
         public static void Initialize()
         {
-            Interlocked.CompareExchange(ref mMainThreadId, Thread.CurrentThread.ManagedThreadId, -1);
-            // The persistent BlazeEngine drains the queue in its Update, once per frame.
             var engine = BlazeEngine.Instance;
         }
 
