@@ -170,14 +170,6 @@ return H
             return table;
         }
 
-        /// <summary>
-        /// Releases the references that collected LuaBase objects left behind.
-        /// </summary>
-        public void Tick()
-        {
-            ReleasePending();
-        }
-
         public void Dispose()
         {
             if (mDisposed)

@@ -22,10 +22,7 @@ namespace XLua
     {
         public LuaCallCSharpAttribute(GenFlag flag = GenFlag.No)
         {
-            Flag = flag;
         }
-
-        public GenFlag Flag { get; private set; }
     }
 
     [AttributeUsage(AttributeTargets.All, AllowMultiple = false)]
@@ -38,10 +35,7 @@ namespace XLua
     {
         public MonoPInvokeCallbackAttribute(Type type)
         {
-            Type = type;
         }
-
-        public Type Type { get; private set; }
     }
 
     public partial class LuaException : Exception

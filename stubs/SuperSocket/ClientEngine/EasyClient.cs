@@ -46,10 +46,6 @@ namespace SuperSocket.ClientEngine
                         Buffer.BlockCopy(m_Cache, m_CacheLength - rest, m_Cache, 0, rest);
                         m_CacheLength = rest;
                         m_ReceiveFilter.Reset();
-                        if (m_ReceiveFilter.NextReceiveFilter != null)
-                        {
-                            m_ReceiveFilter = m_ReceiveFilter.NextReceiveFilter;
-                        }
 
                         lastRest = -1;
                         onPackage(package);

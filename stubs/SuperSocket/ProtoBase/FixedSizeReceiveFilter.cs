@@ -17,8 +17,6 @@ namespace SuperSocket.ProtoBase
         /// </summary>
         protected int Size { get; private set; }
 
-        public IReceiveFilter<TPackageInfo> NextReceiveFilter { get; protected set; }
-
         public FilterState State { get; protected set; }
 
         /// <summary>

@@ -10,11 +10,6 @@ namespace SuperSocket.ProtoBase
         /// </summary>
         TPackageInfo Filter(BufferList data, out int rest);
 
-        /// <summary>
-        /// The filter to use after this one has returned a package (null keeps this one).
-        /// </summary>
-        IReceiveFilter<TPackageInfo> NextReceiveFilter { get; }
-
         FilterState State { get; }
 
         void Reset();
