@@ -9,10 +9,7 @@ namespace Blaze
         /// </summary>
         public static void EnsureDirectory(string directory)
         {
-            if (!Directory.Exists(directory))
-            {
-                Directory.CreateDirectory(directory);
-            }
+            Directory.CreateDirectory(directory);
         }
     }
 }

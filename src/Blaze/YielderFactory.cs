@@ -9,17 +9,11 @@ namespace Blaze
     public static class YielderFactory
     {
         private static readonly WaitForEndOfFrame mWaitForEndOfFrame = new WaitForEndOfFrame();
-        private static readonly WaitForFixedUpdate mWaitForFixedUpdate = new WaitForFixedUpdate();
         private static readonly Dictionary<float, WaitForSeconds> mWaitForSeconds = new Dictionary<float, WaitForSeconds>();
 
         public static WaitForEndOfFrame WaitForEndOfFrame()
         {
             return mWaitForEndOfFrame;
-        }
-
-        public static WaitForFixedUpdate WaitForFixedUpdate()
-        {
-            return mWaitForFixedUpdate;
         }
 
         public static WaitForSeconds WaitForSeconds(float seconds)
