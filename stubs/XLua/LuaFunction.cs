@@ -11,10 +11,8 @@ namespace XLua
 
         public object[] Call(params object[] args)
         {
+            int top = begin();
             IntPtr L = state;
-            luaEnv.ReleasePending();
-            int top = LuaNative.lua_gettop(L);
-            push(L);
             if (args != null)
             {
                 foreach (object arg in args)
@@ -44,12 +42,6 @@ namespace XLua
         private void arg<T>(T a)
         {
             luaEnv.translator.Push(luaEnv.L, a);
-        }
-
-        public void Action()
-        {
-            int top = begin();
-            call<object>(0, top);
         }
 
         public void Action<T>(T a)
@@ -101,13 +93,6 @@ namespace XLua
         {
             int top = begin();
             return call<TResult>(0, top);
-        }
-
-        public TResult Func<T1, TResult>(T1 a1)
-        {
-            int top = begin();
-            arg(a1);
-            return call<TResult>(1, top);
         }
 
         public TResult Func<T1, T2, TResult>(T1 a1, T2 a2)
