@@ -11,19 +11,8 @@ namespace TMPro
         public virtual string text
         {
             get { return m_text; }
-            set
-            {
-                if (m_text == value)
-                {
-                    return;
-                }
-                m_text = value ?? "";
-                SetVerticesDirty();
-                SetLayoutDirty();
-            }
+            set { m_text = value ?? ""; }
         }
-
-        public float fontSize { get; set; } = 36;
     }
 
     public partial class TextMeshProUGUI : TMP_Text

@@ -63,13 +63,6 @@ namespace UnityEngine
         }
 
         public Shader shader { get; set; }
-        public int renderQueue { get; set; } = -1;
-
-        public string[] shaderKeywords
-        {
-            get { return new List<string>(mKeywords).ToArray(); }
-            set { mKeywords = new HashSet<string>(value ?? new string[0]); }
-        }
 
         public Texture mainTexture
         {
@@ -94,21 +87,6 @@ namespace UnityEngine
             mKeywords.Add(keyword);
         }
 
-        public void DisableKeyword(string keyword)
-        {
-            mKeywords.Remove(keyword);
-        }
-
-        public bool IsKeywordEnabled(string keyword)
-        {
-            return mKeywords.Contains(keyword);
-        }
-
-        public bool HasProperty(string name)
-        {
-            return mValues.ContainsKey(Shader.PropertyToID(name));
-        }
-
         private T Get<T>(int id, T fallback)
         {
             object v;
@@ -122,16 +100,6 @@ namespace UnityEngine
 
         public void SetVector(string name, Vector4 value) { SetVector(Shader.PropertyToID(name), value); }
         public void SetVector(int nameID, Vector4 value) { mValues[nameID] = value; }
-        public Vector4 GetVector(string name) { return GetVector(Shader.PropertyToID(name)); }
-        public Vector4 GetVector(int nameID) { return Get(nameID, Vector4.zero); }
-
-        public void SetFloat(string name, float value) { SetFloat(Shader.PropertyToID(name), value); }
-        public void SetFloat(int nameID, float value) { mValues[nameID] = value; }
-        public float GetFloat(string name) { return GetFloat(Shader.PropertyToID(name)); }
-        public float GetFloat(int nameID) { return Get(nameID, 0f); }
-
-        public void SetInt(string name, int value) { SetFloat(name, value); }
-        public int GetInt(string name) { return (int)GetFloat(name); }
 
         public void SetTexture(string name, Texture value) { SetTexture(Shader.PropertyToID(name), value); }
         public void SetTexture(int nameID, Texture value) { mValues[nameID] = value; }
@@ -139,13 +107,9 @@ namespace UnityEngine
         public Texture GetTexture(int nameID) { return Get<Texture>(nameID, null); }
 
         public void SetTextureOffset(string name, Vector2 value) { mValues[Shader.PropertyToID(name + "_ST.offset")] = value; }
-        public Vector2 GetTextureOffset(string name) { return Get(Shader.PropertyToID(name + "_ST.offset"), Vector2.zero); }
         public void SetTextureScale(string name, Vector2 value) { mValues[Shader.PropertyToID(name + "_ST.scale")] = value; }
-        public Vector2 GetTextureScale(string name) { return Get(Shader.PropertyToID(name + "_ST.scale"), Vector2.one); }
 
         public void SetMatrixArray(string name, Matrix4x4[] values) { SetMatrixArray(Shader.PropertyToID(name), values); }
         public void SetMatrixArray(int nameID, Matrix4x4[] values) { mValues[nameID] = (Matrix4x4[])values.Clone(); }
-        public Matrix4x4[] GetMatrixArray(string name) { return GetMatrixArray(Shader.PropertyToID(name)); }
-        public Matrix4x4[] GetMatrixArray(int nameID) { return Get<Matrix4x4[]>(nameID, null); }
     }
 }

@@ -3,47 +3,15 @@ namespace UnityEngine.UI
 {
     public interface ILayoutElement
     {
-        float preferredWidth { get; }
         float preferredHeight { get; }
     }
 
     public abstract partial class LayoutGroup : EventSystems.UIBehaviour
     {
-        public RectOffset padding { get; set; } = new RectOffset();
-    }
-
-    public partial class RectOffset
-    {
-        public int left { get; set; }
-        public int right { get; set; }
-        public int top { get; set; }
-        public int bottom { get; set; }
-        public int horizontal
-        {
-            get { return left + right; }
-        }
-        public int vertical
-        {
-            get { return top + bottom; }
-        }
     }
 
     public partial class GridLayoutGroup : LayoutGroup
     {
-        public enum Corner
-        {
-            UpperLeft,
-            UpperRight,
-            LowerLeft,
-            LowerRight
-        }
-
-        public enum Axis
-        {
-            Horizontal,
-            Vertical
-        }
-
         public enum Constraint
         {
             Flexible,
@@ -53,8 +21,6 @@ namespace UnityEngine.UI
 
         public Vector2 cellSize { get; set; } = new Vector2(100, 100);
         public Vector2 spacing { get; set; }
-        public Corner startCorner { get; set; }
-        public Axis startAxis { get; set; }
         public Constraint constraint { get; set; }
         public int constraintCount { get; set; } = 2;
     }
@@ -64,23 +30,10 @@ namespace UnityEngine.UI
         public float spacing { get; set; }
     }
 
-    public partial class VerticalLayoutGroup : HorizontalOrVerticalLayoutGroup
-    {
-    }
-
-    public partial class HorizontalLayoutGroup : HorizontalOrVerticalLayoutGroup
-    {
-    }
-
     public partial class LayoutElement : EventSystems.UIBehaviour, ILayoutElement
     {
-        public bool ignoreLayout { get; set; }
-        public float minWidth { get; set; } = -1;
-        public float minHeight { get; set; } = -1;
         public float preferredWidth { get; set; } = -1;
         public float preferredHeight { get; set; } = -1;
-        public float flexibleWidth { get; set; } = -1;
-        public float flexibleHeight { get; set; } = -1;
     }
 
     public static partial class LayoutUtility
@@ -91,16 +44,6 @@ namespace UnityEngine.UI
         /// </summary>
         public static float GetPreferredHeight(RectTransform rect)
         {
-            return GetPreferred(rect, 1);
-        }
-
-        public static float GetPreferredWidth(RectTransform rect)
-        {
-            return GetPreferred(rect, 0);
-        }
-
-        private static float GetPreferred(RectTransform rect, int axis)
-        {
             float best = -1;
             foreach (var e in rect.GetComponents<ILayoutElement>())
             {
@@ -108,12 +51,11 @@ namespace UnityEngine.UI
                 {
                     continue;
                 }
-                var v = axis == 0 ? e.preferredWidth : e.preferredHeight;
-                best = Mathf.Max(best, v);
+                best = Mathf.Max(best, e.preferredHeight);
             }
             if (best < 0)
             {
-                best = axis == 0 ? rect.rect.width : rect.rect.height;
+                best = rect.rect.height;
             }
             return best;
         }
@@ -129,46 +71,20 @@ namespace UnityEngine.UI
             ConstantPhysicalSize
         }
 
-        public enum ScreenMatchMode
-        {
-            MatchWidthOrHeight,
-            Expand,
-            Shrink
-        }
-
         public ScaleMode uiScaleMode { get; set; } = ScaleMode.ConstantPixelSize;
         public float scaleFactor { get; set; } = 1;
         public Vector2 referenceResolution { get; set; } = new Vector2(800, 600);
-        public ScreenMatchMode screenMatchMode { get; set; }
-        public float matchWidthOrHeight { get; set; }
-        public float referencePixelsPerUnit { get; set; } = 100;
     }
 
-    /// <summary>Keeps the set of clippables it masks (no clipping is drawn).</summary>
+    /// <summary>Takes the clippables it masks in and out (no clipping is done).</summary>
     public partial class RectMask2D : EventSystems.UIBehaviour
     {
-        private readonly System.Collections.Generic.HashSet<IClippable> mClippables = new System.Collections.Generic.HashSet<IClippable>();
-
-        /// <summary>Stand-in only: the clippables registered now.</summary>
-        public System.Collections.Generic.IReadOnlyCollection<IClippable> Clippables
-        {
-            get { return mClippables; }
-        }
-
         public void AddClippable(IClippable clippable)
         {
-            if (clippable != null)
-            {
-                mClippables.Add(clippable);
-            }
         }
 
         public void RemoveClippable(IClippable clippable)
         {
-            if (clippable != null)
-            {
-                mClippables.Remove(clippable);
-            }
         }
     }
 }

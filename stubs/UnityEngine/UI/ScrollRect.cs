@@ -15,8 +15,6 @@ namespace UnityEngine.UI
 
         public ScrollEvent onValueChanged { get; set; } = new ScrollEvent();
 
-        public float size { get; set; } = 0.2f;
-
         /// <summary>Clamped to 0..1; a change invokes onValueChanged.</summary>
         public float value
         {
@@ -43,22 +41,11 @@ namespace UnityEngine.UI
             Clamped
         }
 
-        [System.Serializable]
-        public partial class ScrollRectEvent : UnityEvent<Vector2>
-        {
-        }
-
         public RectTransform content { get; set; }
-        public RectTransform viewport { get; set; }
         public bool horizontal { get; set; } = true;
         public bool vertical { get; set; } = true;
         public MovementType movementType { get; set; } = MovementType.Elastic;
-        public bool inertia { get; set; } = true;
-        public float scrollSensitivity { get; set; } = 1;
         public Vector2 velocity { get; set; }
-        public Scrollbar horizontalScrollbar { get; set; }
-        public Scrollbar verticalScrollbar { get; set; }
-        public ScrollRectEvent onValueChanged { get; set; } = new ScrollRectEvent();
 
         private bool mDragging;
 
@@ -93,7 +80,6 @@ namespace UnityEngine.UI
             {
                 velocity = d / Time.unscaledDeltaTime;
             }
-            onValueChanged.Invoke(content.anchoredPosition);
         }
 
         public virtual void OnEndDrag(PointerEventData eventData)
@@ -107,7 +93,7 @@ namespace UnityEngine.UI
             {
                 return;
             }
-            var d = data.scrollDelta * scrollSensitivity;
+            var d = data.scrollDelta;
             d.y = -d.y;
             if (!horizontal)
             {
@@ -118,12 +104,6 @@ namespace UnityEngine.UI
                 d.y = 0;
             }
             content.anchoredPosition = content.anchoredPosition + d;
-            onValueChanged.Invoke(content.anchoredPosition);
-        }
-
-        public virtual void StopMovement()
-        {
-            velocity = Vector2.zero;
         }
     }
 }

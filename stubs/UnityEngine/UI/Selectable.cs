@@ -10,27 +10,9 @@ namespace UnityEngine.UI
         public Color normalColor { get; set; }
         public Color highlightedColor { get; set; }
         public Color pressedColor { get; set; }
-        public Color selectedColor { get; set; }
         public Color disabledColor { get; set; }
         public float colorMultiplier { get; set; }
         public float fadeDuration { get; set; }
-
-        public static ColorBlock defaultColorBlock
-        {
-            get
-            {
-                return new ColorBlock
-                {
-                    normalColor = Color.white,
-                    highlightedColor = Color.white,
-                    pressedColor = Color.white,
-                    selectedColor = Color.white,
-                    disabledColor = Color.white,
-                    colorMultiplier = 1,
-                    fadeDuration = 0.1f
-                };
-            }
-        }
     }
 
     public partial class Selectable : UIBehaviour, IPointerDownHandler, IPointerUpHandler, IPointerEnterHandler, IPointerExitHandler, ISelectHandler, IDeselectHandler
@@ -43,30 +25,11 @@ namespace UnityEngine.UI
             Animation
         }
 
-        [SerializeField]
-        private bool m_Interactable = true;
-
         public Transition transition { get; set; } = Transition.ColorTint;
-        public ColorBlock colors { get; set; } = ColorBlock.defaultColorBlock;
-        public Graphic targetGraphic { get; set; }
-
-        public bool interactable
-        {
-            get { return m_Interactable; }
-            set { m_Interactable = value; }
-        }
-
-        /// <summary>Stand-in only: the pointer is down on / inside this selectable.</summary>
-        public bool isPointerDown { get; private set; }
-        public bool isPointerInside { get; private set; }
 
         /// <summary>False when this or a parent CanvasGroup forbids interaction.</summary>
         public virtual bool IsInteractable()
         {
-            if (!m_Interactable)
-            {
-                return false;
-            }
             var t = transform;
             while (t != null)
             {
@@ -93,22 +56,18 @@ namespace UnityEngine.UI
             {
                 EventSystem.current.SetSelectedGameObject(gameObject);
             }
-            isPointerDown = true;
         }
 
         public virtual void OnPointerUp(PointerEventData eventData)
         {
-            isPointerDown = false;
         }
 
         public virtual void OnPointerEnter(PointerEventData eventData)
         {
-            isPointerInside = true;
         }
 
         public virtual void OnPointerExit(PointerEventData eventData)
         {
-            isPointerInside = false;
         }
 
         public virtual void OnSelect(BaseEventData eventData)
@@ -117,13 +76,6 @@ namespace UnityEngine.UI
 
         public virtual void OnDeselect(BaseEventData eventData)
         {
-        }
-
-        protected override void OnDisable()
-        {
-            isPointerDown = false;
-            isPointerInside = false;
-            base.OnDisable();
         }
     }
 

@@ -11,19 +11,9 @@ namespace UnityEngine.UI
         public Color32 color;
         public Vector4 uv0;
         public Vector4 uv1;
-
-        public static UIVertex simpleVert = new UIVertex
-        {
-            position = Vector3.zero,
-            normal = Vector3.back,
-            tangent = new Vector4(1, 0, 0, -1),
-            color = new Color32(255, 255, 255, 255),
-            uv0 = Vector4.zero,
-            uv1 = Vector4.zero
-        };
     }
 
-    public partial class VertexHelper : System.IDisposable
+    public partial class VertexHelper
     {
         private readonly List<UIVertex> mVertices = new List<UIVertex>();
         private readonly List<int> mIndices = new List<int>();
@@ -31,23 +21,6 @@ namespace UnityEngine.UI
         public int currentVertCount
         {
             get { return mVertices.Count; }
-        }
-
-        public int currentIndexCount
-        {
-            get { return mIndices.Count; }
-        }
-
-        /// <summary>Stand-in only: the vertices added so far.</summary>
-        public IList<UIVertex> Vertices
-        {
-            get { return mVertices; }
-        }
-
-        /// <summary>Stand-in only: the triangle indices added so far, three per triangle.</summary>
-        public IList<int> Indices
-        {
-            get { return mIndices; }
         }
 
         public void Clear()
@@ -71,16 +44,6 @@ namespace UnityEngine.UI
             mVertices.Add(new UIVertex { position = position, color = color, uv0 = uv0, uv1 = uv1, normal = normal, tangent = tangent });
         }
 
-        public void AddVert(Vector3 position, Color32 color, Vector4 uv0)
-        {
-            AddVert(position, color, uv0, Vector4.zero, Vector3.back, new Vector4(1, 0, 0, -1));
-        }
-
-        public void AddVert(UIVertex v)
-        {
-            mVertices.Add(v);
-        }
-
         public void AddTriangle(int idx0, int idx1, int idx2)
         {
             mIndices.Add(idx0);
@@ -100,11 +63,6 @@ namespace UnityEngine.UI
             {
                 mIndices.Add(start + i);
             }
-        }
-
-        public void Dispose()
-        {
-            Clear();
         }
     }
 }
