@@ -19,7 +19,6 @@ namespace UnityEngine.EventSystems
                 }
                 return mCurrent;
             }
-            set { mCurrent = value; }
         }
 
         public GameObject currentSelectedGameObject

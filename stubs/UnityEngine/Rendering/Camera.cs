@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Camera (Unity engine, not available here): holds its settings; Render only counts, nothing is drawn.
+// Stand-in for UnityEngine.Camera (Unity engine, not available here): holds its settings; nothing is drawn.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -36,29 +36,13 @@ namespace UnityEngine
             }
         }
 
-        public static int allCamerasCount
-        {
-            get { return allCameras.Length; }
-        }
-
         public float depth { get; set; }
         public float fieldOfView { get; set; } = 60f;
-        public float nearClipPlane { get; set; } = 0.3f;
-        public float farClipPlane { get; set; } = 1000f;
-        public bool orthographic { get; set; }
-        public float orthographicSize { get; set; } = 5f;
         public int cullingMask { get; set; } = -1;
-        public Color backgroundColor { get; set; }
         public RenderTexture targetTexture { get; set; }
-
-        /// <summary>Stand-in only: how often Render was called, and the target of the last call.</summary>
-        public int renderCount { get; private set; }
-        public RenderTexture lastRenderTarget { get; private set; }
 
         public void Render()
         {
-            renderCount++;
-            lastRenderTarget = targetTexture;
         }
     }
 }
