@@ -3,9 +3,6 @@ namespace UnityEngine
 {
     public static partial class Graphics
     {
-        /// <summary>Stand-in only: how many blits were asked for.</summary>
-        public static int blitCount { get; private set; }
-
         public static void Blit(Texture source, RenderTexture dest)
         {
             Blit(source, dest, null);
@@ -13,7 +10,6 @@ namespace UnityEngine
 
         public static void Blit(Texture source, RenderTexture dest, Material mat)
         {
-            blitCount++;
             Color32[] pixels = null;
             if (source is RenderTexture rt)
             {

@@ -3,13 +3,6 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum RenderTextureFormat
-    {
-        ARGB32 = 0,
-        Depth = 1,
-        Default = 7
-    }
-
     public partial class RenderTexture : Texture
     {
         private static readonly List<RenderTexture> mTemporaryPool = new List<RenderTexture>();
@@ -27,38 +20,23 @@ namespace UnityEngine
             this.depth = depth;
         }
 
-        public RenderTexture(int width, int height, int depth, RenderTextureFormat format) : this(width, height, depth)
-        {
-            this.format = format;
-        }
-
         public static RenderTexture active { get; set; }
 
         public int depth { get; set; }
-        public RenderTextureFormat format { get; set; }
-
-        /// <summary>Stand-in only: temporaries handed out and not yet released.</summary>
-        public static int temporaryInUse { get; private set; }
-
-        public static RenderTexture GetTemporary(int width, int height, int depthBuffer = 0)
-        {
-            return GetTemporary(width, height, depthBuffer, RenderTextureFormat.Default);
-        }
 
         /// <summary>Reuses a released temporary of the same size, else makes a new one.</summary>
-        public static RenderTexture GetTemporary(int width, int height, int depthBuffer, RenderTextureFormat format)
+        public static RenderTexture GetTemporary(int width, int height, int depthBuffer = 0)
         {
-            temporaryInUse++;
             for (int i = 0; i < mTemporaryPool.Count; i++)
             {
                 var rt = mTemporaryPool[i];
-                if (rt.width == width && rt.height == height && rt.depth == depthBuffer && rt.format == format)
+                if (rt.width == width && rt.height == height && rt.depth == depthBuffer)
                 {
                     mTemporaryPool.RemoveAt(i);
                     return rt;
                 }
             }
-            var created = new RenderTexture(width, height, depthBuffer, format);
+            var created = new RenderTexture(width, height, depthBuffer);
             created.Create();
             return created;
         }
@@ -69,7 +47,6 @@ namespace UnityEngine
             {
                 return;
             }
-            temporaryInUse--;
             mTemporaryPool.Add(temp);
         }
 

@@ -31,7 +31,6 @@ namespace UnityEngine
         public Vector2 pivot { get; private set; }
         public float pixelsPerUnit { get; private set; }
         public Bounds bounds { get; private set; }
-        public Vector4 border { get; set; }
         public Vector2[] vertices { get; private set; }
         public Vector2[] uv { get; private set; }
         public ushort[] triangles { get; private set; }

@@ -5,30 +5,13 @@ namespace UnityEngine
 {
     public enum FilterMode
     {
-        Point,
-        Bilinear,
-        Trilinear
-    }
-
-    public enum TextureWrapMode
-    {
-        Repeat,
-        Clamp,
-        Mirror,
-        MirrorOnce
+        Bilinear
     }
 
     public enum TextureFormat
     {
-        Alpha8 = 1,
-        ARGB4444 = 2,
         RGB24 = 3,
-        RGBA32 = 4,
-        ARGB32 = 5,
-        RGB565 = 7,
-        BGRA32 = 14,
-        ETC_RGB4 = 34,
-        ETC2_RGBA8 = 47
+        RGBA32 = 4
     }
 
     public partial class Texture : Object
@@ -36,8 +19,6 @@ namespace UnityEngine
         public virtual int width { get; set; }
         public virtual int height { get; set; }
         public FilterMode filterMode { get; set; } = FilterMode.Bilinear;
-        public TextureWrapMode wrapMode { get; set; }
-        public int anisoLevel { get; set; } = 1;
     }
 
     /// <summary>
@@ -48,27 +29,18 @@ namespace UnityEngine
     {
         private Color32[] mPixels;
 
-        private Texture2D() : this(0, 0)
-        {
-        }
-
-        public Texture2D(int width, int height) : this(width, height, TextureFormat.RGBA32, true)
+        private Texture2D() : this(0, 0, TextureFormat.RGBA32, true)
         {
         }
 
         public Texture2D(int width, int height, TextureFormat textureFormat, bool mipChain)
         {
             format = textureFormat;
-            this.mipChain = mipChain;
             Allocate(width, height);
         }
 
         public TextureFormat format { get; private set; }
-        public bool mipChain { get; private set; }
         public bool isReadable { get; private set; } = true;
-
-        /// <summary>Stand-in only: how often Apply uploaded the pixels.</summary>
-        public int applyCount { get; private set; }
 
         private int mPixelsOwner;
 
@@ -85,7 +57,7 @@ namespace UnityEngine
 
         private bool HasAlpha
         {
-            get { return format != TextureFormat.RGB24 && format != TextureFormat.RGB565 && format != TextureFormat.ETC_RGB4; }
+            get { return format != TextureFormat.RGB24; }
         }
 
         private void Allocate(int w, int h)
@@ -111,21 +83,11 @@ namespace UnityEngine
 
         public Color32[] GetPixels32()
         {
-            return GetPixels32(0);
-        }
-
-        public Color32[] GetPixels32(int miplevel)
-        {
             CheckReadable();
             return (Color32[])mPixels.Clone();
         }
 
         public void SetPixels32(Color32[] colors)
-        {
-            SetPixels32(colors, 0);
-        }
-
-        public void SetPixels32(Color32[] colors, int miplevel)
         {
             CheckReadable();
             if (colors.Length != mPixels.Length)
@@ -146,47 +108,6 @@ namespace UnityEngine
             mPixelsOwner = System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode(this);
         }
 
-        public Color[] GetPixels()
-        {
-            var p = GetPixels32();
-            var result = new Color[p.Length];
-            for (int i = 0; i < p.Length; i++)
-            {
-                result[i] = p[i];
-            }
-            return result;
-        }
-
-        public void SetPixels(Color[] colors)
-        {
-            var p = new Color32[colors.Length];
-            for (int i = 0; i < p.Length; i++)
-            {
-                p[i] = colors[i];
-            }
-            SetPixels32(p);
-        }
-
-        public Color GetPixel(int x, int y)
-        {
-            CheckReadable();
-            x = Mathf.Clamp(x, 0, width - 1);
-            y = Mathf.Clamp(y, 0, height - 1);
-            return mPixels[y * width + x];
-        }
-
-        public void SetPixel(int x, int y, Color color)
-        {
-            CheckReadable();
-            Color32 c = color;
-            if (!HasAlpha)
-            {
-                c.a = 255;
-            }
-            OwnPixels();
-            mPixels[y * width + x] = c;
-        }
-
         public void Apply()
         {
             Apply(true, false);
@@ -195,7 +116,6 @@ namespace UnityEngine
         public void Apply(bool updateMipmaps, bool makeNoLongerReadable = false)
         {
             CheckReadable();
-            applyCount++;
             if (makeNoLongerReadable)
             {
                 isReadable = false;
@@ -208,18 +128,6 @@ namespace UnityEngine
             CheckReadable();
             Allocate(width, height);
             return true;
-        }
-
-        public bool Resize(int width, int height)
-        {
-            return Reinitialize(width, height);
-        }
-
-        public bool Resize(int width, int height, TextureFormat format, bool hasMipMap)
-        {
-            this.format = format;
-            mipChain = hasMipMap;
-            return Reinitialize(width, height);
         }
 
         /// <summary>

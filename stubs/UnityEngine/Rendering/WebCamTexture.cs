@@ -6,7 +6,6 @@ namespace UnityEngine
     public partial struct WebCamDevice
     {
         public string name { get; set; }
-        public bool isFrontFacing { get; set; }
     }
 
     public partial class WebCamTexture : Texture
@@ -47,16 +46,9 @@ namespace UnityEngine
             this.deviceName = deviceName;
         }
 
-        public WebCamTexture(string deviceName, int requestedWidth, int requestedHeight) : this(deviceName)
-        {
-            this.requestedWidth = requestedWidth;
-            this.requestedHeight = requestedHeight;
-        }
-
         public string deviceName { get; set; }
         public int requestedWidth { get; set; }
         public int requestedHeight { get; set; }
-        public float requestedFPS { get; set; }
         public bool isPlaying { get; private set; }
         public int videoRotationAngle { get; set; }
         public bool videoVerticallyMirrored { get; set; }
@@ -95,11 +87,6 @@ namespace UnityEngine
         public void Play()
         {
             isPlaying = true;
-        }
-
-        public void Pause()
-        {
-            isPlaying = false;
         }
 
         public void Stop()
