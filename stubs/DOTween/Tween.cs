@@ -1,4 +1,4 @@
-// Stand-in for DOTween's tweens (DG.Tweening, a Unity asset not served by a registry): Tween, Tweener, TweenerCore, FloatOptions, Ease and the getter/setter delegates.
+// Stand-in for DOTween's tweens (DG.Tweening, a Unity asset not served by a registry): Tween, Tweener, TweenerCore, FloatOptions and the getter/setter delegates.
 using System;
 using DG.Tweening.Core;
 
@@ -13,36 +13,19 @@ namespace DG.Tweening.Plugins.Options
 {
     public partial struct FloatOptions
     {
-        public bool snapping;
     }
 }
 
 namespace DG.Tweening
 {
-    public delegate void TweenCallback();
-
-    public enum Ease
-    {
-        Unset,
-        Linear,
-        InQuad,
-        OutQuad,
-        InOutQuad
-    }
-
     public abstract partial class Tween
     {
         internal bool active = true;
         internal bool isPlaying = true;
         internal bool started;
-        internal bool isComplete;
         internal float elapsed;
 
         public float duration { get; internal set; }
-        public Ease ease { get; internal set; } = Ease.OutQuad;
-        public TweenCallback onComplete;
-        public TweenCallback onUpdate;
-        public TweenCallback onKill;
 
         /// <summary>Moves the tween on by dt seconds; returns false once it has ended.</summary>
         internal bool Advance(float dt)
@@ -62,13 +45,10 @@ namespace DG.Tweening
             }
             elapsed = Math.Min(elapsed + dt, duration);
             var t = duration <= 0 ? 1f : elapsed / duration;
-            Apply(Evaluate(ease, t));
-            onUpdate?.Invoke();
+            // DOTween's default ease, OutQuad.
+            Apply(1 - (1 - t) * (1 - t));
             if (elapsed >= duration)
             {
-                isComplete = true;
-                isPlaying = false;
-                onComplete?.Invoke();
                 DoKill();
                 return false;
             }
@@ -83,27 +63,11 @@ namespace DG.Tweening
             }
             active = false;
             isPlaying = false;
-            onKill?.Invoke();
         }
 
         internal abstract void Startup();
 
         internal abstract void Apply(float easedTime);
-
-        internal static float Evaluate(Ease ease, float t)
-        {
-            switch (ease)
-            {
-                case Ease.Linear:
-                    return t;
-                case Ease.InQuad:
-                    return t * t;
-                case Ease.InOutQuad:
-                    return t < 0.5f ? 2 * t * t : 1 - 2 * (1 - t) * (1 - t);
-                default:
-                    return 1 - (1 - t) * (1 - t);
-            }
-        }
     }
 
     public abstract partial class Tweener : Tween
@@ -117,7 +81,6 @@ namespace DG.Tweening
         public DOSetter<T1> setter;
         public T2 startValue;
         public T2 endValue;
-        public TPlugOptions plugOptions;
 
         private readonly Func<T2, T2, float, T1> mLerp;
         private readonly Func<T1, T2> mFromGetter;
@@ -140,26 +103,6 @@ namespace DG.Tweening
         internal override void Apply(float easedTime)
         {
             setter(mLerp(startValue, endValue, easedTime));
-        }
-
-        /// <summary>Ends the tween at its end value.</summary>
-        internal void Complete()
-        {
-            if (!active)
-            {
-                return;
-            }
-            if (!started)
-            {
-                started = true;
-                Startup();
-            }
-            elapsed = duration;
-            Apply(1f);
-            isComplete = true;
-            isPlaying = false;
-            onComplete?.Invoke();
-            DoKill();
         }
     }
 }
