@@ -29,32 +29,6 @@ namespace UnityEngine
             }
         }
 
-        public int length
-        {
-            get { return mKeys.Count; }
-        }
-
-        public Keyframe this[int index]
-        {
-            get { return mKeys[index]; }
-        }
-
-        public int AddKey(float time, float value)
-        {
-            return AddKey(new Keyframe(time, value));
-        }
-
-        public int AddKey(Keyframe key)
-        {
-            var i = mKeys.FindIndex(k => k.time >= key.time);
-            if (i >= 0 && mKeys[i].time == key.time)
-                return -1;
-            if (i < 0)
-                i = mKeys.Count;
-            mKeys.Insert(i, key);
-            return i;
-        }
-
         public float Evaluate(float time)
         {
             if (mKeys.Count == 0)
@@ -85,16 +59,6 @@ namespace UnityEngine
         {
             var slope = timeEnd == timeStart ? 0f : (valueEnd - valueStart) / (timeEnd - timeStart);
             return new AnimationCurve(new Keyframe(timeStart, valueStart, 0f, slope), new Keyframe(timeEnd, valueEnd, slope, 0f));
-        }
-
-        public static AnimationCurve Constant(float timeStart, float timeEnd, float value)
-        {
-            return new AnimationCurve(new Keyframe(timeStart, value), new Keyframe(timeEnd, value));
-        }
-
-        public static AnimationCurve EaseInOut(float timeStart, float valueStart, float timeEnd, float valueEnd)
-        {
-            return new AnimationCurve(new Keyframe(timeStart, valueStart), new Keyframe(timeEnd, valueEnd));
         }
     }
 }

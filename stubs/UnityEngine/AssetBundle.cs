@@ -9,16 +9,10 @@ namespace UnityEngine
 {
     public partial class AssetBundle : Object
     {
-        private static readonly List<AssetBundle> sLoaded = new List<AssetBundle>();
         private readonly Dictionary<string, byte[]> mEntries = new Dictionary<string, byte[]>(StringComparer.OrdinalIgnoreCase);
 
         private AssetBundle()
         {
-        }
-
-        public bool isStreamedSceneAssetBundle
-        {
-            get { return false; }
         }
 
         public static AssetBundle LoadFromFile(string path)
@@ -53,37 +47,7 @@ namespace UnityEngine
                 Debug.LogError("Failed to read data for the AssetBundle '" + name + "': " + e.Message);
                 return null;
             }
-            sLoaded.Add(bundle);
             return bundle;
-        }
-
-        public static AssetBundleCreateRequest LoadFromFileAsync(string path)
-        {
-            var request = new AssetBundleCreateRequest { assetBundle = LoadFromFile(path) };
-            request.SetDone();
-            return request;
-        }
-
-        public static AssetBundleCreateRequest LoadFromMemoryAsync(byte[] binary)
-        {
-            var request = new AssetBundleCreateRequest { assetBundle = LoadFromMemory(binary) };
-            request.SetDone();
-            return request;
-        }
-
-        public static AssetBundle[] GetAllLoadedAssetBundles()
-        {
-            return sLoaded.ToArray();
-        }
-
-        public bool Contains(string assetName)
-        {
-            return find(assetName) != null;
-        }
-
-        public string[] GetAllAssetNames()
-        {
-            return mEntries.Keys.ToArray();
         }
 
         private string find(string assetName)
@@ -120,21 +84,8 @@ namespace UnityEngine
             return asset;
         }
 
-        public AssetBundleRequest LoadAssetAsync<T>(string assetName) where T : Object
-        {
-            return LoadAssetAsync(assetName, typeof(T));
-        }
-
-        public AssetBundleRequest LoadAssetAsync(string assetName, Type type)
-        {
-            var request = new AssetBundleRequest { asset = LoadAsset(assetName, type) };
-            request.SetDone();
-            return request;
-        }
-
         public void Unload(bool unloadAllLoadedObjects)
         {
-            sLoaded.Remove(this);
             mEntries.Clear();
             mDestroyed = true;
         }

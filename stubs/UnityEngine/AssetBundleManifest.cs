@@ -14,11 +14,6 @@ namespace UnityEngine
             return new AssetBundleManifest { mDependencies = JsonSerializer.Deserialize<Dictionary<string, string[]>>(json) ?? new Dictionary<string, string[]>() };
         }
 
-        public string[] GetAllAssetBundles()
-        {
-            return mDependencies.Keys.ToArray();
-        }
-
         public string[] GetDirectDependencies(string assetBundleName)
         {
             return mDependencies.TryGetValue(assetBundleName, out var d) ? d.ToArray() : new string[0];

@@ -11,7 +11,6 @@ namespace UnityEngine
         public Bounds(Vector3 center, Vector3 size) { mCenter = center; mExtents = size * 0.5f; }
 
         public Vector3 center { get { return mCenter; } set { mCenter = value; } }
-        public Vector3 extents { get { return mExtents; } set { mExtents = value; } }
         public Vector3 size { get { return mExtents * 2f; } set { mExtents = value * 0.5f; } }
         public Vector3 min { get { return mCenter - mExtents; } set { SetMinMax(value, max); } }
         public Vector3 max { get { return mCenter + mExtents; } set { SetMinMax(min, value); } }
@@ -30,11 +29,6 @@ namespace UnityEngine
             var lo = min;
             var hi = max;
             return point.x >= lo.x && point.x <= hi.x && point.y >= lo.y && point.y <= hi.y && point.z >= lo.z && point.z <= hi.z;
-        }
-
-        public bool Intersects(Bounds other)
-        {
-            return min.x <= other.max.x && max.x >= other.min.x && min.y <= other.max.y && max.y >= other.min.y && min.z <= other.max.z && max.z >= other.min.z;
         }
 
         public static bool operator ==(Bounds a, Bounds b) { return a.mCenter == b.mCenter && a.mExtents == b.mExtents; }

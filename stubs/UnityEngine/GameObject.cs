@@ -175,11 +175,8 @@ namespace UnityEngine
                 return null;
             foreach (RequireComponent require in componentType.GetCustomAttributes(typeof(RequireComponent), true))
             {
-                foreach (var t in new[] { require.m_Type0, require.m_Type1, require.m_Type2 })
-                {
-                    if (t != null && GetComponent(t) == null)
-                        AddComponent(t);
-                }
+                if (GetComponent(require.m_Type0) == null)
+                    AddComponent(require.m_Type0);
             }
             Component.Creating = this;
             Component c;
@@ -371,21 +368,6 @@ namespace UnityEngine
                     return go;
             }
             return null;
-        }
-
-        public static GameObject FindWithTag(string tag)
-        {
-            return All.FirstOrDefault(go => go && go.activeInHierarchy && go.tag == tag);
-        }
-
-        public static GameObject FindGameObjectWithTag(string tag)
-        {
-            return FindWithTag(tag);
-        }
-
-        public static GameObject[] FindGameObjectsWithTag(string tag)
-        {
-            return All.Where(go => go && go.activeInHierarchy && go.tag == tag).ToArray();
         }
 
         internal override void DestroyNow()

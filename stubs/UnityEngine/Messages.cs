@@ -23,11 +23,6 @@ namespace UnityEngine
             });
         }
 
-        public static bool Has(MonoBehaviour target, string name)
-        {
-            return find(target.GetType(), name).Length > 0;
-        }
-
         /// <summary>Calls the message method; its exception is logged as Unity does. False if there is none.</summary>
         public static bool Send(MonoBehaviour target, string name, object arg = null, bool hasArg = false)
         {

@@ -10,8 +10,6 @@ namespace UnityEngine
         internal bool mEnableCalled;
         internal bool mDestroySent;
 
-        public bool useGUILayout { get; set; } = true;
-
         public Coroutine StartCoroutine(IEnumerator routine)
         {
             if (routine == null)
@@ -41,19 +39,9 @@ namespace UnityEngine
             Coroutine.StopRoutine(this, routine);
         }
 
-        public void StopAllCoroutines()
-        {
-            Coroutine.StopAll(this);
-        }
-
         public void Invoke(string methodName, float time)
         {
             Player.Schedule(this, methodName, time, -1f);
-        }
-
-        public void InvokeRepeating(string methodName, float time, float repeatRate)
-        {
-            Player.Schedule(this, methodName, time, repeatRate);
         }
 
         public void CancelInvoke()

@@ -24,11 +24,6 @@ namespace UnityEngine
 
         public HideFlags hideFlags { get; set; }
 
-        public int GetInstanceID()
-        {
-            return mInstanceId;
-        }
-
         public static bool operator ==(Object a, Object b)
         {
             var aNull = ReferenceEquals(a, null) || a.mDestroyed;

@@ -5,8 +5,6 @@ namespace UnityEngine
     {
         private static System.Random mRandom = new System.Random();
 
-        public static void InitState(int seed) { mRandom = new System.Random(seed); }
-
         public static float value { get { return (float)mRandom.NextDouble(); } }
 
         /// <summary>Integer range: min inclusive, max exclusive (min when max &lt;= min).</summary>
@@ -14,15 +12,5 @@ namespace UnityEngine
 
         /// <summary>Float range: both ends inclusive.</summary>
         public static float Range(float min, float max) { return min + (float)mRandom.NextDouble() * (max - min); }
-
-        public static Vector2 insideUnitCircle
-        {
-            get
-            {
-                var a = Range(0f, Mathf.PI * 2f);
-                var r = Mathf.Sqrt(value);
-                return new Vector2(Mathf.Cos(a) * r, Mathf.Sin(a) * r);
-            }
-        }
     }
 }

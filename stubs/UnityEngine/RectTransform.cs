@@ -9,14 +9,6 @@ namespace UnityEngine
             Vertical = 1,
         }
 
-        public enum Edge
-        {
-            Left = 0,
-            Right = 1,
-            Top = 2,
-            Bottom = 3,
-        }
-
         private Vector2 mAnchorMin = new Vector2(0.5f, 0.5f);
         private Vector2 mAnchorMax = new Vector2(0.5f, 0.5f);
         private Vector2 mAnchoredPosition;
@@ -66,12 +58,6 @@ namespace UnityEngine
         public Vector2 sizeDelta { get { return mSizeDelta; } set { mSizeDelta = value; changed(); } }
         public Vector2 pivot { get { return mPivot; } set { mPivot = value; changed(); } }
 
-        public Vector3 anchoredPosition3D
-        {
-            get { return new Vector3(mAnchoredPosition.x, mAnchoredPosition.y, mZ); }
-            set { mAnchoredPosition = value; mZ = value.z; }
-        }
-
         public Vector2 offsetMin
         {
             get { return mAnchoredPosition - Vector2.Scale(mSizeDelta, mPivot); }
@@ -113,26 +99,6 @@ namespace UnityEngine
             sizeDelta = s;
         }
 
-        public void SetInsetAndSizeFromParentEdge(Edge edge, float inset, float size)
-        {
-            var axis = edge == Edge.Top || edge == Edge.Bottom ? 1 : 0;
-            var end = edge == Edge.Top || edge == Edge.Right;
-            var anchor = end ? 1f : 0f;
-            var min = mAnchorMin;
-            var max = mAnchorMax;
-            min[axis] = anchor;
-            max[axis] = anchor;
-            mAnchorMin = min;
-            mAnchorMax = max;
-            var sd = mSizeDelta;
-            sd[axis] = size;
-            mSizeDelta = sd;
-            var ap = mAnchoredPosition;
-            ap[axis] = end ? -inset - size * (1f - mPivot[axis]) : inset + size * mPivot[axis];
-            mAnchoredPosition = ap;
-            changed();
-        }
-
         public void GetLocalCorners(Vector3[] fourCornersArray)
         {
             var r = rect;
@@ -140,17 +106,6 @@ namespace UnityEngine
             fourCornersArray[1] = new Vector3(r.xMin, r.yMax, 0f);
             fourCornersArray[2] = new Vector3(r.xMax, r.yMax, 0f);
             fourCornersArray[3] = new Vector3(r.xMax, r.yMin, 0f);
-        }
-
-        public void GetWorldCorners(Vector3[] fourCornersArray)
-        {
-            GetLocalCorners(fourCornersArray);
-            for (var i = 0; i < 4; i++)
-                fourCornersArray[i] = TransformPoint(fourCornersArray[i]);
-        }
-
-        public void ForceUpdateRectTransforms()
-        {
         }
 
         private void changed()

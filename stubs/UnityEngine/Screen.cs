@@ -13,20 +13,11 @@ namespace UnityEngine
 
         public static int sleepTimeout { get; set; } = SleepTimeout.SystemSetting;
 
-        public static bool fullScreen { get; set; } = true;
-
         /// <summary>The full screen unless the host sets an inset area.</summary>
         public static Rect safeArea
         {
             get { return mSafeArea ?? new Rect(0f, 0f, width, height); }
             set { mSafeArea = value; }
-        }
-
-        public static void SetResolution(int w, int h, bool fullscreen)
-        {
-            width = w;
-            height = h;
-            fullScreen = fullscreen;
         }
     }
 }

@@ -151,50 +151,6 @@ namespace UnityEngine
             return t;
         }
 
-        public Transform FindChild(string n)
-        {
-            return Find(n);
-        }
-
-        public bool IsChildOf(Transform p)
-        {
-            for (var t = this; t != null; t = t.mParent)
-            {
-                if (t == p)
-                    return true;
-            }
-            return false;
-        }
-
-        public int GetSiblingIndex()
-        {
-            return mParent == null ? 0 : mParent.Children.IndexOf(this);
-        }
-
-        public void SetSiblingIndex(int index)
-        {
-            if (mParent == null)
-                return;
-            mParent.Children.Remove(this);
-            mParent.Children.Insert(Mathf.Clamp(index, 0, mParent.Children.Count), this);
-        }
-
-        public void SetAsFirstSibling()
-        {
-            SetSiblingIndex(0);
-        }
-
-        public void SetAsLastSibling()
-        {
-            SetSiblingIndex(int.MaxValue);
-        }
-
-        public void DetachChildren()
-        {
-            foreach (var child in Children.ToArray())
-                child.SetParent(null, true);
-        }
-
         public virtual Vector3 localPosition
         {
             get { return mLocalPosition; }
@@ -283,16 +239,6 @@ namespace UnityEngine
             return rotation * direction;
         }
 
-        public Vector3 InverseTransformDirection(Vector3 direction)
-        {
-            return Quaternion.Inverse(rotation) * direction;
-        }
-
-        public Vector3 TransformVector(Vector3 vector)
-        {
-            return TransformPoint(vector) - TransformPoint(Vector3.zero);
-        }
-
         public void Translate(Vector3 translation, Space relativeTo = Space.Self)
         {
             position += relativeTo == Space.Self ? TransformDirection(translation) : translation;
@@ -334,12 +280,6 @@ namespace UnityEngine
         public void LookAt(Transform target)
         {
             LookAt(target.position);
-        }
-
-        public void SetPositionAndRotation(Vector3 p, Quaternion r)
-        {
-            position = p;
-            rotation = r;
         }
     }
 }

@@ -14,11 +14,6 @@ namespace UnityEngine.Events
             mListeners.Clear();
         }
 
-        public int GetPersistentEventCount()
-        {
-            return 0;
-        }
-
         protected Delegate[] Snapshot()
         {
             return mListeners.ToArray();

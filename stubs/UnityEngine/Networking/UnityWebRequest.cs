@@ -19,8 +19,6 @@ namespace UnityEngine.Networking
         }
 
         private static readonly HttpClient sClient = new HttpClient();
-        private readonly System.Collections.Generic.Dictionary<string, string> mHeaders = new System.Collections.Generic.Dictionary<string, string>();
-        private readonly CancellationTokenSource mCancel = new CancellationTokenSource();
         private volatile bool mIsDone;
         private long mExpected = -1;
         private long mReceived;
@@ -37,29 +35,11 @@ namespace UnityEngine.Networking
             return new UnityWebRequest(uri, "GET");
         }
 
-        public static UnityWebRequest Post(string uri, string postData)
-        {
-            return new UnityWebRequest(uri, "POST") { mBody = System.Text.Encoding.UTF8.GetBytes(postData ?? string.Empty) };
-        }
-
-        private byte[] mBody;
-
         public string url { get; set; }
 
         public string method { get; set; }
 
-        /// <summary>Seconds; 0 means no timeout.</summary>
-        public int timeout { get; set; }
-
         public DownloadHandler downloadHandler { get; set; }
-
-        public CertificateHandler certificateHandler { get; set; }
-
-        public bool disposeCertificateHandlerOnDispose { get; set; } = true;
-
-        public bool disposeDownloadHandlerOnDispose { get; set; } = true;
-
-        public long responseCode { get; private set; }
 
         public string error { get; private set; }
 
@@ -70,34 +50,14 @@ namespace UnityEngine.Networking
             get { return mIsDone; }
         }
 
-        public bool isNetworkError
-        {
-            get { return result == Result.ConnectionError; }
-        }
-
-        public bool isHttpError
-        {
-            get { return result == Result.ProtocolError; }
-        }
-
         public float downloadProgress
         {
             get { return mIsDone ? 1f : (mExpected > 0 ? (float)Interlocked.Read(ref mReceived) / mExpected : 0f); }
         }
 
-        public ulong downloadedBytes
-        {
-            get { return (ulong)Interlocked.Read(ref mReceived); }
-        }
-
-        public void SetRequestHeader(string name, string value)
-        {
-            mHeaders[name] = value;
-        }
-
         public UnityWebRequestAsyncOperation SendWebRequest()
         {
-            var op = new UnityWebRequestAsyncOperation { webRequest = this };
+            var op = new UnityWebRequestAsyncOperation();
             Task.Run(() => run()).ContinueWith(_ =>
             {
                 mIsDone = true;
@@ -116,32 +76,25 @@ namespace UnityEngine.Networking
                 {
                     if (!File.Exists(uri.LocalPath))
                     {
-                        fail(Result.ConnectionError, "Cannot connect to destination host", 0);
+                        fail(Result.ConnectionError, "Cannot connect to destination host");
                         return;
                     }
                     data = File.ReadAllBytes(uri.LocalPath);
-                    responseCode = 0;
                 }
                 else
                 {
                     using (var request = new HttpRequestMessage(new HttpMethod(method), uri))
                     {
-                        if (mBody != null)
-                            request.Content = new ByteArrayContent(mBody);
-                        foreach (var pair in mHeaders)
-                            request.Headers.TryAddWithoutValidation(pair.Key, pair.Value);
-                        if (timeout > 0)
-                            mCancel.CancelAfter(TimeSpan.FromSeconds(timeout));
-                        using (var response = sClient.SendAsync(request, HttpCompletionOption.ResponseHeadersRead, mCancel.Token).GetAwaiter().GetResult())
+                        using (var response = sClient.SendAsync(request, HttpCompletionOption.ResponseHeadersRead).GetAwaiter().GetResult())
                         {
-                            responseCode = (long)response.StatusCode;
+                            var responseCode = (long)response.StatusCode;
                             mExpected = response.Content.Headers.ContentLength ?? -1;
                             var ms = new MemoryStream();
                             using (var stream = response.Content.ReadAsStreamAsync().GetAwaiter().GetResult())
                             {
                                 var buffer = new byte[81920];
                                 int n;
-                                while ((n = stream.ReadAsync(buffer, 0, buffer.Length, mCancel.Token).GetAwaiter().GetResult()) > 0)
+                                while ((n = stream.ReadAsync(buffer, 0, buffer.Length).GetAwaiter().GetResult()) > 0)
                                 {
                                     ms.Write(buffer, 0, n);
                                     Interlocked.Add(ref mReceived, n);
@@ -151,7 +104,7 @@ namespace UnityEngine.Networking
                             if (responseCode >= 400)
                             {
                                 downloadHandler?.SetData(data);
-                                fail(Result.ProtocolError, "HTTP/1.1 " + responseCode + " " + response.ReasonPhrase, responseCode);
+                                fail(Result.ProtocolError, "HTTP/1.1 " + responseCode + " " + response.ReasonPhrase);
                                 return;
                             }
                         }
@@ -161,34 +114,20 @@ namespace UnityEngine.Networking
                 downloadHandler?.SetData(data);
                 result = Result.Success;
             }
-            catch (OperationCanceledException)
-            {
-                fail(Result.ConnectionError, mAborted ? "Request aborted" : "Request timeout", 0);
-            }
             catch (Exception e)
             {
-                fail(Result.ConnectionError, e.InnerException?.Message ?? e.Message, 0);
+                fail(Result.ConnectionError, e.InnerException?.Message ?? e.Message);
             }
         }
 
-        private bool mAborted;
-
-        private void fail(Result kind, string message, long code)
+        private void fail(Result kind, string message)
         {
             result = kind;
             error = message;
-            responseCode = code;
-        }
-
-        public void Abort()
-        {
-            mAborted = true;
-            mCancel.Cancel();
         }
 
         public void Dispose()
         {
-            mCancel.Dispose();
         }
     }
 }

@@ -3,8 +3,6 @@ namespace UnityEngine.Networking
 {
     public partial class UnityWebRequestAsyncOperation : AsyncOperation
     {
-        public UnityWebRequest webRequest { get; internal set; }
-
         internal void MarkDone()
         {
             Player.Post(SetDone);

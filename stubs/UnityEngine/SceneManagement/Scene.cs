@@ -17,21 +17,6 @@ namespace UnityEngine.SceneManagement
             get { return SceneManager.NameOf(mHandle); }
         }
 
-        public bool isLoaded
-        {
-            get { return SceneManager.IsLoadedHandle(mHandle); }
-        }
-
-        public int buildIndex
-        {
-            get { return -1; }
-        }
-
-        public int rootCount
-        {
-            get { return GetRootGameObjects().Length; }
-        }
-
         public bool IsValid()
         {
             return mHandle != 0 && SceneManager.NameOf(mHandle) != null;

@@ -26,11 +26,6 @@ namespace UnityEngine.SceneManagement
             get { return sCreating != 0 ? sCreating : sActive; }
         }
 
-        public static int sceneCount
-        {
-            get { return sLoaded.Count; }
-        }
-
         internal static string NameOf(int handle)
         {
             if (handle == DontDestroyOnLoadHandle)
@@ -38,32 +33,9 @@ namespace UnityEngine.SceneManagement
             return sLoaded.TryGetValue(handle, out var n) ? n : null;
         }
 
-        internal static bool IsLoadedHandle(int handle)
-        {
-            return handle == DontDestroyOnLoadHandle || sLoaded.ContainsKey(handle);
-        }
-
         internal static Scene GetByHandle(int handle)
         {
             return new Scene { mHandle = handle };
-        }
-
-        public static Scene GetActiveScene()
-        {
-            return GetByHandle(sActive);
-        }
-
-        public static bool SetActiveScene(Scene scene)
-        {
-            if (!sLoaded.ContainsKey(scene.handle))
-                return false;
-            sActive = scene.handle;
-            return true;
-        }
-
-        public static Scene GetSceneAt(int index)
-        {
-            return GetByHandle(sLoaded.Keys.ElementAt(index));
         }
 
         public static Scene GetSceneByName(string name)
@@ -85,13 +57,6 @@ namespace UnityEngine.SceneManagement
         public static void LoadScene(string sceneName, LoadSceneMode mode)
         {
             sPending.Add((sceneName, mode, new AsyncOperation()));
-        }
-
-        public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode = LoadSceneMode.Single)
-        {
-            var op = new AsyncOperation();
-            sPending.Add((sceneName, mode, op));
-            return op;
         }
 
         public static AsyncOperation UnloadSceneAsync(Scene scene)
