@@ -21,9 +21,6 @@ namespace UnityEngine
             mCenter = min + mExtents;
         }
 
-        public void Encapsulate(Vector3 point) { SetMinMax(Vector3.Min(min, point), Vector3.Max(max, point)); }
-        public void Encapsulate(Bounds bounds) { Encapsulate(bounds.min); Encapsulate(bounds.max); }
-
         public bool Contains(Vector3 point)
         {
             var lo = min;

@@ -39,12 +39,9 @@ namespace UnityEngine
             set { mGameObject.tag = value; }
         }
 
-        public bool CompareTag(string tag) { return mGameObject.CompareTag(tag); }
-
         public T GetComponent<T>() { return mGameObject.GetComponent<T>(); }
         public Component GetComponent(Type type) { return mGameObject.GetComponent(type); }
         public Component GetComponent(string type) { return mGameObject.GetComponent(type); }
-        public bool TryGetComponent<T>(out T component) { return mGameObject.TryGetComponent(out component); }
         public T[] GetComponents<T>() { return mGameObject.GetComponents<T>(); }
         public Component[] GetComponents(Type type) { return mGameObject.GetComponents(type); }
         public void GetComponents<T>(List<T> results) { mGameObject.GetComponents(results); }
@@ -56,7 +53,6 @@ namespace UnityEngine
         public void GetComponentsInChildren<T>(List<T> results) { mGameObject.GetComponentsInChildren(results); }
         public T GetComponentInParent<T>(bool includeInactive = false) { return mGameObject.GetComponentInParent<T>(includeInactive); }
         public Component GetComponentInParent(Type type, bool includeInactive = false) { return mGameObject.GetComponentInParent(type, includeInactive); }
-        public T[] GetComponentsInParent<T>(bool includeInactive = false) { return mGameObject.GetComponentsInParent<T>(includeInactive); }
 
         public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
         {
@@ -66,16 +62,6 @@ namespace UnityEngine
         public void SendMessage(string methodName, SendMessageOptions options)
         {
             mGameObject.SendMessage(methodName, null, options);
-        }
-
-        public void BroadcastMessage(string methodName, object parameter = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            mGameObject.BroadcastMessage(methodName, parameter, options);
-        }
-
-        public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            mGameObject.SendMessageUpwards(methodName, value, options);
         }
 
         internal override void DestroyNow()

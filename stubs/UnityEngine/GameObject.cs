@@ -75,11 +75,6 @@ namespace UnityEngine
             get { return mActiveSelf && !mCloning && (mTransform.parent == null || mTransform.parent.gameObject.activeInHierarchy); }
         }
 
-        public bool CompareTag(string value)
-        {
-            return tag == value;
-        }
-
         public void SetActive(bool value)
         {
             if (mActiveSelf == value)
@@ -224,12 +219,6 @@ namespace UnityEngine
             return null;
         }
 
-        public bool TryGetComponent<T>(out T component)
-        {
-            component = GetComponent<T>();
-            return component != null;
-        }
-
         public T[] GetComponents<T>()
         {
             return ComponentList.Where(c => c && c is T).Cast<T>().ToArray();
@@ -288,21 +277,6 @@ namespace UnityEngine
                 collect(child.gameObject, type, includeInactive, result);
         }
 
-        public T GetComponentInParent<T>(bool includeInactive = false)
-        {
-            return (T)(object)GetComponentInParent(typeof(T), includeInactive);
-        }
-
-        public Component GetComponentInParent(Type type, bool includeInactive = false)
-        {
-            return GetComponentsInParent(type, includeInactive).FirstOrDefault();
-        }
-
-        public T[] GetComponentsInParent<T>(bool includeInactive = false)
-        {
-            return GetComponentsInParent(typeof(T), includeInactive).Cast<T>().ToArray();
-        }
-
         public Component[] GetComponentsInParent(Type type, bool includeInactive = false)
         {
             var result = new List<Component>();
@@ -312,6 +286,16 @@ namespace UnityEngine
                     result.AddRange(t.gameObject.GetComponents(type));
             }
             return result.ToArray();
+        }
+
+        public T GetComponentInParent<T>(bool includeInactive = false)
+        {
+            return (T)(object)GetComponentInParent(typeof(T), includeInactive);
+        }
+
+        public Component GetComponentInParent(Type type, bool includeInactive = false)
+        {
+            return GetComponentsInParent(type, includeInactive).FirstOrDefault();
         }
 
         public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
@@ -329,21 +313,6 @@ namespace UnityEngine
         public void SendMessage(string methodName, SendMessageOptions options)
         {
             SendMessage(methodName, null, options);
-        }
-
-        public void BroadcastMessage(string methodName, object parameter = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            foreach (var go in selfAndDescendants().ToArray())
-            {
-                if (go.activeInHierarchy)
-                    go.SendMessage(methodName, parameter, SendMessageOptions.DontRequireReceiver);
-            }
-        }
-
-        public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            for (var t = mTransform; t != null; t = t.parent)
-                t.gameObject.SendMessage(methodName, value, SendMessageOptions.DontRequireReceiver);
         }
 
         /// <summary>Finds an active object by name, or by path "a/b/c" ("/a/b" starts at a root).</summary>

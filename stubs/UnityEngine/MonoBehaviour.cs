@@ -41,22 +41,7 @@ namespace UnityEngine
 
         public void Invoke(string methodName, float time)
         {
-            Player.Schedule(this, methodName, time, -1f);
-        }
-
-        public void CancelInvoke()
-        {
-            Player.CancelInvoke(this, null);
-        }
-
-        public void CancelInvoke(string methodName)
-        {
-            Player.CancelInvoke(this, methodName);
-        }
-
-        public bool IsInvoking(string methodName)
-        {
-            return Player.IsInvoking(this, methodName);
+            Player.Schedule(this, methodName, time);
         }
 
         public static void print(object message)

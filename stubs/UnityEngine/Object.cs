@@ -103,16 +103,6 @@ namespace UnityEngine
             return find(type, false).FirstOrDefault();
         }
 
-        public static T[] FindObjectsOfType<T>() where T : Object
-        {
-            return find(typeof(T), false).Cast<T>().ToArray();
-        }
-
-        public static Object[] FindObjectsOfType(Type type)
-        {
-            return find(type, false).ToArray();
-        }
-
         // Active objects only, as Unity finds them.
         private static IEnumerable<Object> find(Type type, bool includeInactive)
         {

@@ -20,7 +20,6 @@ namespace UnityEngine
             public MonoBehaviour Target;
             public string Method;
             public float At;
-            public float Repeat;
         }
 
         private static readonly List<MonoBehaviour> sBehaviours = new List<MonoBehaviour>();
@@ -32,9 +31,6 @@ namespace UnityEngine
 
         /// <summary>The deltaTime of each Frame() (default 1/60 s).</summary>
         public static float FrameTime = 1f / 60f;
-
-        /// <summary>True while Quit runs (after OnApplicationQuit has been sent).</summary>
-        public static bool IsQuitting { get; private set; }
 
         /// <summary>Runs the static [RuntimeInitializeOnLoadMethod] methods of the assemblies, BeforeSceneLoad ones first.</summary>
         public static void RuntimeInitialize(params Assembly[] assemblies)
@@ -130,16 +126,8 @@ namespace UnityEngine
         /// <summary>Ends the run as Unity does: OnApplicationQuit to every script, then every object is destroyed (OnDisable, OnDestroy).</summary>
         public static void Quit()
         {
-            IsQuitting = true;
-            try
-            {
-                send("OnApplicationQuit", true);
-                DestroyAll();
-            }
-            finally
-            {
-                IsQuitting = false;
-            }
+            send("OnApplicationQuit", true);
+            DestroyAll();
         }
 
         /// <summary>Destroys every object at once and clears the loop's queues and clock (between tests).</summary>
@@ -229,19 +217,14 @@ namespace UnityEngine
             }
         }
 
-        internal static void Schedule(MonoBehaviour target, string method, float delay, float repeat)
+        internal static void Schedule(MonoBehaviour target, string method, float delay)
         {
-            sInvokes.Add(new Scheduled { Target = target, Method = method, At = Time.time + delay, Repeat = repeat });
+            sInvokes.Add(new Scheduled { Target = target, Method = method, At = Time.time + delay });
         }
 
         internal static void CancelInvoke(MonoBehaviour target, string method)
         {
             sInvokes.RemoveAll(s => s.Target == (object)target && (method == null || s.Method == method));
-        }
-
-        internal static bool IsInvoking(MonoBehaviour target, string method)
-        {
-            return sInvokes.Any(s => s.Target == (object)target && s.Method == method);
         }
 
         private static void runInvokes()
@@ -250,10 +233,7 @@ namespace UnityEngine
             {
                 if (s.At > Time.time || !sInvokes.Contains(s))
                     continue;
-                if (s.Repeat > 0f)
-                    s.At += s.Repeat;
-                else
-                    sInvokes.Remove(s);
+                sInvokes.Remove(s);
                 if (s.Target && s.Target.isActiveAndEnabled)
                     Messages.Send(s.Target, s.Method);
             }

@@ -87,12 +87,6 @@ namespace UnityEngine
             return new Quaternion(-q.x / d, -q.y / d, -q.z / d, q.w / d);
         }
 
-        public static float Angle(Quaternion a, Quaternion b)
-        {
-            var d = Mathf.Min(Mathf.Abs(Dot(a, b)), 1f);
-            return d > 0.999999f ? 0f : Mathf.Acos(d) * 2f * Mathf.Rad2Deg;
-        }
-
         public static Quaternion FromToRotation(Vector3 from, Vector3 to)
         {
             from = from.normalized;
