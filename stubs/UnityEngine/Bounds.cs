@@ -21,13 +21,6 @@ namespace UnityEngine
             mCenter = min + mExtents;
         }
 
-        public bool Contains(Vector3 point)
-        {
-            var lo = min;
-            var hi = max;
-            return point.x >= lo.x && point.x <= hi.x && point.y >= lo.y && point.y <= hi.y && point.z >= lo.z && point.z <= hi.z;
-        }
-
         public static bool operator ==(Bounds a, Bounds b) { return a.mCenter == b.mCenter && a.mExtents == b.mExtents; }
         public static bool operator !=(Bounds a, Bounds b) { return !(a == b); }
 

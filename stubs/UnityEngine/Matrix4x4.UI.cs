@@ -3,11 +3,6 @@ namespace UnityEngine
 {
     public partial struct Matrix4x4
     {
-        public static Matrix4x4 identity
-        {
-            get { return new Matrix4x4 { m00 = 1, m11 = 1, m22 = 1, m33 = 1 }; }
-        }
-
         /// <summary>Translation × rotation × scale (column vectors).</summary>
         public static Matrix4x4 TRS(Vector3 pos, Quaternion q, Vector3 s)
         {

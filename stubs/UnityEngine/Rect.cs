@@ -33,9 +33,6 @@ namespace UnityEngine
         public float xMax { get { return Math.Max(mX, mX + mWidth); } set { mWidth = value - mX; } }
         public float yMax { get { return Math.Max(mY, mY + mHeight); } set { mHeight = value - mY; } }
 
-        public bool Contains(Vector2 point) { return point.x >= xMin && point.x < xMax && point.y >= yMin && point.y < yMax; }
-        public bool Contains(Vector3 point) { return Contains((Vector2)point); }
-
         public static bool operator ==(Rect a, Rect b) { return a.mX == b.mX && a.mY == b.mY && a.mWidth == b.mWidth && a.mHeight == b.mHeight; }
         public static bool operator !=(Rect a, Rect b) { return !(a == b); }
 
