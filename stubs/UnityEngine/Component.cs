@@ -33,12 +33,6 @@ namespace UnityEngine
             }
         }
 
-        public string tag
-        {
-            get { return mGameObject.tag; }
-            set { mGameObject.tag = value; }
-        }
-
         public T GetComponent<T>() { return mGameObject.GetComponent<T>(); }
         public Component GetComponent(Type type) { return mGameObject.GetComponent(type); }
         public Component GetComponent(string type) { return mGameObject.GetComponent(type); }

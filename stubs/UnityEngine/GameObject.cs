@@ -58,13 +58,6 @@ namespace UnityEngine
 
         public int layer { get; set; }
 
-        public bool isStatic { get; set; }
-
-        public Scene scene
-        {
-            get { return SceneManager.GetByHandle(transform.root.gameObject.mScene); }
-        }
-
         public bool activeSelf
         {
             get { return mActiveSelf; }

@@ -44,11 +44,6 @@ namespace UnityEngine
             Player.Schedule(this, methodName, time);
         }
 
-        public static void print(object message)
-        {
-            Debug.Log(message);
-        }
-
         // The GameObject became active in the hierarchy (or the script was added to an active one).
         internal void Activate()
         {

@@ -145,26 +145,6 @@ namespace UnityEngine
             return (T)clone(original, parent, true, position, rotation);
         }
 
-        public static Object Instantiate(Object original)
-        {
-            return clone(original, null, false, null, null);
-        }
-
-        public static Object Instantiate(Object original, Transform parent)
-        {
-            return clone(original, parent, false, null, null);
-        }
-
-        public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace)
-        {
-            return clone(original, parent, instantiateInWorldSpace, null, null);
-        }
-
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
-        {
-            return clone(original, null, true, position, rotation);
-        }
-
         private static Object clone(Object original, Transform parent, bool worldSpace, Vector3? position, Quaternion? rotation)
         {
             if (!original)

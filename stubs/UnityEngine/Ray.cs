@@ -12,18 +12,6 @@ namespace UnityEngine
             mDirection = direction.normalized;
         }
 
-        public Vector3 origin
-        {
-            get { return mOrigin; }
-            set { mOrigin = value; }
-        }
-
-        public Vector3 direction
-        {
-            get { return mDirection; }
-            set { mDirection = value.normalized; }
-        }
-
         public override string ToString()
         {
             return "Origin: " + mOrigin + ", Dir: " + mDirection;

@@ -3,9 +3,5 @@ namespace UnityEngine
 {
     public partial struct RaycastHit
     {
-        public Vector3 point { get; set; }
-        public Vector3 normal { get; set; }
-        public float distance { get; set; }
-        public Collider collider { get; set; }
     }
 }

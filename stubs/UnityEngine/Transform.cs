@@ -130,27 +130,6 @@ namespace UnityEngine
             other.mParent = null;
         }
 
-        public Transform Find(string n)
-        {
-            var t = this;
-            foreach (var part in n.Split('/'))
-            {
-                Transform found = null;
-                foreach (var child in t.Children)
-                {
-                    if (child.name == part)
-                    {
-                        found = child;
-                        break;
-                    }
-                }
-                if (found == null)
-                    return null;
-                t = found;
-            }
-            return t;
-        }
-
         public virtual Vector3 localPosition
         {
             get { return mLocalPosition; }
@@ -196,18 +175,6 @@ namespace UnityEngine
         {
             get { return rotation * Vector3.forward; }
             set { rotation = Quaternion.LookRotation(value); }
-        }
-
-        public Vector3 up
-        {
-            get { return rotation * Vector3.up; }
-            set { rotation = Quaternion.FromToRotation(Vector3.up, value); }
-        }
-
-        public Vector3 right
-        {
-            get { return rotation * Vector3.right; }
-            set { rotation = Quaternion.FromToRotation(Vector3.right, value); }
         }
 
         public Vector3 TransformPoint(Vector3 point)

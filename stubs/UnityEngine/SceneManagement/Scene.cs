@@ -17,11 +17,6 @@ namespace UnityEngine.SceneManagement
             get { return SceneManager.NameOf(mHandle); }
         }
 
-        public bool IsValid()
-        {
-            return mHandle != 0 && SceneManager.NameOf(mHandle) != null;
-        }
-
         public GameObject[] GetRootGameObjects()
         {
             var h = mHandle;
