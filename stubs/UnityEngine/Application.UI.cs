@@ -3,12 +3,8 @@ namespace UnityEngine
 {
     public static partial class Application
     {
-        /// <summary>Stand-in only: how often CancelQuit was called.</summary>
-        public static int cancelQuitCount { get; private set; }
-
         public static void CancelQuit()
         {
-            cancelQuitCount++;
         }
     }
 }

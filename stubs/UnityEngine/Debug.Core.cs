@@ -9,6 +9,5 @@ namespace UnityEngine
         public static void LogWarning(object message, Object context) { LogWarning(message); }
         public static void LogError(object message, Object context) { LogError(message); }
         public static void LogException(Exception exception) { LogError(exception); }
-        public static void LogException(Exception exception, Object context) { LogError(exception); }
     }
 }

@@ -1,8 +1,7 @@
-// Stand-in for UnityEngine.SceneManagement.SceneManager (Unity engine, not available here): scenes load on the next frame; a host fills a scene's content from sceneLoaded.
+// Stand-in for UnityEngine.SceneManagement.SceneManager (Unity engine, not available here): scenes load on the next frame (empty; new GameObjects go to the active scene).
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using UnityEngine.Events;
 
 namespace UnityEngine.SceneManagement
 {
@@ -12,18 +11,14 @@ namespace UnityEngine.SceneManagement
         private const string FirstSceneName = "Main";
 
         private static readonly Dictionary<int, string> sLoaded = new Dictionary<int, string> { { 1, FirstSceneName } };
-        private static readonly List<(string, LoadSceneMode, AsyncOperation)> sPending = new List<(string, LoadSceneMode, AsyncOperation)>();
+        private static readonly List<(string, LoadSceneMode)> sPending = new List<(string, LoadSceneMode)>();
         private static int sNextHandle = 2;
         private static int sActive = 1;
-        private static int sCreating;
 
-        public static event UnityAction<Scene, LoadSceneMode> sceneLoaded;
-        public static event UnityAction<Scene> sceneUnloaded;
-
-        /// <summary>New GameObjects go to the scene being loaded (while sceneLoaded runs), else to the active scene.</summary>
+        /// <summary>New GameObjects go to the active scene.</summary>
         internal static int CreatingSceneHandle
         {
-            get { return sCreating != 0 ? sCreating : sActive; }
+            get { return sActive; }
         }
 
         internal static string NameOf(int handle)
@@ -56,7 +51,7 @@ namespace UnityEngine.SceneManagement
         /// <summary>Loads on the next frame, as Unity does.</summary>
         public static void LoadScene(string sceneName, LoadSceneMode mode)
         {
-            sPending.Add((sceneName, mode, new AsyncOperation()));
+            sPending.Add((sceneName, mode));
         }
 
         public static AsyncOperation UnloadSceneAsync(Scene scene)
@@ -74,7 +69,6 @@ namespace UnityEngine.SceneManagement
                 sLoaded.Remove(scene.handle);
                 if (sActive == scene.handle)
                     sActive = sLoaded.Keys.FirstOrDefault();
-                sceneUnloaded?.Invoke(scene);
                 op.SetDone();
             });
             return op;
@@ -89,7 +83,7 @@ namespace UnityEngine.SceneManagement
         {
             var pending = sPending.ToArray();
             sPending.Clear();
-            foreach (var (sceneName, mode, op) in pending)
+            foreach (var (sceneName, mode) in pending)
             {
                 if (mode == LoadSceneMode.Single)
                 {
@@ -98,26 +92,12 @@ namespace UnityEngine.SceneManagement
                         if (go && go.transform.parent == null && go.mScene != DontDestroyOnLoadHandle)
                             go.DestroyNow();
                     }
-                    foreach (var handle in sLoaded.Keys.ToArray())
-                    {
-                        sLoaded.Remove(handle);
-                        sceneUnloaded?.Invoke(GetByHandle(handle));
-                    }
+                    sLoaded.Clear();
                 }
                 var scene = GetByHandle(sNextHandle++);
                 sLoaded[scene.handle] = sceneName;
                 if (mode == LoadSceneMode.Single)
                     sActive = scene.handle;
-                sCreating = scene.handle;
-                try
-                {
-                    sceneLoaded?.Invoke(scene, mode);
-                }
-                finally
-                {
-                    sCreating = 0;
-                }
-                op.SetDone();
             }
         }
 
