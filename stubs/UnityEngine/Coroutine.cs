@@ -48,15 +48,6 @@ namespace UnityEngine
             Running.Remove(this);
         }
 
-        internal static void StopRoutine(MonoBehaviour owner, IEnumerator routine)
-        {
-            foreach (var c in Running.ToArray())
-            {
-                if (c.Owner == (object)owner && c.Routine == routine)
-                    c.Stop();
-            }
-        }
-
         internal static void StopAll(MonoBehaviour owner)
         {
             foreach (var c in Running.ToArray())

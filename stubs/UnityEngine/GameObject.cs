@@ -222,12 +222,6 @@ namespace UnityEngine
             return ComponentList.Where(c => c && type.IsInstanceOfType(c)).ToArray();
         }
 
-        public void GetComponents<T>(List<T> results)
-        {
-            results.Clear();
-            results.AddRange(GetComponents<T>());
-        }
-
         public T GetComponentInChildren<T>(bool includeInactive = false)
         {
             return (T)(object)GetComponentInChildren(typeof(T), includeInactive);
@@ -247,11 +241,6 @@ namespace UnityEngine
         {
             results.Clear();
             results.AddRange(GetComponentsInChildren<T>(includeInactive));
-        }
-
-        public void GetComponentsInChildren<T>(List<T> results)
-        {
-            GetComponentsInChildren(false, results);
         }
 
         public Component[] GetComponentsInChildren(Type type, bool includeInactive = false)

@@ -22,21 +22,10 @@ namespace UnityEngine
             return Coroutine.Start(this, routine);
         }
 
-        public Coroutine StartCoroutine(string methodName, object value = null)
-        {
-            var routine = Messages.Call(this, methodName, value, value != null) as IEnumerator;
-            return routine == null ? null : StartCoroutine(routine);
-        }
-
         public void StopCoroutine(Coroutine routine)
         {
             if (routine != null)
                 routine.Stop();
-        }
-
-        public void StopCoroutine(IEnumerator routine)
-        {
-            Coroutine.StopRoutine(this, routine);
         }
 
         public void Invoke(string methodName, float time)

@@ -122,30 +122,10 @@ namespace UnityEngine
 
         public static T Instantiate<T>(T original) where T : Object
         {
-            return (T)clone(original, null, false, null, null);
+            return (T)clone(original);
         }
 
-        public static T Instantiate<T>(T original, Transform parent) where T : Object
-        {
-            return (T)clone(original, parent, false, null, null);
-        }
-
-        public static T Instantiate<T>(T original, Transform parent, bool instantiateInWorldSpace) where T : Object
-        {
-            return (T)clone(original, parent, instantiateInWorldSpace, null, null);
-        }
-
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
-        {
-            return (T)clone(original, null, true, position, rotation);
-        }
-
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
-        {
-            return (T)clone(original, parent, true, position, rotation);
-        }
-
-        private static Object clone(Object original, Transform parent, bool worldSpace, Vector3? position, Quaternion? rotation)
+        private static Object clone(Object original)
         {
             if (!original)
                 throw new ArgumentException("The Object you want to instantiate is null.");
@@ -166,17 +146,6 @@ namespace UnityEngine
                     copyFields(src, pair.Value, map);
             }
             rootClone.name = sourceGo.name + "(Clone)";
-            var t = rootClone.transform;
-            if (position.HasValue)
-            {
-                t.SetParent(parent, false);
-                t.position = position.Value;
-                t.rotation = rotation.Value;
-            }
-            else if (parent != null)
-            {
-                t.SetParent(parent, worldSpace);
-            }
             rootClone.activateAfterClone();
             return original is GameObject ? rootClone : map[original];
         }

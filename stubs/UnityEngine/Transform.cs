@@ -183,11 +183,6 @@ namespace UnityEngine
             return mParent == null ? p : mParent.TransformPoint(p);
         }
 
-        public Vector3 TransformPoint(float x, float y, float z)
-        {
-            return TransformPoint(new Vector3(x, y, z));
-        }
-
         public Vector3 InverseTransformPoint(Vector3 point)
         {
             var p = mParent == null ? point : mParent.InverseTransformPoint(point);
