@@ -13,8 +13,6 @@ namespace UnityEngine
         public Rect(float x, float y, float width, float height) { mX = x; mY = y; mWidth = width; mHeight = height; }
         public Rect(Vector2 position, Vector2 size) { mX = position.x; mY = position.y; mWidth = size.x; mHeight = size.y; }
 
-        public static Rect zero { get { return new Rect(0f, 0f, 0f, 0f); } }
-
         public float x { get { return mX; } set { mX = value; } }
         public float y { get { return mY; } set { mY = value; } }
         public float width { get { return mWidth; } set { mWidth = value; } }

@@ -50,7 +50,6 @@ namespace UnityEngine.Events
     public partial class UnityEvent<T0, T1> : UnityEventBase
     {
         public void AddListener(UnityAction<T0, T1> call) { mListeners.Add(call); }
-        public void RemoveListener(UnityAction<T0, T1> call) { mListeners.Remove(call); }
 
         public void Invoke(T0 arg0, T1 arg1)
         {
@@ -63,7 +62,6 @@ namespace UnityEngine.Events
     public partial class UnityEvent<T0, T1, T2> : UnityEventBase
     {
         public void AddListener(UnityAction<T0, T1, T2> call) { mListeners.Add(call); }
-        public void RemoveListener(UnityAction<T0, T1, T2> call) { mListeners.Remove(call); }
 
         public void Invoke(T0 arg0, T1 arg1, T2 arg2)
         {

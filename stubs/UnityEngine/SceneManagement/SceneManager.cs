@@ -74,11 +74,6 @@ namespace UnityEngine.SceneManagement
             return op;
         }
 
-        public static AsyncOperation UnloadSceneAsync(string sceneName)
-        {
-            return UnloadSceneAsync(GetSceneByName(sceneName));
-        }
-
         internal static void ProcessLoads()
         {
             var pending = sPending.ToArray();
