@@ -58,13 +58,6 @@ namespace UnityEngine
 
         public int layer { get; set; }
 
-        public bool isStatic { get; set; }
-
-        public Scene scene
-        {
-            get { return SceneManager.GetByHandle(transform.root.gameObject.mScene); }
-        }
-
         public bool activeSelf
         {
             get { return mActiveSelf; }
@@ -73,11 +66,6 @@ namespace UnityEngine
         public bool activeInHierarchy
         {
             get { return mActiveSelf && !mCloning && (mTransform.parent == null || mTransform.parent.gameObject.activeInHierarchy); }
-        }
-
-        public bool CompareTag(string value)
-        {
-            return tag == value;
         }
 
         public void SetActive(bool value)
@@ -175,11 +163,8 @@ namespace UnityEngine
                 return null;
             foreach (RequireComponent require in componentType.GetCustomAttributes(typeof(RequireComponent), true))
             {
-                foreach (var t in new[] { require.m_Type0, require.m_Type1, require.m_Type2 })
-                {
-                    if (t != null && GetComponent(t) == null)
-                        AddComponent(t);
-                }
+                if (GetComponent(require.m_Type0) == null)
+                    AddComponent(require.m_Type0);
             }
             Component.Creating = this;
             Component c;
@@ -227,12 +212,6 @@ namespace UnityEngine
             return null;
         }
 
-        public bool TryGetComponent<T>(out T component)
-        {
-            component = GetComponent<T>();
-            return component != null;
-        }
-
         public T[] GetComponents<T>()
         {
             return ComponentList.Where(c => c && c is T).Cast<T>().ToArray();
@@ -241,12 +220,6 @@ namespace UnityEngine
         public Component[] GetComponents(Type type)
         {
             return ComponentList.Where(c => c && type.IsInstanceOfType(c)).ToArray();
-        }
-
-        public void GetComponents<T>(List<T> results)
-        {
-            results.Clear();
-            results.AddRange(GetComponents<T>());
         }
 
         public T GetComponentInChildren<T>(bool includeInactive = false)
@@ -270,11 +243,6 @@ namespace UnityEngine
             results.AddRange(GetComponentsInChildren<T>(includeInactive));
         }
 
-        public void GetComponentsInChildren<T>(List<T> results)
-        {
-            GetComponentsInChildren(false, results);
-        }
-
         public Component[] GetComponentsInChildren(Type type, bool includeInactive = false)
         {
             var result = new List<Component>();
@@ -291,21 +259,6 @@ namespace UnityEngine
                 collect(child.gameObject, type, includeInactive, result);
         }
 
-        public T GetComponentInParent<T>(bool includeInactive = false)
-        {
-            return (T)(object)GetComponentInParent(typeof(T), includeInactive);
-        }
-
-        public Component GetComponentInParent(Type type, bool includeInactive = false)
-        {
-            return GetComponentsInParent(type, includeInactive).FirstOrDefault();
-        }
-
-        public T[] GetComponentsInParent<T>(bool includeInactive = false)
-        {
-            return GetComponentsInParent(typeof(T), includeInactive).Cast<T>().ToArray();
-        }
-
         public Component[] GetComponentsInParent(Type type, bool includeInactive = false)
         {
             var result = new List<Component>();
@@ -315,6 +268,16 @@ namespace UnityEngine
                     result.AddRange(t.gameObject.GetComponents(type));
             }
             return result.ToArray();
+        }
+
+        public T GetComponentInParent<T>(bool includeInactive = false)
+        {
+            return (T)(object)GetComponentInParent(typeof(T), includeInactive);
+        }
+
+        public Component GetComponentInParent(Type type, bool includeInactive = false)
+        {
+            return GetComponentsInParent(type, includeInactive).FirstOrDefault();
         }
 
         public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
@@ -332,21 +295,6 @@ namespace UnityEngine
         public void SendMessage(string methodName, SendMessageOptions options)
         {
             SendMessage(methodName, null, options);
-        }
-
-        public void BroadcastMessage(string methodName, object parameter = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            foreach (var go in selfAndDescendants().ToArray())
-            {
-                if (go.activeInHierarchy)
-                    go.SendMessage(methodName, parameter, SendMessageOptions.DontRequireReceiver);
-            }
-        }
-
-        public void SendMessageUpwards(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-        {
-            for (var t = mTransform; t != null; t = t.parent)
-                t.gameObject.SendMessage(methodName, value, SendMessageOptions.DontRequireReceiver);
         }
 
         /// <summary>Finds an active object by name, or by path "a/b/c" ("/a/b" starts at a root).</summary>
@@ -371,21 +319,6 @@ namespace UnityEngine
                     return go;
             }
             return null;
-        }
-
-        public static GameObject FindWithTag(string tag)
-        {
-            return All.FirstOrDefault(go => go && go.activeInHierarchy && go.tag == tag);
-        }
-
-        public static GameObject FindGameObjectWithTag(string tag)
-        {
-            return FindWithTag(tag);
-        }
-
-        public static GameObject[] FindGameObjectsWithTag(string tag)
-        {
-            return All.Where(go => go && go.activeInHierarchy && go.tag == tag).ToArray();
         }
 
         internal override void DestroyNow()

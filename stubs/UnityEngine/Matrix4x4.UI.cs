@@ -3,11 +3,6 @@ namespace UnityEngine
 {
     public partial struct Matrix4x4
     {
-        public static Matrix4x4 identity
-        {
-            get { return new Matrix4x4 { m00 = 1, m11 = 1, m22 = 1, m33 = 1 }; }
-        }
-
         /// <summary>Translation × rotation × scale (column vectors).</summary>
         public static Matrix4x4 TRS(Vector3 pos, Quaternion q, Vector3 s)
         {
@@ -39,14 +34,6 @@ namespace UnityEngine
                 }
             }
             return r;
-        }
-
-        public Vector3 MultiplyPoint3x4(Vector3 p)
-        {
-            return new Vector3(
-                m00 * p.x + m01 * p.y + m02 * p.z + m03,
-                m10 * p.x + m11 * p.y + m12 * p.z + m13,
-                m20 * p.x + m21 * p.y + m22 * p.z + m23);
         }
     }
 }

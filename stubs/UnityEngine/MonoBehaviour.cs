@@ -10,8 +10,6 @@ namespace UnityEngine
         internal bool mEnableCalled;
         internal bool mDestroySent;
 
-        public bool useGUILayout { get; set; } = true;
-
         public Coroutine StartCoroutine(IEnumerator routine)
         {
             if (routine == null)
@@ -24,56 +22,15 @@ namespace UnityEngine
             return Coroutine.Start(this, routine);
         }
 
-        public Coroutine StartCoroutine(string methodName, object value = null)
-        {
-            var routine = Messages.Call(this, methodName, value, value != null) as IEnumerator;
-            return routine == null ? null : StartCoroutine(routine);
-        }
-
         public void StopCoroutine(Coroutine routine)
         {
             if (routine != null)
                 routine.Stop();
         }
 
-        public void StopCoroutine(IEnumerator routine)
-        {
-            Coroutine.StopRoutine(this, routine);
-        }
-
-        public void StopAllCoroutines()
-        {
-            Coroutine.StopAll(this);
-        }
-
         public void Invoke(string methodName, float time)
         {
-            Player.Schedule(this, methodName, time, -1f);
-        }
-
-        public void InvokeRepeating(string methodName, float time, float repeatRate)
-        {
-            Player.Schedule(this, methodName, time, repeatRate);
-        }
-
-        public void CancelInvoke()
-        {
-            Player.CancelInvoke(this, null);
-        }
-
-        public void CancelInvoke(string methodName)
-        {
-            Player.CancelInvoke(this, methodName);
-        }
-
-        public bool IsInvoking(string methodName)
-        {
-            return Player.IsInvoking(this, methodName);
-        }
-
-        public static void print(object message)
-        {
-            Debug.Log(message);
+            Player.Schedule(this, methodName, time);
         }
 
         // The GameObject became active in the hierarchy (or the script was added to an active one).

@@ -13,8 +13,6 @@ namespace UnityEngine
         public Rect(float x, float y, float width, float height) { mX = x; mY = y; mWidth = width; mHeight = height; }
         public Rect(Vector2 position, Vector2 size) { mX = position.x; mY = position.y; mWidth = size.x; mHeight = size.y; }
 
-        public static Rect zero { get { return new Rect(0f, 0f, 0f, 0f); } }
-
         public float x { get { return mX; } set { mX = value; } }
         public float y { get { return mY; } set { mY = value; } }
         public float width { get { return mWidth; } set { mWidth = value; } }
@@ -32,16 +30,6 @@ namespace UnityEngine
         public float yMin { get { return Math.Min(mY, mY + mHeight); } set { var old = yMax; mY = value; mHeight = old - mY; } }
         public float xMax { get { return Math.Max(mX, mX + mWidth); } set { mWidth = value - mX; } }
         public float yMax { get { return Math.Max(mY, mY + mHeight); } set { mHeight = value - mY; } }
-
-        public static Rect MinMaxRect(float xmin, float ymin, float xmax, float ymax) { return new Rect(xmin, ymin, xmax - xmin, ymax - ymin); }
-
-        public bool Contains(Vector2 point) { return point.x >= xMin && point.x < xMax && point.y >= yMin && point.y < yMax; }
-        public bool Contains(Vector3 point) { return Contains((Vector2)point); }
-
-        public bool Overlaps(Rect other)
-        {
-            return other.xMax > xMin && other.xMin < xMax && other.yMax > yMin && other.yMin < yMax;
-        }
 
         public static bool operator ==(Rect a, Rect b) { return a.mX == b.mX && a.mY == b.mY && a.mWidth == b.mWidth && a.mHeight == b.mHeight; }
         public static bool operator !=(Rect a, Rect b) { return !(a == b); }
