@@ -1,3 +1,4 @@
+// Replacement for the natives of the project's Lua build: rapidjson as a real Lua module, the three board-game AI engines as plain stand-in modules.
 using System;
 using System.Collections.Generic;
 using System.IO;
