@@ -173,6 +173,47 @@ namespace Tests.UI
         }
 
         [Fact]
+        public void LoopScrollRectDoesNotFlingAfterADragHeldStill()
+        {
+            var root = UI("List");
+            root.SetActive(false);
+            ((RectTransform)root.transform).sizeDelta = new Vector2(200, 300);
+            var scroll = root.AddComponent<LoopVerticalScrollRect>();
+            scroll.content = (RectTransform)UI("Content", root.transform).transform;
+            scroll.handler = new CellPool();
+            scroll.totalCount = 50;
+            root.SetActive(true);
+            scroll.RefillCells(0);
+            Player.Frame();
+
+            ExecuteEvents.Execute(root, Pointer(100, 100), ExecuteEvents.initializePotentialDrag);
+            ExecuteEvents.Execute(root, Pointer(100, 100), ExecuteEvents.beginDragHandler);
+            ExecuteEvents.Execute(root, Pointer(100, 130, 0, 30), ExecuteEvents.dragHandler);
+            Player.Run(60);
+            ExecuteEvents.Execute(root, Pointer(100, 130), ExecuteEvents.endDragHandler);
+            Player.Run(120);
+
+            Assert.Equal(0, scroll.firstItemIndex);
+            Assert.Equal(30f, scroll.content.anchoredPosition.y, 1);
+        }
+
+        [Fact]
+        public void SliderControlSetIndexBeforeAnyDragMovesToThatPage()
+        {
+            var root = UI("Pages");
+            root.SetActive(false);
+            var scroll = root.AddComponent<LoopVerticalScrollRect>();
+            scroll.content = (RectTransform)UI("Content", root.transform).transform;
+            scroll.horizontalScrollbar = UI("Bar").AddComponent<Scrollbar>();
+            scroll.totalCount = 5;
+            var slider = root.AddComponent<SliderControl>();
+            root.SetActive(true);
+
+            slider.SetIndex(2);
+            Assert.Equal(0.5f, scroll.horizontalScrollbar.value, 4);
+        }
+
+        [Fact]
         public void CenterOnChildSettlesOnTheNearestCellAfterADrag()
         {
             var root = UI("Pages");

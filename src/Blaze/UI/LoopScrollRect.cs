@@ -46,6 +46,7 @@ namespace Blaze.UI
         private bool mDragging;
         private bool mSettingFromScrollbar;
         private Vector2 mVelocity;
+        private Vector2 mFrameDrag;
 
         public Vector2 velocity
         {
@@ -453,6 +454,7 @@ namespace Blaze.UI
                 return;
             }
             var delta = AxisDelta(eventData.delta);
+            mFrameDrag += delta;
             MoveContent(GetDimension(delta));
             if (movementType == MovementType.Clamped)
             {
@@ -519,6 +521,12 @@ namespace Blaze.UI
                 return;
             }
             var dt = Time.unscaledDeltaTime;
+            if (mDragging && dt > 0)
+            {
+                // Eases toward this frame's drag, so a drag held still ends with no fling.
+                mVelocity = Vector2.Lerp(mVelocity, mFrameDrag / dt, dt * 10);
+            }
+            mFrameDrag = Vector2.zero;
             if (!mDragging && dt > 0)
             {
                 if (inertia && mVelocity != Vector2.zero)

@@ -106,6 +106,7 @@ namespace Fenralia.Hall.UI
         public void SetIndex(int index)
         {
             m_Index = index;
+            UpdateStepSize();
             m_TargetValue = m_Index * m_StepSize;
             m_Scrollbar.value = m_TargetValue;
         }
