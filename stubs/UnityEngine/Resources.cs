@@ -16,7 +16,7 @@ namespace UnityEngine
         /// </summary>
         public static T Load<T>(string path) where T : Object
         {
-            if (string.IsNullOrEmpty(Folder) || typeof(T) != typeof(TextAsset))
+            if (string.IsNullOrEmpty(Folder) || !typeof(T).IsAssignableFrom(typeof(TextAsset)))
             {
                 return null;
             }

@@ -87,6 +87,22 @@ namespace Tests.Core
         }
 
         [Fact]
+        public void AssetLoaderFallsBackToResources()
+        {
+            Resources.Folder = Application.persistentDataPath;
+            File.WriteAllText(Path.Combine(Resources.Folder, "note.txt"), "hi");
+            try
+            {
+                var loader = AssetLoaderPool.Get<AssetLoader>("note.txt").AsSync().FluentStart();
+                Assert.Equal("hi", ((TextAsset)loader.Result).text);
+            }
+            finally
+            {
+                Resources.Folder = null;
+            }
+        }
+
+        [Fact]
         public void GameObjectPoolManagerCreatesGetsAndPuts()
         {
             var prefab = new GameObject("Bullet");

@@ -19,5 +19,26 @@ namespace Tests.Misc
             Assert.Contains(calls, c => c.ClassName == "com.blaze.unityplugin.AppUtility" && c.Method == "setClipboardText"
                 && (string)c.Args[0] == "copied");
         }
+
+        [Fact]
+        public void IsInstalledAsksOnlyIsAppInstalled()
+        {
+            AndroidJavaObject.ClearCalls();
+            AppUtility.IsInstalled("com.x");
+            Assert.Equal(new[] { "com.blaze.unityplugin.AppUtility.isAppInstalled(com.x)" },
+                AndroidJavaObject.Calls.Select(c => c.ToString()));
+        }
+
+        [Fact]
+        public void IsAutoRotationOnReachesTheSettingThroughTheActivity()
+        {
+            AndroidJavaObject.ClearCalls();
+            Assert.False(AppUtility.IsAutoRotationOn());
+            var calls = AndroidJavaObject.Calls;
+            Assert.Equal(new[] { "currentActivity", "getContentResolver", "getInt" }, calls.Select(c => c.Method));
+            Assert.Equal("com.unity3d.player.UnityPlayer.currentActivity", calls[1].ClassName);
+            Assert.Equal(new object[] { "accelerometer_rotation" }, calls[2].Args.Skip(1));
+            Assert.NotNull(calls[2].Args[0]);
+        }
     }
 }

@@ -18,6 +18,7 @@ namespace Tests.Misc
     {
     }
 
+    [Service(typeof(IDependencyService))]
     public class DependencyService : SRServiceBase<IDependencyService>, IDependencyService, IAsyncService
     {
         public bool IsLoaded { get; set; }
@@ -88,13 +89,34 @@ namespace Tests.Misc
         }
 
         [Fact]
-        public void AnUnresolvableDependencyDisablesTheService()
+        public void AServiceClassIsFoundThroughItsServiceAttribute()
         {
+            Assert.IsType<DependencyService>(SRServiceManager.GetService(typeof(IDependencyService)));
+        }
+
+        [Fact]
+        public void AnAsyncDependencyStillLoadingIsWaitedForByEveryDependent()
+        {
+            var hall = new GameObject("hall").AddComponent<DependentService>();
+            var bank = new GameObject("bank").AddComponent<DependentService>();
+            Player.Run(3);
+            Assert.False(hall.IsLoaded);
+            Assert.False(bank.IsLoaded);
+            ((DependencyService)SRServiceManager.GetService(typeof(IDependencyService))).IsLoaded = true;
+            Player.Run(2);
+            Assert.True(hall.IsLoaded && bank.IsLoaded);
+        }
+
+        [Fact]
+        public void AnUnresolvableDependencyDisablesTheServiceAndEndsItsLoading()
+        {
+            var before = SRServiceManager.LoadingCount;
             DependentService.Needs = new[] { typeof(IUnresolvableService) };
             var service = new GameObject("dependent").AddComponent<DependentService>();
             Player.Run(2);
             Assert.False(service.IsLoaded);
             Assert.False(service.enabled);
+            Assert.Equal(before, SRServiceManager.LoadingCount);
             Assert.Contains(Debug.Lines, l => l.Contains("Could not resolve dependency (IUnresolvableService)"));
         }
     }

@@ -60,27 +60,23 @@ namespace Blaze.Service
             SRServiceManager.LoadingCount++;
             foreach (var d in Dependencies)
             {
-                // A dependency that is already registered is skipped entirely, even if it is async
-                // and not yet loaded.
-                if (!SRServiceManager.HasService(d))
+                var service = SRServiceManager.GetService(d);
+                if (service == null)
                 {
-                    var service = SRServiceManager.GetService(d);
-                    if (service == null)
-                    {
-                        Debug.LogError("[Service] Could not resolve dependency (" + d.Name + ")");
-                        enabled = false;
-                        // IsLoaded stays false, so services that wait on this one keep waiting.
-                        yield break;
-                    }
+                    Debug.LogError("[Service] Could not resolve dependency (" + d.Name + ")");
+                    enabled = false;
+                    SRServiceManager.LoadingCount--;
+                    // IsLoaded stays false, so services that wait on this one keep waiting.
+                    yield break;
+                }
 
-                    var asyncService = service as IAsyncService;
-                    if (asyncService != null)
+                var asyncService = service as IAsyncService;
+                if (asyncService != null)
+                {
+                    // Waits one frame at a time until the async dependency reports loaded.
+                    while (!(asyncService).IsLoaded)
                     {
-                        // Waits one frame at a time until the async dependency reports loaded.
-                        while (!(asyncService).IsLoaded)
-                        {
-                            yield return new WaitForEndOfFrame();
-                        }
+                        yield return new WaitForEndOfFrame();
                     }
                 }
             }

@@ -2,10 +2,7 @@ using System;
 
 namespace Blaze.Service
 {
-    /// <summary>
-    /// Only structs can carry this attribute.
-    /// </summary>
-    [AttributeUsage(AttributeTargets.Struct)]
+    [AttributeUsage(AttributeTargets.Class)]
     public sealed class ServiceAttribute : Attribute
     {
         public ServiceAttribute(Type serviceType)

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.AndroidJavaObject (Unity's JNI bridge): no JVM; each call is recorded (class, method, arguments) and returns the type's default.
+// Stand-in for UnityEngine.AndroidJavaObject (Unity's JNI bridge): no JVM; each call is recorded (class, method, arguments) and returns the type's default, or for AndroidJavaObject a new recording one named class.method.
 using System;
 using System.Collections.Generic;
 
@@ -44,13 +44,13 @@ namespace UnityEngine
         public T Call<T>(string methodName, params object[] args)
         {
             record(methodName, args);
-            return default(T);
+            return result<T>(methodName);
         }
 
         public T Get<T>(string fieldName)
         {
             record(fieldName, new object[0]);
-            return default(T);
+            return result<T>(fieldName);
         }
 
         public void CallStatic(string methodName, params object[] args)
@@ -61,17 +61,22 @@ namespace UnityEngine
         public T CallStatic<T>(string methodName, params object[] args)
         {
             record(methodName, args);
-            return default(T);
+            return result<T>(methodName);
         }
 
         public T GetStatic<T>(string fieldName)
         {
             record(fieldName, new object[0]);
-            return default(T);
+            return result<T>(fieldName);
         }
 
         public void Dispose()
         {
+        }
+
+        private T result<T>(string method)
+        {
+            return typeof(T) == typeof(AndroidJavaObject) ? (T)(object)new AndroidJavaObject(mClassName + "." + method) : default(T);
         }
 
         private void record(string method, object[] args)

@@ -26,7 +26,6 @@ namespace Blaze.Utilities.AppImplements {
         }
 
         public bool IsInstalled (string bundleId) {
-            mAppUtility.GetStatic<string>("");
             return mAppUtility.CallStatic<bool>("isAppInstalled", bundleId);
         }
 
