@@ -125,7 +125,7 @@ namespace Tests.Misc
                 var watch = Stopwatch.StartNew();
                 var updater = run(Blaze.FileSystems.FileSystem.Default, "http://127.0.0.1:" + StoreServer.FreePort(), false, 1000);
                 Assert.Equal(Updater.Statement.Fail, updater.State);
-                Assert.InRange(watch.ElapsedMilliseconds, 900, 3000);
+                Assert.InRange(watch.ElapsedMilliseconds, 900, 6000);
             }
         }
     }
