@@ -1,4 +1,6 @@
 using System;
+using System.Collections;
+using UnityEngine;
 using XLua;
 
 namespace Blaze
@@ -32,10 +34,19 @@ namespace Blaze
             Reloading?.Invoke();
             if (Env != null)
             {
-                Env.Dispose();
+                // The objects Reloading destroyed go at the end of the frame and call the old env
+                // until then, so it is disposed on the frame after.
+                CoroutineManager.StartNew(disposeAfterFrame(Env));
                 Env = null;
             }
             Initialize();
+        }
+
+        private static IEnumerator disposeAfterFrame(LuaEnv env)
+        {
+            yield return new WaitForEndOfFrame();
+            yield return null;
+            env.Dispose();
         }
 
         public LuaTable Require(string path)

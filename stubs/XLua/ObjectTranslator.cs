@@ -423,7 +423,7 @@ namespace XLua
                     return !type.IsValueType || under != null;
                 case LuaTypes.LUA_TNUMBER:
                     type = under ?? type;
-                    return type == typeof(object) || type.IsEnum || (type.IsPrimitive && type != typeof(bool) && type != typeof(char) && type != typeof(IntPtr) && type != typeof(UIntPtr)) || type == typeof(decimal);
+                    return type == typeof(object) || type.IsEnum || (type.IsPrimitive && type != typeof(bool) && type != typeof(IntPtr) && type != typeof(UIntPtr)) || type == typeof(decimal);
                 case LuaTypes.LUA_TSTRING:
                     return type == typeof(string) || type == typeof(object) || type == typeof(byte[]);
                 case LuaTypes.LUA_TBOOLEAN:

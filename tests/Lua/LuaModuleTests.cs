@@ -46,7 +46,8 @@ public class LuaModuleTests
             module.Reload();
             Assert.Equal(1, reloads);
             Assert.NotSame(first, module.Env);
-            // A table of the old env refuses to run instead of touching a closed state.
+            // The old env is disposed once the frame ends; then its table refuses to run.
+            Player.Run(2);
             Assert.Throws<System.InvalidOperationException>(() => main.Get<string>("dbg"));
             Assert.Equal(1L, module.DoString("return started")[0]);
             module.Env.Dispose();
@@ -103,10 +104,14 @@ public class LuaModuleTests
                 local v2 = CS.LuaUtil.ToVector2(v3)
                 CS.LuaUtil.BatchSetPosition(go.transform, 7, 8, 9, 'not a transform', 1, 1, 1)
                 local ok, err = pcall(CS.LuaUtil.AssertValidObject, nil)
-                return go.transform.position.y, v3.z, v2.y, CS.LuaUtil.IsValid(go), type(CS.LuaUtil.BatchSetPosition), ok, err
+                local parts = CS.StringUtil.Split('a,,b', 44, false)
+                return go.transform.position.y, v3.z, v2.y, CS.LuaUtil.IsValid(go), type(CS.LuaUtil.BatchSetPosition), ok, err,
+                    parts.Length .. parts[0] .. parts[1] .. parts[2]
             ");
             Assert.Equal(new object[] { 8.0, 5.0, 6.0, true, "function", false }, r.Take(6).ToArray());
             Assert.Contains("not a valid object in lua", (string)r[6]);
+            // A Lua number goes to a char parameter, as xLua passes it.
+            Assert.Equal("3ab", r[7]);
             Object.DestroyImmediate(go);
         }
     }

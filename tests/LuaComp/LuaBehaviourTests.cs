@@ -50,6 +50,7 @@ namespace Tests.LuaComp
             S.__index = S
             function S.new() return setmetatable({}, S) end
             function S:Awake() state_log = 'Awake ' end
+            function S:OnEnable() state_log = state_log .. 'OnEnable ' end
             function S:OnStateEnter(animator, info, layer, controller)
                 state_log = state_log .. 'Enter:' .. animator.gameObject.name .. ':' .. layer .. ' '
             end
@@ -142,23 +143,24 @@ namespace Tests.LuaComp
         }
 
         [Fact]
-        public void ReloadLuaDestroysTheBehavioursObject()
+        public void AddLuaTableBindsOnActiveObjectsAndReloadLuaDestroysThemWithoutErrors()
         {
-            // Added to an inactive object: on an active one OnEnable would load the empty path first.
-            var go = new GameObject("probe");
-            go.SetActive(false);
-            Assert.NotNull(go.AddLuaTable("comp.probe"));
-            Assert.Same(go.GetLuaBehaviour("comp.probe"), go.GetComponent<LuaBehaviour>());
-            Assert.Equal("probe:Awake ", global("probe_log"));
-            Assert.Null(go.GetLuaTable("comp.other"));
-            go.SetActive(true);
+            var a = new GameObject("a");
+            var b = new GameObject("b");
+            Assert.NotNull(a.AddLuaTable("comp.probe"));
+            Assert.NotNull(b.AddLuaTable("comp.probe"));
+            Assert.Same(a.GetLuaBehaviour("comp.probe"), a.GetComponent<LuaBehaviour>());
+            Assert.Equal("a:Awake a:OnEnable b:Awake b:OnEnable ", global("probe_log"));
+            Assert.Null(a.GetLuaTable("comp.other"));
             Player.Frame();
+            var errors = Debug.Lines.Count(l => l.StartsWith("Error:"));
 
             mBootstrap.ReloadLua();
-            Player.Frame();
+            Player.Run(2);
 
-            Assert.True(go == null);
+            Assert.True(a == null && b == null);
             Assert.Null(global("probe_log"));
+            Assert.Equal(errors, Debug.Lines.Count(l => l.StartsWith("Error:")));
         }
 
         [Fact]
@@ -181,14 +183,19 @@ namespace Tests.LuaComp
         [Fact]
         public void StateMachineCallbacksReachLua()
         {
-            var behaviour = new LuaStateMachineBehaviour { LuaFilePath = "comp.state" };
-            Assert.True(behaviour.Initialize());
+            // As Unity creates it: the path is deserialized before Awake and OnEnable.
+            var behaviour = ScriptableObject.CreateInstance<StateProbe>();
             var animator = new GameObject("dice").AddComponent<Animator>();
 
             behaviour.OnStateEnter(animator, new AnimatorStateInfo(), 2);
             behaviour.OnStateMachineExit(animator, 77);
 
-            Assert.Equal("Awake Enter:dice:2 MachineExit:77", global("state_log"));
+            Assert.Equal("Awake OnEnable Enter:dice:2 MachineExit:77", global("state_log"));
+        }
+
+        private class StateProbe : LuaStateMachineBehaviour
+        {
+            public StateProbe() { LuaFilePath = "comp.state"; }
         }
 
         [Fact]

@@ -96,6 +96,8 @@ namespace Blaze.LuaExtensions
         public bool Initialize()
         {
             if (mIsInitialized) return true;
+            // AddLuaBehaviour sets the path after AddComponent, whose OnEnable comes here first.
+            if (LuaTable == null && string.IsNullOrEmpty(LuaFilePath)) return false;
             // Set before loading, so a cycle of LuaTable fields pointing back at this behaviour
             // returns here instead of recursing.
             mIsInitialized = true;

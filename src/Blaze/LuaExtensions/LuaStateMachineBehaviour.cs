@@ -53,7 +53,6 @@ namespace Blaze.LuaExtensions
             LuaTable.Set("behaviour", this);
 
             mFunctionCache.Action("Awake");
-            mFunctionCache.Action("OnEnable");
 
             LuaModule.Reloading += onReloadingLua;
 
