@@ -187,4 +187,45 @@ public class ClientSessionTests
             Assert.True(link.PeerSeesEnd());
         }
     }
+
+    [Fact]
+    public void EveryConnectIsReportedEvenWhenItCompletesAtOnce()
+    {
+        var listener = new TcpListener(IPAddress.Loopback, 0);
+        var shut = new TcpListener(IPAddress.Loopback, 0);
+        listener.Start();
+        shut.Start();
+        var ports = new[] { ((IPEndPoint)shut.LocalEndpoint).Port, ((IPEndPoint)listener.LocalEndpoint).Port };
+        shut.Stop();
+        var session = new ClientSession();
+        bool connected = false, error = false;
+        session.Connected += (s, e) => connected = true;
+        session.Error += (s, e) => error = true;
+        try
+        {
+            // 3000 connects in a row (a few in a thousand complete at once), every tenth to the closed port:
+            // each must raise Connected or Error.
+            for (var i = 0; i < 3000; i++)
+            {
+                var refused = i % 10 == 0;
+                connected = error = false;
+                Assert.True(session.BeginConnect("127.0.0.1", ports[refused ? 0 : 1]));
+                Assert.True(SpinWait.SpinUntil(() =>
+                {
+                    MainThreadFiber.Update();
+                    return refused ? error : connected;
+                }, 2000), "connect " + i + " was never reported");
+                if (!refused)
+                {
+                    listener.AcceptSocket().Dispose();
+                    session.Close();
+                }
+            }
+        }
+        finally
+        {
+            session.Dispose();
+            listener.Stop();
+        }
+    }
 }

@@ -1,4 +1,5 @@
-// Stand-in for SuperSocket.ClientEngine's EasyClientBase: a client over the served AsyncTcpSession.
+// Stand-in for SuperSocket.ClientEngine's EasyClientBase: a client over the served AsyncTcpSession, whose connect
+// is started here so that one completing at once is reported too.
 using System;
 using System.Net;
 using System.Net.Sockets;
@@ -43,7 +44,7 @@ namespace SuperSocket.ClientEngine
         public Task<bool> ConnectAsync(EndPoint remoteEndPoint)
         {
             var result = new TaskCompletionSource<bool>(TaskCreationOptions.RunContinuationsAsynchronously);
-            var session = new AsyncTcpSession();
+            var session = new ConnectingSession();
             session.NoDelay = NoDelay;
             session.Connected += (s, e) =>
             {
@@ -117,6 +118,27 @@ namespace SuperSocket.ClientEngine
             session.Closed += (s, e) => result.TrySetResult(true);
             session.Close();
             return result.Task;
+        }
+
+        // The served Connect drops the completion when Socket.ConnectAsync finishes at once; this hands on both outcomes.
+        private sealed class ConnectingSession : AsyncTcpSession
+        {
+            public override void Connect(EndPoint remoteEndPoint)
+            {
+                var e = new SocketAsyncEventArgs { RemoteEndPoint = remoteEndPoint };
+                e.Completed += OnConnectCompleted;
+                if (!Socket.ConnectAsync(SocketType.Stream, ProtocolType.Tcp, e))
+                {
+                    OnConnectCompleted(null, e);
+                }
+            }
+
+            // The args go on to receive, so this handler leaves them first.
+            private void OnConnectCompleted(object sender, SocketAsyncEventArgs e)
+            {
+                e.Completed -= OnConnectCompleted;
+                ProcessConnect(e.ConnectSocket, null, e, null);
+            }
         }
 
         protected abstract void OnDataReceived(byte[] data, int offset, int length);
