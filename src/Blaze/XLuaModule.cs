@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using UnityEngine;
 using XLua;
 
 namespace Blaze
@@ -44,7 +43,7 @@ namespace Blaze
 
         private static IEnumerator disposeAfterFrame(LuaEnv env)
         {
-            yield return new WaitForEndOfFrame();
+            yield return YielderFactory.WaitForEndOfFrame();
             yield return null;
             env.Dispose();
         }
