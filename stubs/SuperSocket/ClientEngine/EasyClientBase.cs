@@ -121,8 +121,11 @@ namespace SuperSocket.ClientEngine
         }
 
         // The served Connect drops the completion when Socket.ConnectAsync finishes at once; this hands on both outcomes.
+        // The served receive and Close share state without a lock, so both run here under one.
         private sealed class ConnectingSession : AsyncTcpSession
         {
+            private readonly object mGate = new object();
+
             public override void Connect(EndPoint remoteEndPoint)
             {
                 var e = new SocketAsyncEventArgs { RemoteEndPoint = remoteEndPoint };
@@ -137,7 +140,26 @@ namespace SuperSocket.ClientEngine
             private void OnConnectCompleted(object sender, SocketAsyncEventArgs e)
             {
                 e.Completed -= OnConnectCompleted;
-                ProcessConnect(e.ConnectSocket, null, e, null);
+                lock (mGate)
+                {
+                    ProcessConnect(e.ConnectSocket, null, e, null);
+                }
+            }
+
+            protected override void SocketEventArgsCompleted(object sender, SocketAsyncEventArgs e)
+            {
+                lock (mGate)
+                {
+                    base.SocketEventArgsCompleted(sender, e);
+                }
+            }
+
+            public override void Close()
+            {
+                lock (mGate)
+                {
+                    base.Close();
+                }
             }
         }
 
