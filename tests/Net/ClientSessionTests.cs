@@ -10,6 +10,7 @@ using Blaze;
 using EProto;
 using Fenralia.Platform.Core;
 using Fenralia.Platform.Core.Protocols;
+using SuperSocket.ProtoBase;
 using Xunit;
 
 // The real ClientSession against a TcpListener on 127.0.0.1 acting as the game server.
@@ -158,18 +159,45 @@ public class ClientSessionTests
         }
     }
 
-    [Fact]
-    public void BadSignRaisesErrorAndCloses()
+    [Theory]
+    [InlineData("11223344 01 01000000 00 55")]
+    // A body of 300000 bytes, more than NetConstant.DEFAULT_MSG_MAX_SIZE.
+    [InlineData("DDCCBBAA 01 E0930400 00")]
+    public void BadHeaderRaisesErrorAndCloses(string header)
     {
         using (var link = new Link())
         {
-            link.ServerSends(new byte[] { 0x11, 0x22, 0x33, 0x44, 0x01, 0x01, 0, 0, 0, 0, 0x55 });
+            link.ServerSends(Convert.FromHexString(header.Replace(" ", "")));
 
             Assert.True(Pump(() => link.Error && link.Closed));
             Assert.NotNull(link.Session.LastError);
             Assert.Empty(link.Bodies);
             Assert.True(link.PeerSeesEnd());
         }
+    }
+
+    [Fact]
+    public void HeaderFiltersRejectABodyOverTheMessageLimit()
+    {
+        // Headers announcing a body of 300000 bytes, more than NetConstant.DEFAULT_MSG_MAX_SIZE.
+        var package1 = new Package1ReceiveFilter();
+        var package2 = new Package2ReceiveFilter();
+        package1.Filter(new BufferList { new ArraySegment<byte>(Convert.FromHexString("DDCCBBAA00E0930400" + new string('0', 28))) }, out _);
+        package2.Filter(new BufferList { new ArraySegment<byte>(Convert.FromHexString("DDCCBBAA01E093040000")) }, out _);
+        Assert.Equal(FilterState.Error, package1.State);
+        Assert.Equal(FilterState.Error, package2.State);
+    }
+
+    [Fact]
+    public void UnresolvableHostRaisesError()
+    {
+        var session = new ClientSession();
+        var error = false;
+        session.Error += (s, e) => error = true;
+        session.BeginConnectForIOS("nohost.invalid", 1);
+        Assert.True(Pump(() => error));
+        Assert.NotNull(session.LastError);
+        session.Dispose();
     }
 
     [Fact]

@@ -126,7 +126,16 @@ namespace Fenralia.Platform.Core
             else
             {
                 // 通过域名解析ip
-                var ipAddrs = Dns.GetHostAddresses(addr);
+                IPAddress[] ipAddrs;
+                try
+                {
+                    ipAddrs = Dns.GetHostAddresses(addr);
+                }
+                catch (Exception e)
+                {
+                    LastError = e.Message;
+                    return false;
+                }
 
                 if (null == ipAddrs || ipAddrs.Length == 0)
                 {
@@ -185,6 +194,11 @@ namespace Fenralia.Platform.Core
 
                 if (Client.ConnectAsync(connectArgs) == false)
                 {
+                    if (connectArgs.SocketError != SocketError.Success)
+                    {
+                        throw new SocketException((int)connectArgs.SocketError);
+                    }
+
                     m_ConnectSuccess = true;
                     OnConnected();
                     OnReceiveStarted();
@@ -226,7 +240,16 @@ namespace Fenralia.Platform.Core
             else
             {
                 // 通过域名解析ip
-                var ipAddrs = Dns.GetHostAddresses(addr);
+                IPAddress[] ipAddrs;
+                try
+                {
+                    ipAddrs = Dns.GetHostAddresses(addr);
+                }
+                catch (Exception e)
+                {
+                    LastError = e.Message;
+                    return;
+                }
 
                 if (null == ipAddrs || ipAddrs.Length == 0)
                 {
@@ -279,6 +302,11 @@ namespace Fenralia.Platform.Core
 
                 if (Client.ConnectAsync(connectArgs) == false)
                 {
+                    if (connectArgs.SocketError != SocketError.Success)
+                    {
+                        throw new SocketException((int)connectArgs.SocketError);
+                    }
+
                     m_ConnectSuccess = true;
                     OnConnected();
                     OnReceiveStarted();
@@ -373,7 +401,7 @@ namespace Fenralia.Platform.Core
 
 
             report.Append("ServiceName: " + this.GetType().Name + "\n");
-            report.Append(string.Concat("Client session is connected. RemoteEndPoint = ", RemoteEndPoint.Address.ToString(), ":" , RemoteEndPoint.Port.ToString(), "LocalEndPoint = ", LocalEndPoint.Address.ToString(), ":" , LocalEndPoint.Port.ToString(), "\n"));
+            report.Append(string.Concat("Client session is connected. RemoteEndPoint = ", RemoteEndPoint, "LocalEndPoint = ", LocalEndPoint, "\n"));
             report.Append("ManualClosing = " + this.IsManualClosing + "\n");
             report.Append("---------------BaseClientSession Debug Report END-------------\n");
             return report.ToString();

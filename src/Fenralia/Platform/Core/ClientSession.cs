@@ -137,7 +137,18 @@ namespace Fenralia.Platform.Core
             IsManualClosing = false;
             ThreadPool.QueueUserWorkItem(s =>
             {
-                var addresses = Dns.GetHostAddresses(ip);
+                IPAddress[] addresses;
+                try
+                {
+                    addresses = Dns.GetHostAddresses(ip);
+                }
+                catch (Exception e)
+                {
+                    LastError = e.Message;
+                    OnError(e.Message);
+                    return;
+                }
+
                 IPEndPoint endPoint = null;
                 foreach (var item in addresses)
                 {
@@ -148,6 +159,13 @@ namespace Fenralia.Platform.Core
                         break;
                     }
 
+                }
+
+                if (endPoint == null)
+                {
+                    LastError = "connect failed. host address not exist or cannot be resolve";
+                    OnError(LastError);
+                    return;
                 }
                 Task.Run(() => mClient.ConnectAsync(endPoint));
 
@@ -223,6 +241,7 @@ namespace Fenralia.Platform.Core
         /// </summary>
         protected void OnClose()
         {
+            var endPoint = RemoteEndPoint;
             MainThreadFiber.Execute(() =>
             {
                 if (Closed != null)
@@ -230,7 +249,11 @@ namespace Fenralia.Platform.Core
                     Closed(this, EventArgs.Empty);
                 }
 
-                RemoteEndPoint = null;
+                // A BeginConnect made since the close keeps its own endpoint.
+                if (RemoteEndPoint == endPoint)
+                {
+                    RemoteEndPoint = null;
+                }
             });
         }
 

@@ -5,7 +5,7 @@ namespace Fenralia.Platform.Core.Protocols
     /// <summary>
     /// 动态包头解析方法
     /// </summary>
-    public class DynamicHeaderReceiveFilter : IReceiveFilter
+    public class RawDataReceiveFilter : IReceiveFilter
     {
         /// <summary>
         /// 处理收到的消息数组

@@ -146,7 +146,7 @@ namespace Fenralia.Platform.Core.Protocols
                 {
                     bufferStream.Skip(5);
                     mBodyLength = bufferStream.ReadInt32(true);
-                    if (mBodyLength < 0 || mBodyLength > int.MaxValue - NetHead.PACKETHEADLENGTH)
+                    if (mBodyLength < 0 || mBodyLength > NetConstant.DEFAULT_MSG_MAX_SIZE - NetHead.PACKETHEADLENGTH)
                     {
                         mLogger.Error("无效的包体长度 -> " + mBodyLength);
                         State = SuperSocket.ProtoBase.FilterState.Error;
@@ -164,7 +164,7 @@ namespace Fenralia.Platform.Core.Protocols
                 {
                     bufferStream.Skip(5);
                     mBodyLength = bufferStream.ReadInt32(true);
-                    if (mBodyLength < 0 || mBodyLength > int.MaxValue - NetHead.PACKETHEAD2LENGTH)
+                    if (mBodyLength < 0 || mBodyLength > NetConstant.DEFAULT_MSG_MAX_SIZE - NetHead.PACKETHEAD2LENGTH)
                     {
                         mLogger.Error("无效的包体长度 -> " + mBodyLength);
                         State = SuperSocket.ProtoBase.FilterState.Error;

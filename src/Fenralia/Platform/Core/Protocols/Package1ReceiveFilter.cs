@@ -62,7 +62,7 @@ namespace Fenralia.Platform.Core.Protocols
         {
             bufferStream.Skip(5);
             mBodyLength = bufferStream.ReadInt32(true);
-            if (mBodyLength < 0 || mBodyLength > int.MaxValue - NetHead.PACKETHEADLENGTH)
+            if (mBodyLength < 0 || mBodyLength > NetConstant.DEFAULT_MSG_MAX_SIZE - NetHead.PACKETHEADLENGTH)
             {
                 mLogger.Error("[Package1]无效的包体长度 -> " + mBodyLength);
                 State = FilterState.Error;
