@@ -214,7 +214,13 @@ namespace EProto
         public void WriteFixedLengthString(string s, int length)
         {
             byte[] tempData = new byte[length];
-            EncodingExtension.GB2312.GetBytes(s, 0, s.Length, tempData, 0);
+            // A string too long for the field is cut after the last whole character that fits.
+            int count = Math.Min(s.Length, length);
+            while (EncodingExtension.GB2312.GetByteCount(s.Substring(0, count)) > length)
+            {
+                count--;
+            }
+            EncodingExtension.GB2312.GetBytes(s, 0, count, tempData, 0);
             this.Write(tempData, 0, tempData.Length);
         }
 

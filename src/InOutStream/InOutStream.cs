@@ -168,8 +168,9 @@ namespace InOutStream
 
         public void WriteUtf8(string data)
         {
-            // Without a BOM, no preamble bytes are written or counted in the length.
-            byte[] cache = EncodingExtension.UTF8NoBom.GetBytes(data);
+            // Without a BOM, no preamble bytes are written or counted in the length. A null string
+            // is written as length 0, as WriteString does.
+            byte[] cache = EncodingExtension.UTF8NoBom.GetBytes(data ?? string.Empty);
 
             int cacheLen = cache.Length;
             WriteInt(cacheLen);

@@ -27,6 +27,7 @@ public class CodecTests
 
         ins.WS("中");
         ins.WUTF8("é");
+        ins.WUTF8(null);
         ins.WL(-2);
         ins.WI(2);
         ins.WI(7);
@@ -42,6 +43,7 @@ public class CodecTests
         Assert.True(outs.RB());
         Assert.Equal("中", outs.RS());
         Assert.Equal("é", outs.RUTF8());
+        Assert.Equal("", outs.RUTF8());
         Assert.Equal(-2L, outs.RL());
         Assert.Equal(new[] { 7, 8 }, outs.ReadIntArray());
         var matrix = outs.ReadMatrix4();
@@ -87,6 +89,11 @@ public class CodecTests
         Assert.Empty(strings);
         Assert.Equal(300, outs.ReadVarSize());
         Assert.Equal(70000, outs.ReadVarSize());
+
+        // A fixed-length field keeps the whole characters that fit.
+        var fixedField = new EProtoInStream();
+        fixedField.WriteFixedLengthString("中文字", 5);
+        Assert.Equal(Hex("D6D0CEC4 00"), fixedField.ToArray());
     }
 
     [Fact]
@@ -106,6 +113,12 @@ public class CodecTests
         InOutStreamPool.PutOutStream(outs);
         Assert.Equal(0, InOutStreamPool.GetOutStream().Length);
         InOutStreamPool.Clear();
+    }
+
+    [Fact]
+    public void StripEmojiCharactersRemovesListedEmojiOnly()
+    {
+        Assert.Equal("中倄ab", Utility.StripEmojiCharacters("中🤖倄a☀️b"));
     }
 
     [Fact]
