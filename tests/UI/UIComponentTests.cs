@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Reflection;
 using Assets.Scripts.Utility.Text;
 using Blaze.FX;
 using Blaze.UI;
@@ -15,6 +16,8 @@ namespace Tests.UI
 {
     public class UIComponentTests : IDisposable
     {
+        private readonly int mScreenWidth = Screen.width, mScreenHeight = Screen.height;
+
         public UIComponentTests()
         {
             Player.Reset();
@@ -23,6 +26,8 @@ namespace Tests.UI
         public void Dispose()
         {
             Player.Reset();
+            Screen.width = mScreenWidth;
+            Screen.height = mScreenHeight;
         }
 
         private static GameObject UI(string name, Transform parent = null)
@@ -274,6 +279,25 @@ namespace Tests.UI
         }
 
         [Fact]
+        public void UIScalerFollowsTheScreenUntilDestroyed()
+        {
+            var root = UI("Canvas");
+            var scaler = root.AddComponent<CanvasScaler>();
+            root.AddComponent<UIScaler>();
+            Screen.width = 720;
+            Screen.height = 1440;
+            Player.Frame();
+            Assert.Equal(new Vector2(720, 1440), scaler.referenceResolution);
+
+            UnityEngine.Object.Destroy(root);
+            Player.Frame();
+            Screen.width = 1440;
+            Screen.height = 720;
+            Player.Frame();
+            Assert.Equal(new Vector2(720, 1440), scaler.referenceResolution);
+        }
+
+        [Fact]
         public void ColorBlockerAndSpriteGroupTintTheirChildren()
         {
             var root = UI("Blocker");
@@ -308,6 +332,24 @@ namespace Tests.UI
             group.Color = new Color(1, 0, 0, 1);
             Player.Frame();
             Assert.Equal(new Color(1, 0, 0, 0.5f), renderer.color);
+        }
+
+        [Fact]
+        public void SpriteGroupPassesOverAChildDestroyedWhileEnabled()
+        {
+            var sprites = new GameObject("Sprites");
+            var gone = new GameObject("Gone").AddComponent<SpriteRenderer>();
+            gone.transform.SetParent(sprites.transform, false);
+            var kept = new GameObject("Kept").AddComponent<SpriteRenderer>();
+            kept.transform.SetParent(sprites.transform, false);
+            var group = sprites.AddComponent<SpriteGroup>();
+            UnityEngine.Object.Destroy(gone.gameObject);
+            Player.Frame();
+
+            group.Color = new Color(0.5f, 0.5f, 0.5f, 1);
+            Player.Frame();
+            Assert.Equal(Color.white, gone.color);
+            Assert.Equal(new Color(0.5f, 0.5f, 0.5f, 1), kept.color);
         }
 
         [Fact]
@@ -355,6 +397,69 @@ namespace Tests.UI
             Assert.Equal(0, pixels[0].r);
             // Radius 1 with weights 1-2-1 per axis: the centre keeps 4/16 of its value.
             Assert.Equal(255 * 4 / 16, centre.r);
+        }
+
+        [Fact]
+        public void ScreenBlurGraphicShowsTheCapturedScreenAndCamerasKeepTheirTargets()
+        {
+            var target = new RenderTexture(64, 64, 0);
+            var camera = new GameObject("Camera").AddComponent<Camera>();
+            camera.targetTexture = target;
+            // The stand-in's cameras draw nothing, so the screen is what the render texture holds.
+            ScreenBlurSource.Instance.Prewarm();
+            var screen = ScreenBlurSource.Instance.BlurredScreen;
+            var drawn = new Color32[screen.width * screen.height];
+            Array.Fill(drawn, new Color32(200, 100, 50, 255));
+            screen.SetPixels32(drawn);
+
+            var canvas = UI("Canvas");
+            canvas.AddComponent<Canvas>();
+            var blur = UI("Blur", canvas.transform).AddComponent<ScreenBlurGraphic>();
+            Assert.Same(target, camera.targetTexture);
+            var shown = new Texture2D(screen.width, screen.height, TextureFormat.RGB24, false);
+            RenderTexture.active = (RenderTexture)blur.mainTexture;
+            shown.ReadPixels(new Rect(0, 0, screen.width, screen.height), 0, 0);
+            RenderTexture.active = null;
+            Assert.Equal(200, shown.GetPixels32()[0].r);
+        }
+
+        [Fact]
+        public void ScreenBlurStaticEffectCapturesAtTheNewScreenSizeAndCamerasKeepTheirTargets()
+        {
+            var target = new RenderTexture(64, 64, 0);
+            var camera = new GameObject("Camera").AddComponent<Camera>();
+            camera.targetTexture = target;
+            var go = new GameObject("Blur");
+            go.AddComponent<MeshRenderer>();
+            var effect = go.AddComponent<ScreenBlurStaticEffect>();
+            effect.Material = new Material(Shader.Find("Unlit/Texture"));
+            Player.Frame();
+            Assert.Same(target, camera.targetTexture);
+
+            go.SetActive(false);
+            Player.Frame();
+            Screen.width = 1920;
+            Screen.height = 1080;
+            go.SetActive(true);
+            Player.Frame();
+            Assert.Equal(240, effect.Material.mainTexture.width);
+            Assert.Equal(135, effect.Material.mainTexture.height);
+        }
+
+        [Fact]
+        public void AlphaMaskImageWithNoSpriteFillsItsRect()
+        {
+            var go = UI("Mask");
+            ((RectTransform)go.transform).sizeDelta = new Vector2(100, 50);
+            var image = go.AddComponent<AlphaMaskImage>();
+            var vh = new VertexHelper();
+            // The canvas calls OnPopulateMesh when it rebuilds the graphic.
+            typeof(AlphaMaskImage).GetMethod("OnPopulateMesh", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(image, new object[] { vh });
+            var v = new UIVertex();
+            vh.PopulateUIVertex(ref v, 0);
+            Assert.Equal(new Vector3(-50, -25, 0), v.position);
+            vh.PopulateUIVertex(ref v, 2);
+            Assert.Equal(new Vector3(50, 25, 0), v.position);
         }
     }
 }

@@ -87,6 +87,7 @@ namespace Blaze.FX
                 // unblurred copy, because StackBlur ignores a radius below 1.
                 mMeshRenderer.enabled = false;
                 Strength = 0f;
+                mLastStrength = -1f;
             }
 
             mCoroutine = CoroutineManager.StartNew(applyEffect());
@@ -167,9 +168,8 @@ namespace Blaze.FX
             var w = (int) (Screen.width * SampleLevel);
             var h = (int) (Screen.height * SampleLevel);
 
-            // The texture and StackBlur are created once, so a later screen size change does not
-            // resize them.
-            if (Texture == null)
+            // The texture and StackBlur are made again when the screen size has changed.
+            if (Texture == null || Texture.width != w || Texture.height != h)
             {
                 Texture = new Texture2D(w, h, TextureFormat.RGB24, false);
                 mStackBlur = new StackBlur(Texture.width, Texture.height, MaxStrength);
@@ -181,8 +181,9 @@ namespace Blaze.FX
             mCameras.Sort(sortByDepth);
 
 
-            if (mRenderTexture == null)
+            if (mRenderTexture == null || mRenderTexture.width != w || mRenderTexture.height != h)
             {
+                RenderTexture.ReleaseTemporary(mRenderTexture);
                 mRenderTexture = RenderTexture.GetTemporary(w, h);
             }
 
@@ -191,9 +192,10 @@ namespace Blaze.FX
             for (var i = 0; i < mCameras.Count; ++i)
             {
                 var cam = mCameras[i];
+                var target = cam.targetTexture;
                 cam.targetTexture = mRenderTexture;
                 cam.Render();
-                cam.targetTexture = null;
+                cam.targetTexture = target;
             }
 
             // ReadPixels copies from RenderTexture.active, which is mRenderTexture at this point.
@@ -205,7 +207,7 @@ namespace Blaze.FX
 
             mPixels = Texture.GetPixels32();
 
-            if (mModifiedPixels == null)
+            if (mModifiedPixels == null || mModifiedPixels.Length != mPixels.Length)
             {
                 mModifiedPixels = new Color32[mPixels.Length];
             }

@@ -51,8 +51,9 @@ namespace Blaze.UI {
             int spriteH = Mathf.RoundToInt(size.y);
 
             // Padding becomes fractions of the sprite size. For a 100 px wide sprite with left
-            // padding 10 and right padding 20, x spans 0.1 to 0.8 of the rect.
-            var drawingDimensions = new Vector4(padding.x / spriteW, padding.y / spriteH, (spriteW - padding.z) / spriteW, (spriteH - padding.w) / spriteH);
+            // padding 10 and right padding 20, x spans 0.1 to 0.8 of the rect. With no sprite the
+            // whole rect is drawn.
+            var drawingDimensions = sprite == null ? new Vector4(0, 0, 1, 1) : new Vector4(padding.x / spriteW, padding.y / spriteH, (spriteW - padding.z) / spriteW, (spriteH - padding.w) / spriteH);
 
             if (shouldPreserveAspect && size.sqrMagnitude > 0.0) {
                 var spriteRatio = size.x / size.y;

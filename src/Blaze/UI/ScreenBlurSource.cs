@@ -84,11 +84,11 @@ namespace Blaze.UI
 			RenderTexture.active = mRenderTexture;
 			for (int i = 0; i < mCameras.Count; i++) {
 				var camera = mCameras [i];
-				// Each camera's target is reset after rendering so it goes back to drawing to the
-				// screen.
+				// Each camera's own target (null for the screen) is put back after rendering.
+				var target = camera.targetTexture;
 				camera.targetTexture = mRenderTexture;
 				camera.Render ();
-				camera.targetTexture = null;
+				camera.targetTexture = target;
 			}
 			RenderTexture.active = null;
 
@@ -174,15 +174,15 @@ namespace Blaze.UI
 
 			mIterationTimes++;
 
-			if (mRenderTexture.IsCreated ()) {
-				mRenderTexture.DiscardContents ();
-			}
 			if (mTempTexture.IsCreated ()) {
 				mTempTexture.DiscardContents ();
 			}
 			// The image is copied to the temp texture and blurred back, so each pass blurs the
 			// previous result further.
 			Graphics.Blit (mRenderTexture, mTempTexture);
+			if (mRenderTexture.IsCreated ()) {
+				mRenderTexture.DiscardContents ();
+			}
 			Graphics.Blit (mTempTexture, mRenderTexture, mMaterial);
 
 			mLastUpdateTime = Time.realtimeSinceStartup;

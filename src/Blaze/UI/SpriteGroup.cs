@@ -53,7 +53,11 @@ namespace Blaze.UI
         {
             foreach (var s in mSpriteRenderers)
             {
-                s.color = mOriginColors[s] * Color;
+                // Skips renderers destroyed since collection.
+                if (s)
+                {
+                    s.color = mOriginColors[s] * Color;
+                }
             }
             mLastColor = Color;
         }

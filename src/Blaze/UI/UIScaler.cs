@@ -24,6 +24,14 @@ namespace Blaze.UI
             }
         }
 
+        private void OnDestroy()
+        {
+            if (Application.isPlaying)
+            {
+                BlazeEngine.Instance.ScreenSizeChanged -= onScreenSizeChanged;
+            }
+        }
+
         void onScreenSizeChanged()
         {
             recalculate();

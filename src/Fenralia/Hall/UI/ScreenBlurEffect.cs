@@ -161,9 +161,10 @@ namespace Fenralia.Hall.UI
             for (var i = 0; i < mCameras.Count; i++)
             {
                 var camera = mCameras[i];
+                var target = camera.targetTexture;
                 camera.targetTexture = mRenderTexture;
                 camera.Render();
-                camera.targetTexture = null;
+                camera.targetTexture = target;
             }
         
             mTexture.ReadPixels(new Rect(0, 0, mSampleWidth, mSampleHeight), 0, 0, false);
