@@ -18,13 +18,16 @@ namespace Blaze.FX
         [Range(0,20)]
         public int Strengh = 5;
 
+        private Texture2D mTexture;
+        private Material mMaterial;
+
         private void Start()
         {
             var mr = GetComponent<MeshRenderer>();
             var sourceTexture = (Texture2D) mr.sharedMaterial.mainTexture;
             
             // Works on a copy so that the shared source texture is left unchanged.
-            var texture = Instantiate(sourceTexture);
+            var texture = mTexture = Instantiate(sourceTexture);
 
             var w = (int) (sourceTexture.width * SampleLevel);
             var h = (int) (sourceTexture.height * SampleLevel);
@@ -44,7 +47,14 @@ namespace Blaze.FX
             texture.Apply(false,true);
 
             // A new material keeps the blur off the shared material.
-            mr.material = new Material(mr.sharedMaterial){mainTexture = texture};
+            mr.material = mMaterial = new Material(mr.sharedMaterial){mainTexture = texture};
+        }
+
+        private void OnDestroy()
+        {
+            // The copy and the material were made at run time, so they are released here.
+            Destroy(mTexture);
+            Destroy(mMaterial);
         }
     }
 

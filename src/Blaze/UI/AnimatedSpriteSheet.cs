@@ -58,5 +58,10 @@ namespace Blaze.UI {
 
             mCoroutine = CoroutineManager.StartNew(run());
         }
+
+        private void OnDestroy () {
+            // Reading renderer.material made this instance, so it is released with the component.
+            Destroy(mMaterial);
+        }
     }
 }
