@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.ScriptableObject (Unity engine, not available here): a data object made by CreateInstance.
+// Stand-in for UnityEngine.ScriptableObject (Unity engine, not available here): a data object made by CreateInstance; destroying it sends OnDisable and OnDestroy.
 using System;
 
 namespace UnityEngine
@@ -19,6 +19,15 @@ namespace UnityEngine
             var enable = type.GetMethod("OnEnable", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic, null, Type.EmptyTypes, null);
             enable?.Invoke(so, null);
             return so;
+        }
+
+        internal override void DestroyNow()
+        {
+            if (mDestroyed)
+                return;
+            foreach (var message in new[] { "OnDisable", "OnDestroy" })
+                GetType().GetMethod(message, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic, null, Type.EmptyTypes, null)?.Invoke(this, null);
+            base.DestroyNow();
         }
     }
 }

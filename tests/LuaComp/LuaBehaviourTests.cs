@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Runtime.CompilerServices;
 using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
@@ -140,6 +141,37 @@ namespace Tests.LuaComp
             unbound.LuaFilePath = "main";
             Assert.False(unbound.Initialize());
             Assert.Contains("Error: main.new() function required", Debug.Lines);
+            // It stays unbound through its lifecycle, with no null reference.
+            var nulls = Debug.Lines.Count(l => l.Contains("NullReferenceException"));
+            Assert.False(unbound.Initialize());
+            bad.SetActive(true);
+            Player.Frame();
+            Object.Destroy(bad);
+            Player.Frame();
+            Assert.Equal(nulls, Debug.Lines.Count(l => l.Contains("NullReferenceException")));
+        }
+
+        [Fact]
+        public void DestroyedBehavioursAreReleased()
+        {
+            var released = destroyedBehaviours();
+            Player.Frame();
+            Env.DoString("collectgarbage()");
+            GC.Collect();
+            GC.WaitForPendingFinalizers();
+            GC.Collect();
+            Assert.All(released, r => Assert.False(r.IsAlive));
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private static WeakReference[] destroyedBehaviours()
+        {
+            var go = new GameObject("gone");
+            var lb = go.AddLuaBehaviour("comp.probe");
+            var state = ScriptableObject.CreateInstance<StateProbe>();
+            Object.Destroy(go);
+            Object.Destroy(state);
+            return new[] { new WeakReference(lb), new WeakReference(state) };
         }
 
         [Fact]
@@ -191,6 +223,13 @@ namespace Tests.LuaComp
             behaviour.OnStateMachineExit(animator, 77);
 
             Assert.Equal("Awake OnEnable Enter:dice:2 MachineExit:77", global("state_log"));
+
+            // A reload disposes its table; Initialize then binds a new one in the new env.
+            mBootstrap.ReloadLua();
+            Player.Run(2);
+            Assert.True(behaviour.Initialize());
+            behaviour.OnStateEnter(animator, new AnimatorStateInfo(), 3);
+            Assert.Equal("Awake Enter:dice:3 ", global("state_log"));
         }
 
         private class StateProbe : LuaStateMachineBehaviour
@@ -206,7 +245,7 @@ namespace Tests.LuaComp
             {
                 { "/cmd/index.json", "{\"category\":\"root\",\"children\":[\"tools\"],\"commands\":[\"hello\"]}" },
                 { "/cmd/tools/index.json", "{\"category\":\"tools\",\"children\":[],\"commands\":[\"deep\"]}" },
-                { "/cmd/hello.lua", "CS.System.IO.File.WriteAllText([[" + ran + "]], tostring(#args) .. (print == _G.print and ' global' or ''))" },
+                { "/cmd/hello.lua", "CS.System.IO.File.WriteAllText([[" + ran + "]], tostring(#args) .. (print == _G.print and ' global ' or '') .. CS.System.Environment.CurrentManagedThreadId)" },
             };
             var probe = new TcpListener(IPAddress.Loopback, 0);
             probe.Start();
@@ -236,9 +275,9 @@ namespace Tests.LuaComp
                 Assert.Equal(new[] { "hello", "deep" }, list.Select(d => d.Name).ToArray());
 
                 list.First().Callback();
-                // The script runs on a worker thread; wait until it has finished before reading.
-                Assert.True(SpinWait.SpinUntil(() => Debug.Lines.Any(l => l.Contains("hello.lua") && l.Contains("执行完毕")), 10000));
-                Assert.Equal("0 global", File.ReadAllText(ran));
+                // The script runs on the main thread, in a frame after its download.
+                Assert.True(SpinWait.SpinUntil(() => { Player.Frame(); return Debug.Lines.Any(l => l.Contains("hello.lua") && l.Contains("执行完毕")); }, 10000));
+                Assert.Equal("0 global " + Environment.CurrentManagedThreadId, File.ReadAllText(ran));
             }
             finally
             {

@@ -98,9 +98,6 @@ namespace Blaze.LuaExtensions
             if (mIsInitialized) return true;
             // AddLuaBehaviour sets the path after AddComponent, whose OnEnable comes here first.
             if (LuaTable == null && string.IsNullOrEmpty(LuaFilePath)) return false;
-            // Set before loading, so a cycle of LuaTable fields pointing back at this behaviour
-            // returns here instead of recursing.
-            mIsInitialized = true;
             if (LuaTable == null)
             {
                 LuaTable table = LuaModule.Require(LuaFilePath);
@@ -125,6 +122,10 @@ namespace Blaze.LuaExtensions
                 }
             }
 
+            // Set once loaded, so a failed load is tried again, and before the fields are injected,
+            // so a cycle of LuaTable fields pointing back at this behaviour returns here instead of
+            // recursing.
+            mIsInitialized = true;
             mFunctionCache = mFunctionCachePool.Get();
             mFunctionCache.LuaTable = LuaTable;
             // These are set, and fields injected, before Awake so that the Lua Awake can use them.
@@ -304,18 +305,18 @@ namespace Blaze.LuaExtensions
         protected void Update()
         {
             // There is no Initialize here because Unity calls OnEnable, which initializes, before
-            // the first Update.
-            mFunctionCache.Action("Update");
+            // the first Update; the cache is null while the script fails to load.
+            mFunctionCache?.Action("Update");
         }
 
         protected void LateUpdate()
         {
-            mFunctionCache.Action("LateUpdate");
+            mFunctionCache?.Action("LateUpdate");
         }
 
         protected void FixedUpdate()
         {
-            mFunctionCache.Action("FixedUpdate");
+            mFunctionCache?.Action("FixedUpdate");
         }
 
         protected void OnEnable()
@@ -347,6 +348,9 @@ namespace Blaze.LuaExtensions
             mFunctionCache.Action("OnDestroy");
             mFunctionCachePool.Put(mFunctionCache);
             LuaTable?.Dispose();
+            // A GameLuaBehaviour's module is gone once its game is disposed.
+            var module = LuaModule;
+            if (module != null) module.Reloading -= onReloadingLua;
             mIsInitialized = false;
         }
     }

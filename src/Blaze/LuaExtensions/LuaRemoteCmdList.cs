@@ -49,7 +49,7 @@ namespace Blaze.LuaExtensions
             }
 
             mServer = server;
-            Task.Run(run);
+            Task.Run(run).ContinueWith(t => mLog.Error("[DevConsole]" + t.Exception), TaskContinuationOptions.OnlyOnFaulted);
         }
 
         private static async Task downloadAndExecute(string uri, string[] args)
@@ -63,7 +63,8 @@ namespace Blaze.LuaExtensions
             }
 
             var cmd = Path.GetFileNameWithoutExtension(uri);
-            Task.Run(() =>
+            // The Lua env belongs to the main thread.
+            MainThreadFiber.Execute(() =>
             {
                 var bootstrap = Bootstrap.Instance;
                 var luaEnv = ((XLuaModule)bootstrap.LuaModule).Env;
@@ -107,7 +108,7 @@ namespace Blaze.LuaExtensions
                         var uri = string.Format("{0}/{1}.lua", baseUri, cmd);
                         var args = new string[] { };
                         downloadAndExecute(uri, args).Wait();
-                    });
+                    }).ContinueWith(t => mLog.Error("[DevConsole]" + t.Exception), TaskContinuationOptions.OnlyOnFaulted);
                 }));
             }
 

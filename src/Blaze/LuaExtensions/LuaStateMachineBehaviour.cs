@@ -69,9 +69,18 @@ namespace Blaze.LuaExtensions
 
             if (LuaTable != null) {
                 LuaTable.Dispose();
+                LuaTable = null;
             }
 
+            // The cached functions belong to the old env too; Initialize binds the new table.
+            mFunctionCache.OnPut();
             mIsInitialized = false;
+        }
+
+        protected void OnDestroy()
+        {
+            // Releases the table and the Reloading handler, as a reload does.
+            onReloadingLua();
         }
 
 
