@@ -41,17 +41,18 @@ namespace Tests.LuaComp
                 local t = { log = '' }
                 function t.Update(dt, udt) t.log = t.log .. string.format('U%.2f/%.2f ', dt, udt) end
                 function t.LateUpdate() t.log = t.log .. 'L ' end
-                function t.FixedUpdate(dt) end
-                function t.OnApplicationFocus(b) end
                 function t.OnApplicationPause(b) t.log = t.log .. 'P' .. tostring(b) .. ' ' end
-                function t.OnApplicationQuit() end
                 return t");
+            var errors = Debug.Lines.Count(l => l.StartsWith("Error:"));
             new GameObject("events").AddComponent<UnityEventHelper>().Initialize(t);
             Time.timeScale = 0.5f;
             Player.Frame(0.1f);
             Player.Frame(0.2f);
             Player.Broadcast("OnApplicationPause", true);
+            Player.Broadcast("OnApplicationQuit");
             Assert.Equal("U0.05/0.10 L U0.10/0.20 L Ptrue ", t.Get<string>("log"));
+            // The hooks the table lacks (FixedUpdate, focus, quit) are skipped.
+            Assert.Equal(errors, Debug.Lines.Count(l => l.StartsWith("Error:")));
         }
 
         [Fact]

@@ -39,27 +39,27 @@ namespace Blaze.LuaExtensions
 
         private void FixedUpdate()
         {
-            mFixedUpdate(Time.fixedDeltaTime);
+            mFixedUpdate?.Invoke(Time.fixedDeltaTime);
         }
 
         private void LateUpdate()
         {
-            mLateUpdate();
+            mLateUpdate?.Invoke();
         }
 
         private void OnApplicationFocus(bool hasFocus)
         {
-            mOnApplicationFocus(hasFocus);
+            mOnApplicationFocus?.Invoke(hasFocus);
         }
 
         private void OnApplicationPause(bool isPause)
         {
-            mOnApplicationPause(isPause);
+            mOnApplicationPause?.Invoke(isPause);
         }
 
         private void OnApplicationQuit()
         {
-            mOnApplicationQuit();
+            mOnApplicationQuit?.Invoke();
         }
 
         private void OnDestroy()
@@ -69,7 +69,7 @@ namespace Blaze.LuaExtensions
 
         private void Update()
         {
-            mUpdate(Time.deltaTime, Time.unscaledDeltaTime);
+            mUpdate?.Invoke(Time.deltaTime, Time.unscaledDeltaTime);
         }
     }
 }

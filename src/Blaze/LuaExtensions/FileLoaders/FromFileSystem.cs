@@ -25,6 +25,7 @@ namespace Blaze.LuaExtensions.FileLoaders
                 return null;
             var array = new byte[stream.Length];
             stream.Read(array, 0, array.Length);
+            stream.Dispose();
             filePath = "fs://" + resPath;
             return array;
         }
