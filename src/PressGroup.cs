@@ -100,8 +100,10 @@ public class PressGroup : MonoBehaviour
     public void Clear()
     {
         mPressing = false;
-        // Listeners stay attached to the buttons; only the lookup is emptied, so later RemoveChild
-        // calls cannot unregister them.
+        foreach (var element in mElements.Values)
+        {
+            unregistElement(element);
+        }
         mElements.Clear();
     }
 

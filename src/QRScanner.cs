@@ -23,8 +23,13 @@ public  class QRScanner : MonoBehaviour
     public void StartCapture()
     {
         var devices = WebCamTexture.devices;
- 
-        // Throws when the device has no camera, since devices[0] is read without a check.
+        if (devices.Length == 0)
+        {
+            mLog.Warn("no camera");
+            return;
+        }
+
+        Destroy(mCamera);
         mCamera = new WebCamTexture(devices[0].name)
         {
             requestedWidth = Image == null ? 480 : (int)Image.rectTransform.rect.width,

@@ -112,8 +112,9 @@ public class RenderTextureImage : RawImage
             return;
         }
 
-        // An existing texture is reused even if Target's size changed, so the texture keeps its
-        // first size.
+        // The old texture and camera are let go, so the texture takes Target's current size and
+        // canvas.
+        cleanup();
         if (mRenderTexture == null)
         {
             mRenderTexture = RenderTexture.GetTemporary((int)rect.width, (int)rect.height, 32);

@@ -1,6 +1,8 @@
 using System;
 using Blaze.MonoEventListeners;
 using Blaze.Service;
+using IXSAVEX.MahjongGames;
+using IXSAVEX.UI;
 using UnityEngine;
 using Xunit;
 
@@ -118,6 +120,42 @@ namespace Tests.Misc
             Assert.False(service.enabled);
             Assert.Equal(before, SRServiceManager.LoadingCount);
             Assert.Contains(Debug.Lines, l => l.Contains("Could not resolve dependency (IUnresolvableService)"));
+        }
+
+        [Fact]
+        public void DiceAnimatorRunsTheCallbackOfARollStartedByTheLastOne()
+        {
+            var go = new GameObject("dice");
+            go.AddComponent<Animator>();
+            var dice = go.AddComponent<DiceAnimator>();
+            int second = 0;
+            dice.Play(1, () => dice.Play(2, () => second++));
+            dice.OnDiceEnd();
+            dice.OnDiceEnd();
+            dice.OnDiceEnd();
+            Assert.Equal(1, second);
+        }
+
+        [Fact]
+        public void ATintedMahjongTileFollowsTheGroupsLights()
+        {
+            var lights = new GameObject("lights");
+            new GameObject("second light").transform.SetParent(lights.transform, false);
+            var light = lights.AddComponent<VirtualLightGroup>();
+            light.Template = new Material(Shader.Find("Mahjong"));
+            light.Template.SetColor("_Tint", new Color(0.5f, 0.5f, 0.5f, 1));
+            var tile = new GameObject("tile");
+            var renderer = tile.AddComponent<MeshRenderer>();
+            var mahjong = tile.AddComponent<MahjongRenderer>();
+            mahjong.VirtualLightGroup = light;
+            mahjong.Tint = new Color(1, 0, 0, 1);
+            Player.Frame();
+
+            light.transform.position = new Vector3(1, 2, 3);
+            Player.Frame();
+            Assert.Equal(new Vector4(1, 2, 3, 0), renderer.sharedMaterial.GetVector("_LightDir"));
+            Assert.Equal(new Color(1, 0, 0, 1), renderer.sharedMaterial.GetColor("_Tint"));
+            Assert.NotSame(light.Material, renderer.sharedMaterial);
         }
     }
 }

@@ -58,10 +58,14 @@ namespace Tests.UI
                     frame[(image.Height - 1 - y) * image.Width + x] = new Color32(image.Pixels[i + 2], image.Pixels[i + 1], image.Pixels[i], image.Pixels[i + 3]);
                 }
             }
-            WebCamTexture.devices = new[] { new WebCamDevice { name = "Back" } };
             var scanner = new GameObject("Scanner").AddComponent<QRScanner>();
             scanner.Image = new GameObject("Preview", typeof(RectTransform)).AddComponent<RawImage>();
+            // No camera: nothing starts.
+            WebCamTexture.devices = new WebCamDevice[0];
+            scanner.StartCapture();
+            Assert.Null(scanner.Image.texture);
 
+            WebCamTexture.devices = new[] { new WebCamDevice { name = "Back" } };
             scanner.StartCapture();
             Player.Frame();
             Assert.Null(scanner.Result);
@@ -75,6 +79,37 @@ namespace Tests.UI
             Player.Run(3);
             scanner.StopCapture();
             Assert.False(((WebCamTexture)scanner.Image.texture).isPlaying);
+        }
+
+        [Fact]
+        public void RenderTextureImageFollowsTheSizeAndCanvasOfItsTarget()
+        {
+            Func<string, Vector2, RectTransform> target = (name, size) =>
+            {
+                var canvas = new GameObject(name, typeof(RectTransform)).AddComponent<Canvas>();
+                canvas.worldCamera = new GameObject(name + " Camera").AddComponent<Camera>();
+                var rect = (RectTransform)new GameObject(name + " Target", typeof(RectTransform)).transform;
+                rect.SetParent(canvas.transform, false);
+                rect.sizeDelta = size;
+                return rect;
+            };
+            var first = target("First", new Vector2(100, 50));
+            var image = new GameObject("Image", typeof(RectTransform)).AddComponent<RenderTextureImage>();
+            image.Target = first;
+            Player.Frame();
+            Assert.Equal(100, image.texture.width);
+
+            first.sizeDelta = new Vector2(200, 80);
+            image.SetDirty();
+            Player.Frame();
+            Assert.Equal(new Vector2(200, 80), new Vector2(image.texture.width, image.texture.height));
+            Assert.Equal(200f, image.rectTransform.rect.width);
+
+            var second = target("Second", new Vector2(200, 80));
+            image.Target = second;
+            Player.Frame();
+            Assert.Null(first.GetComponentInParent<Canvas>().worldCamera.targetTexture);
+            Assert.Same(image.texture, second.GetComponentInParent<Canvas>().worldCamera.targetTexture);
         }
     }
 }

@@ -130,7 +130,16 @@ namespace IXSAVEX.MahjongGames
 
         private void Update()
         {
+            // A tinted tile refreshes its copy each frame, so lights moved in the group reach it too.
+            if (mStandaloneMaterial != null && mMeshRenderer.sharedMaterial == mStandaloneMaterial)
+            {
+                onTintColorChanged();
+            }
+        }
 
+        private void OnDestroy()
+        {
+            Destroy(mStandaloneMaterial);
         }
 
         private MeshRenderer mMeshRenderer;

@@ -15,7 +15,6 @@ namespace IXSAVEX.UI
         private void OnDisable()
         {
             mTrailRenderer.Clear();
-            Application.CancelQuit();
         }
 
         private TrailRenderer mTrailRenderer;

@@ -47,7 +47,7 @@ namespace IXSAVEX.UI
 
         /// <summary>
         /// Originals are captured once per element and reused, so tints never stack. An element
-        /// that is destroyed stays in the dictionaries.
+        /// that is destroyed stays in the dictionaries and is skipped.
         /// </summary>
         private void OnColorChange()
         {
@@ -77,12 +77,20 @@ namespace IXSAVEX.UI
             }
             foreach (var kp in m_elements)
             {
+                if (kp.Key == null)
+                {
+                    continue;
+                }
                 // Example: original (1, 0.5, 0.5, 1) times tint (0.5, 0.5, 0.5, 1) gives (0.5,
                 // 0.25, 0.25, 1).
                 kp.Key.color = kp.Value * m_color;
             }
             foreach (var kp in m_specialElements)
             {
+                if (kp.Key == null)
+                {
+                    continue;
+                }
                 kp.Key.topColor = kp.Value[0] * m_color;
                 kp.Key.bottomColor = kp.Value[1] * m_color;
             }

@@ -18,14 +18,16 @@ namespace IXSAVEX.UI
         }
 
         /// <summary>
-        /// The callback is cleared before returning, so it runs at most once per Play.
+        /// The callback is cleared before it runs, so it runs at most once per Play and may start the
+        /// next roll.
         /// </summary>
         public void OnDiceEnd()
         {
             if (mCallback != null)
             {
-                mCallback();
+                var callback = mCallback;
                 mCallback = null;
+                callback();
             }
         }
 

@@ -100,6 +100,7 @@ namespace UnityEngine
 
         public void SetVector(string name, Vector4 value) { SetVector(Shader.PropertyToID(name), value); }
         public void SetVector(int nameID, Vector4 value) { mValues[nameID] = value; }
+        public Vector4 GetVector(string name) { return Get(Shader.PropertyToID(name), Vector4.zero); }
 
         public void SetTexture(string name, Texture value) { SetTexture(Shader.PropertyToID(name), value); }
         public void SetTexture(int nameID, Texture value) { mValues[nameID] = value; }

@@ -18,6 +18,7 @@ namespace UnityEngine
 
         private static readonly Dictionary<string, Frame> mFrames = new Dictionary<string, Frame>();
         private int mServedSerial;
+        private int mServedFrame = -1;
 
         /// <summary>Stand-in only: the devices the host says exist (none by default).</summary>
         public static WebCamDevice[] devices { get; set; } = new WebCamDevice[0];
@@ -78,10 +79,10 @@ namespace UnityEngine
             set { }
         }
 
-        /// <summary>True while playing and a frame has arrived that GetPixels32 has not served yet.</summary>
+        /// <summary>True while playing and a frame has arrived that GetPixels32 has not served yet, or served first in this frame.</summary>
         public bool didUpdateThisFrame
         {
-            get { var f = CurrentFrame; return isPlaying && f != null && f.Serial != mServedSerial; }
+            get { var f = CurrentFrame; return isPlaying && f != null && (f.Serial != mServedSerial || mServedFrame == Time.frameCount); }
         }
 
         public void Play()
@@ -101,6 +102,10 @@ namespace UnityEngine
             if (f == null || !isPlaying)
             {
                 return new Color32[16 * 16];
+            }
+            if (f.Serial != mServedSerial)
+            {
+                mServedFrame = Time.frameCount;
             }
             mServedSerial = f.Serial;
             return (Color32[])f.Pixels.Clone();
