@@ -68,7 +68,7 @@ public class LuaData : MonoBehaviour, ISerializationCallbackReceiver
             return null;
         }
         
-        if (type == null || type == "GameObject")
+        if (type == null || type == "GameObject" || pair.T == LuaFieldType.Asset)
             return pair.V;
         if (pair.V == null)
         {
@@ -149,6 +149,10 @@ public class LuaData : MonoBehaviour, ISerializationCallbackReceiver
     public LuaTable GetTableField(string fieldName)
     {
         LuaBehaviour lua = (LuaBehaviour)GetField(fieldName, "LuaBehaviour");
+        if (lua == null)
+        {
+            return null;
+        }
         lua.Initialize();
         return lua.LuaTable;
     }

@@ -54,16 +54,15 @@ public class LuaDebugTool
         {
             Array array = (Array)obj;
             int index = 0;
-            // A null array element throws here, because ToString is called without a null check.
             foreach (var value in array)
             {
-                string valueStr = value.ToString();
+                string valueStr = value == null ? "Null" : value.ToString();
                 valueList.Add(new LuaValueInfo()
                 {
                     name = "[" + index + "]",
                     valueStr = valueStr.ToString(),
-                    valueType = valueStr.GetType().ToString(),
-                    isValue = checkIsValue(valueStr.GetType())
+                    valueType = value == null ? " " : value.GetType().ToString(),
+                    isValue = value != null && checkIsValue(value.GetType())
                 });
                 index += 1;
             }
@@ -71,22 +70,20 @@ public class LuaDebugTool
         }
 
         //泛型
-        if (type.IsGenericType)
+        if (type.IsGenericType && obj is System.Collections.IList)
         {
-            // Any generic type is read through reflected "Count" and "Item" properties; a generic
-            // type without them makes GetProperty return null and the call throws.
+            // A generic list is read through reflected "Count" and "Item" properties; other generic
+            // types are listed by their properties and fields below.
             int num = System.Convert.ToInt32(type.GetProperty("Count").GetValue(obj, null));
             for (int i = 0; i < num; i++)
             {
-                // The index is passed as an int, so only an Item indexer taking int matches here;
-                // a null item throws on the ToString below.
                 var value = type.GetProperty("Item").GetValue(obj, new object[] { i });
                 valueList.Add(new LuaValueInfo()
                 {
                     name = "[" + i + "]",
-                    valueStr = value.ToString(),
-                    valueType = value.GetType().ToString(),
-                    isValue = checkIsValue(value.GetType())
+                    valueStr = value == null ? "Null" : value.ToString(),
+                    valueType = value == null ? " " : value.GetType().ToString(),
+                    isValue = value != null && checkIsValue(value.GetType())
                 });
             }
             return valueList;

@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using Blaze.MonoEventListeners;
 using Blaze.Service;
 using IXSAVEX.MahjongGames;
@@ -156,6 +158,18 @@ namespace Tests.Misc
             Assert.Equal(new Vector4(1, 2, 3, 0), renderer.sharedMaterial.GetVector("_LightDir"));
             Assert.Equal(new Color(1, 0, 0, 1), renderer.sharedMaterial.GetColor("_Tint"));
             Assert.NotSame(light.Material, renderer.sharedMaterial);
+        }
+
+        [Fact]
+        public void LuaDebugToolListsTheElementsOfArraysAndListsAndThePropertiesOfOtherGenerics()
+        {
+            var array = LuaDebugTool.getUserDataInfo(new object[] { 3, null, new List<int>() });
+            Assert.Equal(new[] { "System.Int32", " ", "System.Collections.Generic.List`1[System.Int32]" }, array.Select(v => v.valueType));
+            Assert.Equal(new[] { false, false, true }, array.Select(v => v.isValue));
+            var list = LuaDebugTool.getUserDataInfo(new List<string> { "a", null });
+            Assert.Equal(new[] { "a", "Null" }, list.Select(v => v.valueStr));
+            var dictionary = LuaDebugTool.getUserDataInfo(new Dictionary<string, int> { { "a", 1 } });
+            Assert.Contains(dictionary, v => v.name == "Count" && v.valueStr == "1");
         }
     }
 }

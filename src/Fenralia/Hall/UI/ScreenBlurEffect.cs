@@ -58,12 +58,13 @@ namespace Fenralia.Hall.UI
             mSampleWidth = (int)(Screen.width * mSampleLevel);
             mSampleHeight = (int)(Screen.height * mSampleLevel);
 
+            Destroy(mTexture);
             mTexture = new Texture2D(mSampleWidth, mSampleHeight, TextureFormat.RGB24, false);
             mStackBlur = new StackBlur(mSampleWidth, mSampleHeight, mMaxStrength);
 
             if (mRenderTexture != null)
             {
-                mRenderTexture.Release();
+                RenderTexture.ReleaseTemporary(mRenderTexture);
             }
 
             mRenderTexture = RenderTexture.GetTemporary(mSampleWidth, mSampleHeight);

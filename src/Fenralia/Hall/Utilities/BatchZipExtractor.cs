@@ -86,6 +86,10 @@ namespace Fenralia.Hall.Utilities
             }
             finally
             {
+                foreach (var task in mTasks)
+                {
+                    task.From.Dispose();
+                }
                 IsDone = true;
             }
         }
