@@ -224,11 +224,11 @@ namespace Blaze.LuaExtensions
             if (!mFields.TryGetValue(fieldName, out LuaFieldPair pair))
                 return null;
 
-            if (componentName == null)
+            // An asset is returned as it is; otherwise a component name needs V to hold a GameObject.
+            if (componentName == null || pair.T == LuaFieldType.Asset)
                 return pair.V;
 
             if (pair.V == null) return null;
-            // When a component name is given, V must hold a GameObject.
             Component result = ((GameObject)pair.V).GetComponent(componentName);
             if (result == null)
             {
@@ -271,9 +271,9 @@ namespace Blaze.LuaExtensions
 
         public LuaTable GetTableField(string fieldName)
         {
-            // The field must exist and hold a GameObject that carries a LuaBehaviour. Otherwise lb
-            // is null and this throws.
+            // Null unless the field holds a GameObject that carries a LuaBehaviour.
             LuaBehaviour lb = (LuaBehaviour)GetField(fieldName, "LuaBehaviour");
+            if (lb == null) return null;
             lb.Initialize();
             return lb.LuaTable;
         }
