@@ -217,7 +217,12 @@ namespace Blaze
             }
             try
             {
-                FileSystem.Default.SelfRepair();
+                // The repair runs on the thread pool; the mount waits until it is done.
+                var repair = FileSystem.Default.SelfRepair();
+                while (!repair.IsDone)
+                {
+                    System.Threading.Thread.Sleep(10);
+                }
                 mountFileSystemInternal();
             }
             catch (Exception e)

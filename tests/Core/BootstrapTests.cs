@@ -57,6 +57,14 @@ namespace Tests.Core
             return File.Exists(mRuns) ? File.ReadAllText(mRuns) : "";
         }
 
+        // The lines logged after this call.
+        private static Func<string[]> logFromNow()
+        {
+            var mark = "[BootstrapTests] " + Guid.NewGuid();
+            Debug.Log(mark);
+            return () => Debug.Lines.SkipWhile(l => !l.EndsWith(mark)).ToArray();
+        }
+
         private static T start<T>() where T : Blaze.Bootstrap
         {
             var go = new GameObject("Bootstrap");
@@ -120,14 +128,28 @@ namespace Tests.Core
         public void AStoreThatWontMountFallsBackToTheDefaultConfigThenLogs()
         {
             writeConfig("{\"res_version\":\"missing/v9\",\"version_name\":\"" + Application.version + "\"}");
+            var log = logFromNow();
 
             start<Fenralia.Hall.Bootstrap>();
 
             // The first failure resets app.config, so the second mount uses the built-in version.
             Assert.False(File.Exists(PathUtility.GetPersistentDataPath("app.config")));
             Assert.Equal("from the apk", FileSystem.Default.ReadAllText("apk.txt"));
-            Assert.Contains(Debug.Lines, l => l.Contains("挂载文件系统失败，重置版本"));
-            Assert.DoesNotContain(Debug.Lines, l => l.Contains("重置文件系统"));
+            Assert.Contains(log(), l => l.Contains("挂载文件系统失败，重置版本"));
+            Assert.DoesNotContain(log(), l => l.Contains("重置文件系统"));
+        }
+
+        [Fact]
+        public void ALocalIndexWithoutItsObjectIsRepairedThenTheApkStoreMounts()
+        {
+            File.WriteAllBytes(Path.Combine(FileSystem.Default.Root, "indexes", "builtin"), new byte[20]);
+            var log = logFromNow();
+
+            start<Fenralia.Hall.Bootstrap>();
+
+            // Two mounts fail on the local index; the third mounts the apk's once the repair removed it.
+            Assert.Contains(log(), l => l.Contains("重置文件系统"));
+            Assert.DoesNotContain(log(), l => l.Contains("修复文件系统失败"));
         }
     }
 }

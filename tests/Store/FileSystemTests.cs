@@ -162,6 +162,12 @@ public class FileSystemTests
         var broken = StoreFixture.Pkg(files);
         broken[0] = (byte)'Z';
         Assert.ThrowsAny<System.Exception>(() => PkgFile.Read(new MemoryStream(broken)));
+
+        // A block whose stored size exceeds its deflated data ends the read instead of spinning.
+        var shortBlock = StoreFixture.Pkg(StoreFixture.Text("a.txt", "a"));
+        System.BitConverter.GetBytes(1000).CopyTo(shortBlock, System.BitConverter.ToInt32(shortBlock, 12) + 4);
+        var read = System.Threading.Tasks.Task.Run(() => PkgFile.Read(new MemoryStream(shortBlock)).Read("a.txt"));
+        Assert.IsType<EndOfStreamException>(Assert.Throws<System.AggregateException>(() => read.Wait(5000)).InnerException);
     }
 
     [Fact]

@@ -656,9 +656,11 @@ namespace Blaze.FileSystems
             {
                 foreach (var entry in mIndex)
                 {
-                    if (entry.Type == IndexEntryType.Pkg)
+                    // A layer whose Mount failed holds only the bundles opened before the failure.
+                    PkgFile pkgFile;
+                    if (entry.Type == IndexEntryType.Pkg && mPkgFiles.TryGetValue(entry.Path, out pkgFile))
                     {
-                        mPkgFiles[entry.Path].Close();
+                        pkgFile.Close();
                         mPkgFiles.Remove(entry.Path);
                     }
                 }
@@ -705,7 +707,16 @@ namespace Blaze.FileSystems
         private void mount(string name, IndexFile index, bool check)
         {
             var l = new IndexLayer(this, name, index);
-            l.Mount(check);
+            try
+            {
+                l.Mount(check);
+            }
+            catch
+            {
+                // The layer is dropped, so the bundles it already opened are closed here.
+                l.Unmount();
+                throw;
+            }
             mMountedMap.Add(name, l);
             mMountedLayers.Add(l);
         }

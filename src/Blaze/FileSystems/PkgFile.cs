@@ -212,8 +212,17 @@ namespace Blaze.FileSystems
             for (int i = 0; i < block.Size; )
             {
                 var r = stream.Read(mBuffer, 0, Math.Min(block.Size - i, mBuffer.Length));
+                if (r == 0)
+                {
+                    // The block holds fewer bytes than its stored size, e.g. a truncated bundle.
+                    throw new EndOfStreamException("pkg block shorter than its size " + block.Size);
+                }
                 ms.Write(mBuffer, 0, r);
                 i += r;
+            }
+            if (stream != mStream)
+            {
+                stream.Dispose();
             }
             ms.Position = 0;
             return ms;
