@@ -170,6 +170,10 @@ namespace Blaze.FileSystems
                 throw new InvalidOperationException();
             }
 
+            // With Silent set, the Pending wait in run ends at once. Set before queueing, since a
+            // queued updater is later started through doWork alone.
+            mConfirmed = Silent;
+
             if (mWorkingCount >= mMaxWorkerCount)
             {
                 mLog.Info($"[Updater_Thread]并发已满({mWorkingCount}/{mMaxWorkerCount})，加入队列，排队={mQueuedUpdaters.Count}");
@@ -177,9 +181,6 @@ namespace Blaze.FileSystems
                 mQueuedUpdaters.Enqueue(this);
                 return;
             }
-
-            // With Silent set, the Pending wait in run ends at once.
-            mConfirmed = Silent;
 
             mLog.Info("[Updater_Thread]确保线程队列已关闭");
             stopUpdaterThread();
@@ -211,6 +212,8 @@ namespace Blaze.FileSystems
 
         private void doWork()
         {
+            // Counted until run ends; see the finally block in run.
+            Interlocked.Increment(ref mWorkingCount);
             mUpdateThread = new Thread(run);
             mUpdateThread.Start();
             mLog.Info("[Updater_Thread]Updater线程启动");
@@ -227,36 +230,38 @@ namespace Blaze.FileSystems
         private void run()
         {
             mTotalSize = 0;
+            // Workers of an earlier run would be counted and downloaded again.
+            mWorkers.Clear();
+            mWaittingWorkers.Clear();
             State = Statement.Fetch;
             mIsDownloadIndexsOK = false;
             mStartDownIndexTime = DateTime.Now;
 
             // On .NET an exception escaping a thread ends the process, so it is logged here;
-            // mIsDownloadIndexsOK stays false and run still ends through Timeout.
+            // mIsDownloadIndexsOK stays false and run fails once the thread has ended.
             mIndexThread = new Thread(() => { try { downloaderIndex(); } catch (Exception e) { mLog.Error("[Updater_Thread]下载索引清单异常：" + e.Message); } });
             mIndexThread.Start();
 
             // Timeout is in milliseconds. A value of 0 or less waits for the indexes with no
-            // limit.
+            // limit. The waits also end when the index thread ends or Stop is called.
             if(Timeout > 0)
             {
-                while (!mIsDownloadIndexsOK)
+                while (!mIsDownloadIndexsOK && mIndexThread.IsAlive && mUpdateThread == Thread.CurrentThread)
                 {
                     // Holds elapsed milliseconds, not seconds, and is compared against Timeout.
                     int outSeconds = (int)(DateTime.Now - mStartDownIndexTime).TotalMilliseconds;
                     if(outSeconds >= Timeout)
                     {
                         mLog.Error("[Updater_Task]下载索引清单超时");
-                        State = Statement.Fail;
                         // .NET has no Thread.Abort: the index thread is left to end on its own.
-                        return;
+                        break;
                     }
                     Thread.Sleep(100);
                 }
             }
             else 
             {
-                while (!mIsDownloadIndexsOK)
+                while (!mIsDownloadIndexsOK && mIndexThread.IsAlive && mUpdateThread == Thread.CurrentThread)
                 {
                     Thread.Sleep(100);
                 }
@@ -265,6 +270,13 @@ namespace Blaze.FileSystems
             mLog.Info($"[Updater_Thread]任务启动，已下载索引={mIndexFiles.Count}");
             try
             {
+                // Checked inside try, so that the finally block below also runs after a timeout,
+                // a failed index thread or Stop.
+                if (!mIsDownloadIndexsOK)
+                {
+                    State = Statement.Fail;
+                    return;
+                }
                 mLog.Info("[Updater_Thread]所有清单文件已准备就绪");
                 var entries = new Dictionary<string, IndexEntry>();
                 foreach (var file in mIndexFiles)
@@ -288,10 +300,14 @@ namespace Blaze.FileSystems
                         mTotalSize += (int)entry.Size;
                     }
                     State = Statement.Pending;
-                    // Blocks until Confirm is called, unless Silent was set at Start.
-                    while (!mConfirmed)
+                    // Blocks until Confirm is called, unless Silent was set at Start, or until Stop.
+                    while (!mConfirmed && mUpdateThread == Thread.CurrentThread)
                     {
                         Thread.Sleep(10);
+                    }
+                    if (mUpdateThread != Thread.CurrentThread)
+                    {
+                        return;
                     }
                     mLog.Info($"[Updater_Thread]开始下载，共{entries.Count}个文件（{mTotalSize / 1024f / 1024f:F2}M） 并发={MaxParallel}");
 
@@ -375,16 +391,20 @@ namespace Blaze.FileSystems
             {
                 mLog.Info("[Updater_Thread]准备下一组updater");
                 // Starts at most one queued updater and calls doWork directly, which skips Start's
-                // state checks. TryDequeue is retried while the queue still reports items.
+                // state checks. TryDequeue is retried while the queue still reports items; an
+                // updater stopped while queued is dropped.
                 while (mQueuedUpdaters.Count > 0)
                 {
-                    if (mQueuedUpdaters.TryDequeue(out var queuedUpdater))
+                    if (mQueuedUpdaters.TryDequeue(out var queuedUpdater) && queuedUpdater.State == Statement.Queued)
                     {
                         mLog.Info("[Updater_Thread]下一组更新开始");
                         queuedUpdater.doWork();
                         break;
                     }
                 }
+                // Released after the next updater took its place, so no Start runs a third one
+                // in between.
+                Interlocked.Decrement(ref mWorkingCount);
             }
         }
 
@@ -412,7 +432,7 @@ namespace Blaze.FileSystems
             }
             
             // Set only after every index is in place. An exception above leaves it false, so run
-            // ends only through Timeout.
+            // fails once this thread has ended.
             mIsDownloadIndexsOK = true;
         }
 
@@ -477,22 +497,29 @@ namespace Blaze.FileSystems
         private void stopDownLoadThreads()
         {
             // Clears the flag so running threads exit after their current worker. The threads are
-            // not joined here.
+            // not joined here; each lowers mRunningThreadCount as it exits.
             if(mDownloadThreadList.Count > 0)
             {
                 mDownloadThreadRunFlag = false;
-                mRunningThreadCount = 0;
                 mDownloadThreadList.Clear();
             }
         }
 
+        /// <summary>
+        /// run ends once mUpdateThread is no longer its thread, after the download threads have
+        /// finished their current worker. Both it and the index thread are waited for, so that
+        /// no State is set after Stop and a new run does not share their fields.
+        /// </summary>
         private void stopUpdaterThread()
         {
+            var thread = mUpdateThread;
             if (mUpdateThread != null)
             {
                 mUpdateThread = null;
             }
             stopDownLoadThreads();
+            thread?.Join();
+            mIndexThread?.Join();
         }
 
         public string ResServer
