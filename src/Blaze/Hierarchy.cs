@@ -15,12 +15,13 @@ namespace Blaze
         /// <summary>
         /// Finds or creates the object at a slash-separated path, creating missing ancestors
         /// recursively. Example: "UI/Root" creates Root and parents it under Get("UI"). Results are
-        /// cached by the exact key, so "UI/Root" and "/UI/Root" are separate entries.
+        /// cached by the exact key, so "UI/Root" and "/UI/Root" are separate entries. A cached
+        /// object that was destroyed, e.g. by a scene change, is found or created again.
         /// </summary>
         public static Transform Get(string key)
         {
             Transform result;
-            if (Cache.TryGetValue(key, out result))
+            if (Cache.TryGetValue(key, out result) && result)
             {
                 return result;
             }
@@ -28,13 +29,13 @@ namespace Blaze
             if (gameObject)
             {
                 result = gameObject.transform;
-                Cache.Add(key, result);
+                Cache[key] = result;
                 return result;
             }
             // A key with no name between its slashes leaves array empty, and Last() throws.
             var array = key.Split(Seperator, StringSplitOptions.RemoveEmptyEntries);
             result = new GameObject(array.Last()).transform;
-            Cache.Add(key, result);
+            Cache[key] = result;
             if (array.Length == 1)
             {
                 return result;

@@ -131,5 +131,27 @@ namespace Tests.Core
             Assert.True(first == null);
             Assert.Null(manager.GetPool(7));
         }
+
+        [Fact]
+        public void ComponentPoolTakesBackWhatItsUntypedGetHandsOut()
+        {
+            IObjectPool pool = new ComponentPool<Transform>(new LoopGameObjectPool(new GameObject("Cell"), 2));
+            var item = (Transform)pool.Get();
+            pool.Put(item);
+            Assert.False(item.gameObject.activeSelf);
+            Assert.Same(item, pool.Get());
+        }
+
+        [Fact]
+        public void HierarchyCreatesAPathAgainOnceItsObjectIsDestroyed()
+        {
+            var first = Hierarchy.Get("PoolTestsRoot/Layer");
+            Assert.Equal("PoolTestsRoot", first.parent.name);
+            UnityEngine.Object.Destroy(first.parent.gameObject);
+            Player.Frame();
+            var second = Hierarchy.Get("PoolTestsRoot/Layer");
+            Assert.True(second != null && second.parent != null);
+            Assert.Same(second, Hierarchy.Get("PoolTestsRoot/Layer"));
+        }
     }
 }

@@ -237,7 +237,10 @@ namespace Blaze.Loaders
 
 			var type = loader.GetType();
 			AssetLoaderCache loaders;
-			return mCachedLoaders.TryGetValue(type, out loaders) && loaders.Remove(loader.Uri);
+			// A loader made with Create shares its key with a cached one but is not that loader.
+			AssetLoaderBase cached;
+			return mCachedLoaders.TryGetValue(type, out loaders) && loaders.TryGetValue(loader.Uri, out cached)
+				&& cached == loader && loaders.Remove(loader.Uri);
 		}
 
 		private void Update()

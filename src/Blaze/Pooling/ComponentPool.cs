@@ -20,11 +20,11 @@ namespace Blaze.Pooling
 	    #endregion
 
 	    /// <summary>
-	    /// Expects the GameObject, not the component; passing a T here throws InvalidCastException.
+	    /// Takes the component that the untyped Get hands out.
 	    /// </summary>
 	    public void Put(object obj)
 		{
-            mPool.Put((UnityEngine.GameObject)obj);
+            this.Put((T)obj);
 		}
 
         public T Get()

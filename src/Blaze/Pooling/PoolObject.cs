@@ -35,7 +35,8 @@ namespace Blaze.Pooling
 				if (mStrategy == null)
 				{
 					mStrategy = this.gameObject.GetComponent<PoolStrategy>();
-					if (mStrategy == null)
+					// Compared as a Unity object, so the editor's placeholder for a missing component counts as none.
+					if ((mStrategy as Object) == null)
 					{
 						// One shared default instance serves every PoolObject that has no strategy
 						// component.

@@ -84,6 +84,8 @@ namespace Blaze.Utilities
             {
                 // The first exception ends the remaining tasks, and only its message is kept.
                 LastError = e.Message;
+                // The archives that were not reached are closed as well.
+                mTasks.ForEach(task => task.From.Dispose());
             }
             finally
             {
