@@ -15,6 +15,7 @@ namespace IXSAVEX.UI
         private void OnDisable()
         {
             mTrailRenderer.Clear();
+            Application.CancelQuit();
         }
 
         private TrailRenderer mTrailRenderer;
